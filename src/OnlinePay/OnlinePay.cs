@@ -1,0 +1,9 @@
+namespace OnlinePay
+{
+    using Newtonsoft.Json;
+
+    public class OnlinePayService
+    {
+        public string Url { get; internal set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace PMS.BLL.InOutOpreate.ErrorList
+{
+    interface IPaymentErrorList : IBarcode, IPrepaid, ICharge, IMonCard, ICoupon
+    {
+    }
+}
