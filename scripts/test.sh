@@ -1,0 +1,6 @@
+#!/usr/bin/env bash
+# Builds and runs the tests against a fresh database "pms" (MariaDB is installed and started when missing).
+set -euo pipefail
+cd "$(dirname "$0")/.."
+bash scripts/db.sh fresh
+dotnet test tests/PMS.Tests/PMS.Tests.csproj

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+
+namespace Common
+{
+    /// <summary>
+    /// 日志：写入程序目录下 logs 文件夹，每类每天一个文件
+    /// </summary>
+    public class ExLog
+    {
+        private static readonly object lockObj = new object();
+
+        /// <summary>
+        /// 异常日志
+        /// </summary>
+        public static void ExceptionLog(string msg)
+        {
+            WriteLog("Exception", msg);
+        }
+
+        /// <summary>
+        /// 云上传服务日志
+        /// </summary>
+        public static void UploadServerLog(string msg)
+        {
+            WriteLog("UploadServer", msg);
+        }
+
+        private static void WriteLog(string kind, string msg)
+        {
+            try
+            {
+                string dir = Path.Combine(AppContext.BaseDirectory, "logs", kind);
+                lock (lockObj)
+                {
+                    Directory.CreateDirectory(dir);
+                    File.AppendAllText(Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + ".log"),
+                        DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + msg + Environment.NewLine);
+                }
+            }
+            catch
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace PMS.Common
+{
+    /// <summary>
+    /// 程序配置（Settings.xml）
+    /// </summary>
+    public class Settings
+    {
+        /// <summary>
+        /// 数据库连接字符串
+        /// </summary>
+        public string ConnectionString { get; set; }
+
+        /// <summary>
+        /// 管理接口监听地址
+        /// </summary>
+        public string ApiUrl { get; set; }
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using PMS.BLL.sysSetting;
+using PMS.Common;
+
+namespace PMS.Server
+{
+    /// <summary>
+    /// 程序入口：读取配置，加载车场信息，提供管理接口 POST /api/{Handler}/{Method}
+    /// </summary>
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+            Start();
+            Console.WriteLine("PMS listening on " + MyVar.config.ApiUrl);
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// 启动：配置、全局变量、接口监听（prefix 为空时取配置的 ApiUrl）
+        /// </summary>
+        public static HttpListener Start(string prefix = null)
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            MyVar.config = SettingsOperate.GetSettings();
+            MyVar.DtPark = new ParkBusiness().GetList().Tables["Park"];
+
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(prefix ?? MyVar.config.ApiUrl);
+            listener.Start();
+            Task.Run(async () =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context = await listener.GetContextAsync();
+                    _ = Task.Run(() => Handle(context));
+                }
+            });
+            return listener;
+        }
+
+        private static void Handle(HttpListenerContext context)
+        {
+            int status = 200;
+            string text;
+            try
+            {
+                string body;
+                using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                {
+                    body = reader.ReadToEnd();
+                }
+                string[] parts = context.Request.Url.AbsolutePath.Trim('/').Split('/');
+                JObject result = null;
+                if (context.Request.HttpMethod == "POST" && parts.Length == 3 && parts[0] == "api")
+                {
+                    result = Dispatch(parts[1], parts[2], body);
+                }
+                if (result == null)
+                {
+                    status = 404;
+                    text = "Not Found";
+                }
+                else
+                {
+                    text = result.ToString();
+                }
+            }
+            catch (Exception ex)
+            {
+                global::Common.ExLog.ExceptionLog("接口报错：" + ex.ToString());
+                status = 500;
+                text = ex.Message;
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
+            context.Response.StatusCode = status;
+            context.Response.ContentType = status == 200 ? "application/json; charset=utf-8" : "text/plain; charset=utf-8";
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+
+        /// <summary>
+        /// 调用 BLL.ManageAPI.{handler} 的公共实例方法 {method}；找不到时返回 null
+        /// </summary>
+        public static JObject Dispatch(string handler, string method, string body)
+        {
+            Type type = typeof(global::BLL.ManageAPI.BaseAPI).Assembly.GetType("BLL.ManageAPI." + handler);
+            MethodInfo info = type?.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == method && m.ReturnType == typeof(JObject));
+            if (info == null)
+            {
+                return null;
+            }
+            FieldInfo field = type.GetField("instance", BindingFlags.Public | BindingFlags.Static);
+            object target = field != null ? field.GetValue(null) : Activator.CreateInstance(type);
+
+            ParameterInfo[] pars = info.GetParameters();
+            object[] args = new object[pars.Length];
+            if (pars.Length == 1 && pars[0].ParameterType == typeof(string))
+            {
+                args[0] = body;
+            }
+            else if (pars.Length == 1 && typeof(JToken).IsAssignableFrom(pars[0].ParameterType))
+            {
+                args[0] = JToken.Parse(body);
+            }
+            else if (pars.Length > 0)
+            {
+                JObject obj = JObject.Parse(body);
+                for (int i = 0; i < pars.Length; i++)
+                {
+                    JToken token = obj[pars[i].Name];
+                    args[i] = token != null ? token.ToObject(pars[i].ParameterType)
+                        : pars[i].HasDefaultValue ? pars[i].DefaultValue
+                        : pars[i].ParameterType.IsValueType ? Activator.CreateInstance(pars[i].ParameterType) : null;
+                }
+            }
+            return (JObject)info.Invoke(target, args);
+        }
+    }
+}
