@@ -166,6 +166,7 @@ CREATE TABLE EmploymentsAreaConn (
   KEY ix_EmploymentsAreaConn_uCode (uCode)
 ) DEFAULT CHARSET=utf8mb4;
 
+-- 一级区域（停车区域）；云端按 ParkingAreaID 增改删（Area.Area_Update → AreaKd_ADD_Cloud_Tao）
 CREATE TABLE AreaKd1 (
   id int NOT NULL AUTO_INCREMENT,
   name varchar(50) NOT NULL DEFAULT '',
@@ -191,7 +192,8 @@ CREATE TABLE AreaKd1 (
   UsableSpace int NOT NULL DEFAULT 0,
   maxCarNumLED int NOT NULL DEFAULT 0,
   minCarNumLED int NOT NULL DEFAULT 0,
-  PRIMARY KEY (id)
+  PRIMARY KEY (id),
+  KEY ix_AreaKd1_ParkingAreaID (ParkingAreaID)
 ) DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE SysShow (
@@ -221,6 +223,7 @@ CREATE TABLE WebPower (
   Perms varchar(200) NULL,
   Component varchar(200) NULL,
   PermsShow varchar(200) NULL,
+  IsMaintance int NOT NULL DEFAULT 0,
   PRIMARY KEY (Id)
 ) DEFAULT CHARSET=utf8mb4;
 
@@ -232,6 +235,8 @@ CREATE TABLE WebPower_Role (
   RolePages_m text NULL,
   RolePages_Rpt text NULL,
   Status int NOT NULL DEFAULT 1,
+  MUser varchar(50) NULL,
+  MTime datetime NULL,
   PRIMARY KEY (ID),
   KEY ix_WebPower_Role_RoleID (RoleID)
 ) DEFAULT CHARSET=utf8mb4;
@@ -245,6 +250,613 @@ CREATE TABLE WebFunctionPower (
   PRIMARY KEY (ID)
 ) DEFAULT CHARSET=utf8mb4;
 
+-- 二级区域（Area.Area_Update 建立 "Sub"+区域名；areaKd1_id 为所属一级区域 AreaKd1.id）
+CREATE TABLE AreaKd2 (
+  id int NOT NULL AUTO_INCREMENT,
+  areaKd1_id int NOT NULL DEFAULT 0,
+  name varchar(50) NOT NULL DEFAULT '',
+  maxCarNum int NOT NULL DEFAULT 0,
+  curCarNum int NOT NULL DEFAULT 0,
+  leaveTm int NOT NULL DEFAULT 0,
+  isIn int NOT NULL DEFAULT 0,
+  is_valid int NOT NULL DEFAULT 1,
+  freeTm int NOT NULL DEFAULT 0,
+  ParkID varchar(50) NULL,
+  PRIMARY KEY (id),
+  KEY ix_AreaKd2_areaKd1_id (areaKd1_id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 区域车位信息（每个一级区域一行，areaId 为 AreaKd1.id；AreaByParkingSpace_ADD_Cloud_WBM 增改）
+CREATE TABLE ParkingSpace (
+  id int NOT NULL AUTO_INCREMENT,
+  areaId int NOT NULL,
+  totalNum int NOT NULL DEFAULT 0,
+  totalUseNum int NOT NULL DEFAULT 0,
+  oilNum int NOT NULL DEFAULT 0,
+  oilUseNum int NOT NULL DEFAULT 0,
+  status int NOT NULL DEFAULT 1,
+  extend varchar(200) NULL,
+  extend1 varchar(200) NULL,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_ParkingSpace_areaId (areaId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 区域分组（areaKd1_ids 为组内一级区域ID，逗号分隔）
+CREATE TABLE AreakdGroup (
+  id int NOT NULL AUTO_INCREMENT,
+  name varchar(50) NOT NULL DEFAULT '',
+  areaKd1_ids varchar(500) NULL,
+  state int NOT NULL DEFAULT 1,
+  PRIMARY KEY (id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 一级费率（普通收费规则组）：云端按 RateOneID 新增或更新；区域费率ID "1"+id 指向它
+CREATE TABLE RateInfoList1 (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name VARCHAR(50) NOT NULL DEFAULT '',
+  promotion FLOAT NOT NULL DEFAULT 1,
+  freeTm INT NOT NULL DEFAULT 0,
+  fstDayMon FLOAT NOT NULL DEFAULT 0,
+  thenDayMon FLOAT NOT NULL DEFAULT 0,
+  maxMon FLOAT NOT NULL DEFAULT 0,
+  isMaxMon INT NOT NULL DEFAULT 0,
+  isForBuss INT NOT NULL DEFAULT 0,
+  isMutiTm INT NOT NULL DEFAULT 0,
+  Status INT NOT NULL DEFAULT 1,
+  RateOneID VARCHAR(50) NULL,
+  calWithFirstPeriod INT NOT NULL DEFAULT 0,
+  freeTimeCalType INT NOT NULL DEFAULT 0,
+  timePoint VARCHAR(20) NULL,
+  ParkID VARCHAR(50) NULL,
+  UNIQUE KEY uk_RateInfoList1_RateOneID (RateOneID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 二级费率（一级费率下的时段，rate1_id = RateInfoList1.id；bgnTm/overTm 存 'HH:mm:ss' 文本，计费代码用 Convert.ToDateTime/TimeSpan.Parse 读）
+CREATE TABLE RateInfoList2 (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  rate1_id INT NOT NULL DEFAULT 0,
+  RateOneID VARCHAR(50) NULL,
+  bgnTm VARCHAR(20) NOT NULL DEFAULT '00:00:00',
+  overTm VARCHAR(20) NOT NULL DEFAULT '23:59:59',
+  baseTm INT NOT NULL DEFAULT 0,
+  baseMon FLOAT NOT NULL DEFAULT 0,
+  addTm INT NOT NULL DEFAULT 0,
+  addMon FLOAT NOT NULL DEFAULT 0,
+  addTwoTm INT NOT NULL DEFAULT 0,
+  addTwoMon FLOAT NOT NULL DEFAULT 0,
+  isMaxMon INT NOT NULL DEFAULT 0,
+  maxMon FLOAT NOT NULL DEFAULT 0,
+  freeTime INT NULL,
+  Status INT NOT NULL DEFAULT 1,
+  KEY ix_RateInfoList2_rate1_id (rate1_id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 一级特殊费率：云端按 RateOneID 新增或更新；区域费率ID "2"+id 指向它
+CREATE TABLE SpecialRateInfoOne (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name VARCHAR(50) NOT NULL DEFAULT '',
+  freeTm INT NOT NULL DEFAULT 0,
+  fstDayMon FLOAT NOT NULL DEFAULT 0,
+  thenDayMon FLOAT NOT NULL DEFAULT 0,
+  isForBuss INT NOT NULL DEFAULT 0,
+  promotion FLOAT NOT NULL DEFAULT 1,
+  RateOneID VARCHAR(50) NULL,
+  Status INT NOT NULL DEFAULT 1,
+  ParkID VARCHAR(50) NULL,
+  UNIQUE KEY uk_SpecialRateInfoOne_RateOneID (RateOneID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 二级特殊费率（father_id = SpecialRateInfoOne.id，按 perOrder 依次为每段时长 perTm 及金额 perMon）
+CREATE TABLE SpecialRateOneConnInfo (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  father_id INT NOT NULL DEFAULT 0,
+  perOrder INT NOT NULL DEFAULT 0,
+  perTm INT NOT NULL DEFAULT 0,
+  perMon FLOAT NOT NULL DEFAULT 0,
+  RateOneId VARCHAR(50) NULL,
+  KEY ix_SpecialRateOneConnInfo_father_id (father_id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 节假日设置（每个车场每个日期一行，theDay 为 yyyy-MM-dd）
+CREATE TABLE FeteDayInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name varchar(50) NOT NULL DEFAULT '',
+  theDay varchar(10) NOT NULL DEFAULT '',
+  Discount decimal(10,2) NOT NULL DEFAULT 0,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  KEY ix_FeteDayInfo_theDay (theDay, ParkID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 双休日（休息日）设置（每个车场一行，Monday…Sunday：1 休息日，0 工作日）
+CREATE TABLE RestDayInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  RestID varchar(50) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  Monday int NOT NULL DEFAULT 0,
+  Tuesday int NOT NULL DEFAULT 0,
+  Wednesday int NOT NULL DEFAULT 0,
+  Thursday int NOT NULL DEFAULT 0,
+  Friday int NOT NULL DEFAULT 0,
+  Saturday int NOT NULL DEFAULT 0,
+  Sunday int NOT NULL DEFAULT 0,
+  KEY ix_RestDayInfo_ParkID (ParkID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 原因设置（按原因类型分组的说明文字）
+CREATE TABLE ReasonInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Reason varchar(200) NOT NULL DEFAULT '',
+  ReasonType varchar(50) NOT NULL DEFAULT '',
+  KEY ix_ReasonInfo_ReasonType (ReasonType)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 用户类型（特殊计费：平日、节假日、双休日费率，费率编号首位为标识）
+CREATE TABLE UserType (
+  UserTypeID varchar(50) NOT NULL PRIMARY KEY,
+  name varchar(50) NOT NULL DEFAULT '',
+  rateId varchar(50) NOT NULL DEFAULT '',
+  feteDay_rateId varchar(50) NOT NULL DEFAULT '',
+  restDay_rateId varchar(50) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+
+-- 特殊计费用户类型（每笔交易）
+CREATE TABLE TempDealUserTypeInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(50) NOT NULL DEFAULT '',
+  userType int NOT NULL DEFAULT 0,
+  value varchar(100) NOT NULL DEFAULT '',
+  AddMsg1 varchar(100) NOT NULL DEFAULT '',
+  AddMsg2 varchar(100) NOT NULL DEFAULT '',
+  AddMsg3 varchar(100) NOT NULL DEFAULT '',
+  KEY ix_TempDealUserTypeInfo_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 人员模块权限信息（每个权限串每位一个权限，'1' 为有权限；EmploymentsPro 新增/修改员工时写入，UserAccess 读 dayCash）
+CREATE TABLE EmploymentPowInfo (
+  uCode varchar(50) NOT NULL,
+  sysMsg varchar(50) NOT NULL DEFAULT '',
+  hardwareMsg varchar(50) NOT NULL DEFAULT '',
+  businessMsg varchar(50) NOT NULL DEFAULT '',
+  areaMsg varchar(50) NOT NULL DEFAULT '',
+  userMsg varchar(50) NOT NULL DEFAULT '',
+  nowConsumeMsg varchar(50) NOT NULL DEFAULT '',
+  hisConsumeMsg varchar(50) NOT NULL DEFAULT '',
+  doLogMsg varchar(50) NOT NULL DEFAULT '',
+  dayCash varchar(50) NOT NULL DEFAULT '',
+  dataMng varchar(50) NOT NULL DEFAULT '',
+  special varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (uCode)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 权限组（ParkPmtBusiness）
+CREATE TABLE ParkPmt (
+  id int NOT NULL AUTO_INCREMENT,
+  name varchar(50) NOT NULL DEFAULT '',
+  remark varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 员工角色（EmpRoleBusiness；Employments.uRole_id 引用 id，pmtId 引用 ParkPmt.id）
+CREATE TABLE EmpRole (
+  id int NOT NULL AUTO_INCREMENT,
+  name varchar(50) NOT NULL DEFAULT '',
+  pmtId int NOT NULL DEFAULT 0,
+  remark varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_EmpRole_pmtId (pmtId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 收费员平台（TerraceType=1）的网页菜单，列同 WebPower
+CREATE TABLE WebPower_Cashier (
+  Id int NOT NULL AUTO_INCREMENT,
+  Pid varchar(50) NOT NULL DEFAULT '0',
+  UserId varchar(50) NULL,
+  Icon varchar(100) NULL,
+  `Index` varchar(200) NULL,
+  Title varchar(100) NOT NULL DEFAULT '',
+  WebName_EN varchar(100) NULL,
+  KindDegree int NOT NULL DEFAULT 0,
+  KindNo int NOT NULL DEFAULT 0,
+  IsShow int NOT NULL DEFAULT 1,
+  IsAdd int NOT NULL DEFAULT 0,
+  MenuType int NOT NULL DEFAULT 0,
+  IsDefaultBtns int NOT NULL DEFAULT 0,
+  IsFrame int NOT NULL DEFAULT 0,
+  Perms varchar(200) NULL,
+  Component varchar(200) NULL,
+  PermsShow varchar(200) NULL,
+  IsMaintance int NOT NULL DEFAULT 0,
+  PRIMARY KEY (Id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 收费员平台（TerraceType=1）的网页角色，列同 WebPower_Role（RolePages 引用 WebPower_Cashier.Id）
+CREATE TABLE WebPower_Role_Cashier (
+  ID int NOT NULL AUTO_INCREMENT,
+  RoleID varchar(50) NOT NULL,
+  RoleName varchar(100) NOT NULL DEFAULT '',
+  RolePages text NULL,
+  RolePages_m text NULL,
+  RolePages_Rpt text NULL,
+  Status int NOT NULL DEFAULT 1,
+  MUser varchar(50) NULL,
+  MTime datetime NULL,
+  PRIMARY KEY (ID),
+  KEY ix_WebPower_Role_Cashier_RoleID (RoleID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 登录日志（UserAccess 登录/退出写入，LogsSqlHandle.AddLoninLog）
+CREATE TABLE LoginLog (
+  id int NOT NULL AUTO_INCREMENT,
+  uCode varchar(50) NOT NULL DEFAULT '',
+  theAction varchar(200) NOT NULL DEFAULT '',
+  doTm datetime NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_LoginLog_doTm (doTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 入口出票设备设置（每个入口设备一行）
+CREATE TABLE TckOutInfo (
+  devAdr varchar(50) NOT NULL,
+  devName varchar(100) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  tckType int NOT NULL DEFAULT 0,
+  ticketID int NOT NULL DEFAULT 0,
+  Status int NOT NULL DEFAULT 1,
+  PRIMARY KEY (devAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 出口收票设备设置（每个出口设备一行）
+CREATE TABLE TckInInfo (
+  devAdr varchar(50) NOT NULL,
+  devName varchar(100) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  tckType int NOT NULL DEFAULT 0,
+  slipID int NOT NULL DEFAULT 0,
+  Status int NOT NULL DEFAULT 1,
+  PRIMARY KEY (devAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- LED控制卡（addStr1 为LED类型，addStr2 为名称/所属设备地址）
+CREATE TABLE ControlCard (
+  CardAddress int NOT NULL AUTO_INCREMENT,
+  CardType int NOT NULL DEFAULT 0,
+  CommunicationMode int NOT NULL DEFAULT 0,
+  IpAddress varchar(50) NOT NULL DEFAULT '',
+  NetPort int NOT NULL DEFAULT 0,
+  SerialBaud varchar(100) NOT NULL DEFAULT '',
+  ScreemHeight int NOT NULL DEFAULT 0,
+  ScreemWidth int NOT NULL DEFAULT 0,
+  addStr1 varchar(50) NOT NULL DEFAULT '',
+  addStr2 varchar(100) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (CardAddress)
+) DEFAULT CHARSET=utf8mb4;
+
+-- LED车位显示屏分区（area 为一级区域 AreaKd1.id，cardAdr 为 ControlCard.CardAddress）
+CREATE TABLE LEDInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  name varchar(100) NOT NULL DEFAULT '',
+  cardAdr int NOT NULL DEFAULT 0,
+  screeHeight int NOT NULL DEFAULT 0,
+  screeWidth int NOT NULL DEFAULT 0,
+  x_index int NOT NULL DEFAULT 0,
+  y_index int NOT NULL DEFAULT 0,
+  area varchar(50) NOT NULL DEFAULT '0',
+  direction int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  KEY ix_LEDInfo_cardAdr (cardAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车道LED显示文字（按显示类型与停车场各一行）
+CREATE TABLE LedDevInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  showType varchar(20) NOT NULL DEFAULT '',
+  inWord varchar(200) NOT NULL DEFAULT '',
+  outWord varchar(200) NOT NULL DEFAULT '',
+  payWord varchar(200) NOT NULL DEFAULT '',
+  thirdWord varchar(200) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_LedDevInfo_type_park (showType, ParkID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机/系统配置（每次保存新增一行，id 最大的一行为当前配置）
+CREATE TABLE ConfigurationInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  OperatTime int NOT NULL DEFAULT 0,
+  LedNormal varchar(500) NOT NULL DEFAULT '',
+  LedMaintain varchar(500) NOT NULL DEFAULT '',
+  AdvertisContent varchar(1000) NOT NULL DEFAULT '',
+  LostTicMoney varchar(50) NOT NULL DEFAULT '',
+  addmsg1 varchar(200) NOT NULL DEFAULT '',
+  addmsg2 varchar(200) NOT NULL DEFAULT '',
+  ExchangRate varchar(50) NOT NULL DEFAULT '',
+  addmsg4 varchar(200) NOT NULL DEFAULT '',
+  addmsg5 varchar(200) NOT NULL DEFAULT '',
+  addmsg6 varchar(200) NOT NULL DEFAULT '',
+  CashOut01Warn int NOT NULL DEFAULT 0,
+  CashOut05Warn int NOT NULL DEFAULT 0,
+  CashOut02Warn int NOT NULL DEFAULT 0,
+  CashOut1Warn int NOT NULL DEFAULT 0,
+  CashOut5Warn int NOT NULL DEFAULT 0,
+  BillCountWarn int NOT NULL DEFAULT 0,
+  CoinInCountWarn int NOT NULL DEFAULT 0,
+  CashOut01Alarm int NOT NULL DEFAULT 0,
+  CashOut05Alarm int NOT NULL DEFAULT 0,
+  CashOut02Alarm int NOT NULL DEFAULT 0,
+  CashOut1Alarm int NOT NULL DEFAULT 0,
+  CashOut5Alarm int NOT NULL DEFAULT 0,
+  BillCountAlarm int NOT NULL DEFAULT 0,
+  CoinInCountAlarm int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 邮件设置
+CREATE TABLE EmailInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  SenderAddress varchar(200) NOT NULL DEFAULT '',
+  SenderUserName varchar(200) NOT NULL DEFAULT '',
+  SenderPwd varchar(200) NOT NULL DEFAULT '',
+  RecipientAddress varchar(1000) NOT NULL DEFAULT '',
+  CCAddress varchar(1000) NOT NULL DEFAULT '',
+  MailSubject varchar(500) NOT NULL DEFAULT '',
+  MailContent text NULL,
+  MailAttachments varchar(1000) NOT NULL DEFAULT '',
+  PRIMARY KEY (id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 优免券代码前缀
+CREATE TABLE DiscountFormat (
+  id int NOT NULL AUTO_INCREMENT,
+  DiscountHead1 varchar(50) NOT NULL DEFAULT '',
+  DiscountHead2 varchar(50) NOT NULL DEFAULT '',
+  DiscountHead3 varchar(50) NOT NULL DEFAULT '',
+  DiscountHead4 varchar(50) NOT NULL DEFAULT '',
+  DiscountHead5 varchar(50) NOT NULL DEFAULT '',
+  DiscountHead6 varchar(50) NOT NULL DEFAULT '',
+  DiscountHead7 varchar(50) NOT NULL DEFAULT '',
+  DiscountHead8 varchar(50) NOT NULL DEFAULT '',
+  DiscountHead9 varchar(50) NOT NULL DEFAULT '',
+  DiscountHead10 varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 收费小票打印模板（slipType：0 临卡，1 月租）
+CREATE TABLE SlipFormation (
+  slipID int NOT NULL AUTO_INCREMENT,
+  slipName varchar(100) NOT NULL DEFAULT '',
+  devType varchar(50) NOT NULL DEFAULT '',
+  slipType int NOT NULL DEFAULT 0,
+  sliptHead1 varchar(200) NOT NULL DEFAULT '',
+  sliptHead2 varchar(200) NOT NULL DEFAULT '',
+  slipTicketNoTitle varchar(100) NOT NULL DEFAULT '',
+  slipEntryTmTitle varchar(100) NOT NULL DEFAULT '',
+  slipExpirationTmTitle varchar(100) NOT NULL DEFAULT '',
+  slipStayTmTitle varchar(100) NOT NULL DEFAULT '',
+  slipTotalPayTitle varchar(100) NOT NULL DEFAULT '',
+  slipWebSiteTitle varchar(100) NOT NULL DEFAULT '',
+  slipWebSiteContent varchar(200) NOT NULL DEFAULT '',
+  addMsg1 varchar(200) NOT NULL DEFAULT '',
+  addMsg2 varchar(200) NOT NULL DEFAULT '',
+  addMsg3 varchar(200) NOT NULL DEFAULT '',
+  informationContent varchar(500) NOT NULL DEFAULT '',
+  Gst varchar(100) NOT NULL DEFAULT '',
+  InclusiveGST varchar(100) NOT NULL DEFAULT '',
+  PRIMARY KEY (slipID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 入场票据打印模板（ticketType：0 普通入场票）
+CREATE TABLE TicketFormat (
+  ticketID int NOT NULL AUTO_INCREMENT,
+  ticketName varchar(100) NOT NULL DEFAULT '',
+  devType varchar(50) NOT NULL DEFAULT '',
+  ticketType int NOT NULL DEFAULT 0,
+  ticketHead1 varchar(200) NOT NULL DEFAULT '',
+  ticketHead2 varchar(200) NOT NULL DEFAULT '',
+  ticketNoTitle varchar(100) NOT NULL DEFAULT '',
+  ticketEntryTmTitle varchar(100) NOT NULL DEFAULT '',
+  ticketCarNoTitle varchar(100) NOT NULL DEFAULT '',
+  informationContent varchar(500) NOT NULL DEFAULT '',
+  addMsg1 varchar(200) NOT NULL DEFAULT '',
+  addMsg2 varchar(200) NOT NULL DEFAULT '',
+  addMsg3 varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (ticketID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 票号计数与小票设置（单行：tckNum 票号计数，imageAdr 图片目录，discountNum 优惠券号计数）
+CREATE TABLE InitTktInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  code varchar(50) NOT NULL DEFAULT '',
+  tckNum int NOT NULL DEFAULT 0,
+  imageAdr varchar(500) NOT NULL DEFAULT '',
+  isStat int NOT NULL DEFAULT 0,
+  discountNum int NOT NULL DEFAULT 0,
+  currencySymbol varchar(20) NOT NULL DEFAULT '',
+  PRIMARY KEY (id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车道设备（devAdr 为设备地址；AreaId 为二级区域 AreaKd2.id，areaKd1_id 为一级区域 AreaKd1.id；devTag：出票机/1 入口，验票机/2 出口）
+CREATE TABLE DevConnDevInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  devAdr varchar(50) NOT NULL,
+  devName varchar(100) NOT NULL DEFAULT '',
+  devTag varchar(50) NOT NULL DEFAULT '',
+  devWay varchar(50) NOT NULL DEFAULT '',
+  devwayId int NOT NULL DEFAULT 0,
+  devStatus int NOT NULL DEFAULT 0,
+  Status int NOT NULL DEFAULT 1,
+  AreaId int NOT NULL DEFAULT 0,
+  areaKd1_id int NOT NULL DEFAULT 0,
+  areaName varchar(50) NOT NULL DEFAULT '',
+  ParkingAreaID varchar(50) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  tckDevAdr varchar(50) NOT NULL DEFAULT '',
+  cdDevAdr varchar(50) NOT NULL DEFAULT '',
+  ServerPC varchar(50) NOT NULL DEFAULT '',
+  ClientPC varchar(50) NOT NULL DEFAULT '',
+  DevIP varchar(50) NOT NULL DEFAULT '',
+  AlarmIP varchar(50) NOT NULL DEFAULT '',
+  BackUpCameraIP varchar(50) NOT NULL DEFAULT '',
+  ETCIP varchar(50) NOT NULL DEFAULT '',
+  callIp varchar(50) NOT NULL DEFAULT '',
+  InternetModuleID varchar(100) NOT NULL DEFAULT '',
+  HealthCode_Id varchar(100) NOT NULL DEFAULT '',
+  cameraType varchar(50) NOT NULL DEFAULT '',
+  cameraUserName varchar(50) NOT NULL DEFAULT '',
+  cameraPassword varchar(100) NOT NULL DEFAULT '',
+  CameraSerialno varchar(100) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_DevConnDevInfo_devAdr (devAdr),
+  KEY ix_DevConnDevInfo_AreaId (AreaId),
+  KEY ix_DevConnDevInfo_areaKd1_id (areaKd1_id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 设备故障信息
+CREATE TABLE FaultMsg (
+  id int NOT NULL AUTO_INCREMENT,
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  faultType varchar(50) NOT NULL DEFAULT '',
+  faultMsg varchar(500) NOT NULL DEFAULT '',
+  faultTm datetime NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_FaultMsg_devAdr_tm (devAdr, faultTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 开闸关联：管理PC（pcAdr）可开闸的设备（devAdr）
+CREATE TABLE DevSetting (
+  id int NOT NULL AUTO_INCREMENT,
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  pcAdr varchar(50) NOT NULL DEFAULT '',
+  status int NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  KEY ix_DevSetting_devAdr (devAdr),
+  KEY ix_DevSetting_pcAdr (pcAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- ETC读写器IP设置（设备 ↔ 管理PC ↔ 读写器IP）
+CREATE TABLE ETC (
+  id int NOT NULL AUTO_INCREMENT,
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  pcAdr varchar(50) NOT NULL DEFAULT '',
+  devIP varchar(50) NOT NULL DEFAULT '',
+  videoCode varchar(50) NOT NULL DEFAULT '',
+  status int NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_ETC_dev_pc (devAdr, pcAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 管理端/客户端PC（devCom 为PC的IP，readCdDev 为通讯服务器 地址:端口，videoModel 0 为服务端）
+CREATE TABLE PcInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  pcAdr varchar(50) NOT NULL,
+  pcName varchar(100) NOT NULL DEFAULT '',
+  LEDCom varchar(50) NOT NULL DEFAULT '',
+  devCom varchar(50) NOT NULL DEFAULT '',
+  readCdCom varchar(50) NOT NULL DEFAULT '',
+  readCdDev varchar(100) NOT NULL DEFAULT '',
+  videoModel int NOT NULL DEFAULT 0,
+  ReadCitizenCom varchar(50) NOT NULL DEFAULT '',
+  ReadICCom varchar(50) NOT NULL DEFAULT '',
+  hasTckIn int NOT NULL DEFAULT 0,
+  tckInOffline int NOT NULL DEFAULT 0,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  DevType varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_PcInfo_pcAdr_park (pcAdr, ParkID),
+  KEY ix_PcInfo_devCom (devCom)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 客户端类型对应的型号（客户端自动获取型号）
+CREATE TABLE DevTypeModel (
+  id int NOT NULL AUTO_INCREMENT,
+  clientType varchar(50) NOT NULL,
+  Model varchar(100) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_DevTypeModel_clientType (clientType)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车牌识别相机 ↔ PC 关联（msg 为关联PC的 pcAdr，CameraSerialno 小写）
+CREATE TABLE PcPlateIdentify (
+  id int NOT NULL AUTO_INCREMENT,
+  videoCode varchar(50) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  devIP varchar(50) NOT NULL DEFAULT '',
+  msg varchar(50) NOT NULL DEFAULT '',
+  CameraSerialno varchar(100) NOT NULL DEFAULT '',
+  status int NOT NULL DEFAULT 1,
+  DownTime datetime NULL,
+  PRIMARY KEY (id),
+  KEY ix_PcPlateIdentify_devAdr (devAdr),
+  KEY ix_PcPlateIdentify_devIP (devIP)
+) DEFAULT CHARSET=utf8mb4;
+
+-- PC ↔ 视频通道 ↔ 设备 关联
+CREATE TABLE PcVideoConnDev (
+  id int NOT NULL AUTO_INCREMENT,
+  pcAdr varchar(50) NOT NULL DEFAULT '',
+  videoCode varchar(50) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  state int NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  KEY ix_PcVideoConnDev_pcAdr (pcAdr),
+  KEY ix_PcVideoConnDev_devAdr (devAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 信道检测器（hasCar：信道中是否有车）
+CREATE TABLE ChCtrlInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  ctrlAdr varchar(50) NOT NULL DEFAULT '',
+  ctrlName varchar(100) NOT NULL DEFAULT '',
+  hasCar int NOT NULL DEFAULT 0,
+  status int NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  KEY ix_ChCtrlInfo_devAdr (devAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车道限行设置（各卡类 1 禁止通行，0 允许）
+CREATE TABLE DevLimitInfo (
+  DevAdr varchar(50) NOT NULL,
+  TempCard int NOT NULL DEFAULT 0,
+  MonthCard int NOT NULL DEFAULT 0,
+  AddMonCard int NOT NULL DEFAULT 0,
+  ETCCard int NOT NULL DEFAULT 0,
+  NumCard int NOT NULL DEFAULT 0,
+  BusinessCard int NOT NULL DEFAULT 0,
+  PRIMARY KEY (DevAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 区域小票设置（AreaID 为 AreaKd1.id，SlipID 为小票格式 SlipFormation.slipID）
+CREATE TABLE AreaSlipSetting (
+  ID int NOT NULL AUTO_INCREMENT,
+  ASID varchar(50) NOT NULL DEFAULT '',
+  AreaID int NOT NULL DEFAULT 0,
+  SlipID int NOT NULL DEFAULT 0,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (ID),
+  KEY ix_AreaSlipSetting_ASID (ASID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 通讯设备管理（设备类型、IP、视频IP）
+CREATE TABLE CommunicateDevManager (
+  id int NOT NULL AUTO_INCREMENT,
+  devAdr varchar(50) NOT NULL,
+  devName varchar(100) NOT NULL DEFAULT '',
+  devType varchar(50) NOT NULL DEFAULT '',
+  IP varchar(50) NOT NULL DEFAULT '',
+  VedioIP varchar(50) NOT NULL DEFAULT '',
+  status int NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_CommunicateDevManager_devAdr (devAdr)
+) DEFAULT CHARSET=utf8mb4;
+
 -- 种子数据：启动所需的车场，及超级管理员 001（密码 123456）
 INSERT INTO Park (name, addr, phone, PMSID) VALUES ('PMS', '127.0.0.1:9000', ':::', 'P0001');
 INSERT INTO Employments (uCode, uName, uPwd, isAdmin) VALUES ('001', '管理员', '123456', 1);
+-- 种子数据：车场 P0001 的系统显示设置（150 位功能开关，第17、39位恒为1，与 MySetting.SaveSetting 一致；上传设置 19 项全0）
+INSERT INTO SysShow (sysType, chgeUserInfo, ParkID) VALUES (CONCAT(REPEAT('0', 17), '1', REPEAT('0', 21), '1', REPEAT('0', 110)), REPEAT('0,', 19), 'P0001');
+-- 种子数据：超级管理员 001 的模块权限（与 EmploymentsPro.UpdateUserPower 对 001 的默认值相同：全部为1）
+INSERT INTO EmploymentPowInfo (uCode, sysMsg, hardwareMsg, businessMsg, areaMsg, userMsg, nowConsumeMsg, hisConsumeMsg, doLogMsg, dayCash, dataMng, special) VALUES ('001', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111');
+-- 种子行：票号计数的唯一一行（GetTicketCode/ParkInfo/DiscountPro 读写 Rows[0]，无此行时取票号会失败）
+INSERT INTO InitTktInfo (code, tckNum, imageAdr, isStat, discountNum, currencySymbol) VALUES ('', 1, '', 0, 1, '');

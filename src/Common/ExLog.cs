@@ -26,6 +26,14 @@ namespace Common
             WriteLog("UploadServer", msg);
         }
 
+        /// <summary>
+        /// 管理接口日志
+        /// </summary>
+        public static void APILog(string msg)
+        {
+            WriteLog("API", msg);
+        }
+
         private static void WriteLog(string kind, string msg)
         {
             try

@@ -14,5 +14,10 @@ namespace PMS.Common
         /// 管理接口监听地址
         /// </summary>
         public string ApiUrl { get; set; }
+
+        /// <summary>
+        /// 界面语言：1 中文，2 英文
+        /// </summary>
+        public string LanguageType { get; set; } = "1";
     }
 }

@@ -14,5 +14,150 @@ namespace DALFactory
         {
             return new MySqlDAL.sysSetting.SysShowSqlHandle();
         }
+
+        public static IDAL.areaSetting.IAreaKd1SqlHandle AreaKd1SqlHandle()
+        {
+            return new MySqlDAL.areaSetting.AreaKd1SqlHandle();
+        }
+
+        public static IDAL.areaSetting.IAreaKd2SqlHandle AreaKd2SqlHandle()
+        {
+            return new MySqlDAL.areaSetting.AreaKd2SqlHandle();
+        }
+
+        public static IDAL.areaSetting.IAreakdGroup AreakdGroup()
+        {
+            return new MySqlDAL.areaSetting.AreakdGroup();
+        }
+
+        public static IDAL.businessSetting.IRateInfoList1SqlHandle RateInfoList1SqlHandle()
+        {
+            return new MySqlDAL.businessSetting.RateInfoList1SqlHandle();
+        }
+
+        public static IDAL.businessSetting.IRateInfoList2SqlHandle RateInfoList2SqlHandle()
+        {
+            return new MySqlDAL.businessSetting.RateInfoList2SqlHandle();
+        }
+
+        public static IDAL.businessSetting.ISpecialRateInfoOneSqlHandle SpecialRateInfoOneSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.SpecialRateInfoOneSqlHandle();
+        }
+
+        public static IDAL.businessSetting.ISpecialRateOneConnInfoSqlHandle SpecialRateOneConnInfoSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.SpecialRateOneConnInfoSqlHandle();
+        }
+
+        public static IDAL.businessSetting.IReasonInfo ReasonInfo()
+        {
+            return new MySqlDAL.businessSetting.ReasonInfo();
+        }
+
+        public static IDAL.businessSetting.IRestDayInfoSqlHandle RestDayInfoSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.RestDayInfoSqlHandle();
+        }
+
+        public static IDAL.businessSetting.IFeteDayInfoSqlHandle FeteDayInfoSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.FeteDayInfoSqlHandle();
+        }
+
+        public static IDAL.businessSetting.ITempDealUserTypeInfo CreateTempDealUserTypeInfo()
+        {
+            return new MySqlDAL.businessSetting.TempDealUserTypeInfo();
+        }
+
+        public static IDAL.hardwareSetting.IControlCardSqlHandle ControlCardSqlHandle()
+        {
+            return new MySqlDAL.hardwareSetting.ControlCardSqlHandle();
+        }
+
+        public static IDAL.hardwareSetting.IDevSettingSqlHandle DevSettingSqlHandle()
+        {
+            return new MySqlDAL.hardwareSetting.DevSettingSqlHandle();
+        }
+
+        public static IDAL.hardwareSetting.IDiscountFormat DiscountFormat()
+        {
+            return new MySqlDAL.hardwareSetting.DiscountFormat();
+        }
+
+        public static IDAL.hardwareSetting.IETC ETC()
+        {
+            return new MySqlDAL.hardwareSetting.ETC();
+        }
+
+        public static IDAL.hardwareSetting.ITckInInfo TckInInfo()
+        {
+            return new MySqlDAL.hardwareSetting.TckInInfo();
+        }
+
+        public static IDAL.hardwareSetting.ITckOutInfo TckOutInfo()
+        {
+            return new MySqlDAL.hardwareSetting.TckOutInfo();
+        }
+
+        public static IDAL.hardwareSetting.IPcInfo PcInfo()
+        {
+            return new MySqlDAL.hardwareSetting.PcInfo();
+        }
+
+        public static IDAL.hardwareSetting.IPcPlateIdentify PcPlateIdentify()
+        {
+            return new MySqlDAL.hardwareSetting.PcPlateIdentify();
+        }
+
+        public static IDAL.hardwareSetting.IPcVideoConnDev PcVideoConnDev()
+        {
+            return new MySqlDAL.hardwareSetting.PcVideoConnDev();
+        }
+
+        public static IDAL.hardwareSetting.IChCtrlInfoSqlHandle ChCtrlInfoSqlHandle()
+        {
+            return new MySqlDAL.hardwareSetting.ChCtrlInfoSqlHandle();
+        }
+
+        public static IDAL.hardwareSetting.ICommunicateDevManagerSqlHandle CommunicateDevManagerSqlHandle()
+        {
+            return new MySqlDAL.hardwareSetting.CommunicateDevManagerSqlHandle();
+        }
+
+        public static IDAL.sysSetting.IInitTktInfo InitTktInfo()
+        {
+            return new MySqlDAL.sysSetting.InitTktInfo();
+        }
+
+        public static IDAL.userInfoSetting.IEmploymentPowInfo EmploymentPowInfo()
+        {
+            return new MySqlDAL.userInfoSetting.EmploymentPowInfo();
+        }
+
+        public static IDAL.userInfoSetting.IEmpRoleSqlHandle EmpRoleSqlHandle()
+        {
+            return new MySqlDAL.userInfoSetting.EmpRoleSqlHandle();
+        }
+
+        public static IDAL.userInfoSetting.IParkPmtSqlHandle ParkPmtSqlHandle()
+        {
+            return new MySqlDAL.userInfoSetting.ParkPmtSqlHandle();
+        }
+
+        public static IDAL.hardwareSetting.ILedDevInfoSqlHandle LedDevInfoSqlHandle()
+        {
+            return new MySqlDAL.hardwareSetting.LedDevInfoSqlHandle();
+        }
+
+        public static IDAL.hardwareSetting.ILEDInfoSqlHandle LEDInfoSqlHandle()
+        {
+            return new MySqlDAL.hardwareSetting.LEDInfoSqlHandle();
+        }
+
+        public static IDAL.hardwareSetting.IDevConnDevInfo DevConnDevInfo()
+        {
+            return new MySqlDAL.hardwareSetting.DevConnDevInfo();
+        }
     }
 }

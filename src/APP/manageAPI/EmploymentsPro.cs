@@ -85,7 +85,7 @@ namespace BLL.ManageAPI
                     if (empBusiness.Add(model) == 0)
                     {
                         UpdateUserPower(model.uCode, model.uAreaType);
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                 }
             }
@@ -180,7 +180,7 @@ namespace BLL.ManageAPI
                     if (empBusiness.Update(model))
                     {
                         UpdateUserPower(model.uCode, model.uAreaType);
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                 }
             }
@@ -254,7 +254,7 @@ namespace BLL.ManageAPI
 
                 if (empBusiness.Delete(userCode) == 0)
                 {
-                    return ReturnSuccess(null);
+                    return ReturnSuccess();
                 }
             }
             catch (Exception ex) { ExLog.ExceptionLog(ex.ToString()); }

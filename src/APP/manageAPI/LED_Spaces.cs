@@ -22,7 +22,7 @@ namespace BLL.ManageAPI
             {
                 if (LEDBusiness.Delete(Id) == 0)//删除设备
                 {
-                    return ReturnSuccess(null);
+                    return ReturnSuccess();
                 }
             }
             else
@@ -34,7 +34,7 @@ namespace BLL.ManageAPI
                     { model.area = "0"; }
                     if (LEDBusiness.Add(model))//添加设备
                     {
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                 }
                 else
@@ -45,7 +45,7 @@ namespace BLL.ManageAPI
                     { model.area = "0"; }
                     if (LEDBusiness.Update(model))//更新设备
                     {
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                 }
             }
@@ -79,7 +79,7 @@ namespace BLL.ManageAPI
             {
                 if (cardBusiness.Delete(Convert.ToInt32(Id)) == 0)//删除设备
                 {
-                    return ReturnSuccess(null);
+                    return ReturnSuccess();
                 }
             }
             else
@@ -89,7 +89,7 @@ namespace BLL.ManageAPI
                     ControlCard model = GetModelInput_ControlCard(obj);
                     if (cardBusiness.Add(model))//添加设备
                     {
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                 }
                 else
@@ -98,7 +98,7 @@ namespace BLL.ManageAPI
                    
                     if (cardBusiness.Update(model))//更新设备
                     {
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                 }
             }

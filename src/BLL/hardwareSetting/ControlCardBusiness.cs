@@ -2,7 +2,6 @@ using PMS.Model.hardwareSetting;
 using IDAL.hardwareSetting;
 using System;
 using System.Data;
-using Common.iPayType;
 using System.Runtime.InteropServices;
 using DALFactory;
 

@@ -176,7 +176,7 @@ namespace PMS.BLL.hardwareSetting
         /// </summary>
         /// <param name="devAdr"></param>
         /// <returns></returns>
-        public TckOutInfo TckOutInfo_GetLine(string devAdr)
+        public Model.hardwareSetting.TckOutInfo TckOutInfo_GetLine(string devAdr)
         {
             return dal.TckOutInfo_GetLine(devAdr);
         }

@@ -1,9 +1,7 @@
 namespace BLL.ManageAPI
 {
     using Common;
-    using Common.MQTT;
     using DALFactory;
-    using Model;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using PMS.BLL.hardwareSetting;
@@ -11,7 +9,6 @@ namespace BLL.ManageAPI
     using PMS.Model;
     using PMS.Model.businessSetting;
     using PMS.Model.hardwareSetting;
-    using PMS.Model.parkCharges;
     using System;
     using System.Data;
     using System.Runtime.CompilerServices;
@@ -40,9 +37,9 @@ namespace BLL.ManageAPI
                     obj3.Add("totalCount", table.Rows.Count);
                     return obj3;
                 }
-                return BaseAPI.ReturnFail("获取列表失败", null);
+                return BaseAPI.ReturnFail("获取列表失败");
             }
-            return BaseAPI.ReturnFail("人员不可为空", null);
+            return BaseAPI.ReturnFail("人员不可为空");
         }
 
 

@@ -5,23 +5,12 @@ using System;
 using System.Collections;
 using System.Linq;
 using BLL;
-using PMS.BLL.hardWareManage.BarrierGate;
-using PMS.Model.hardWareManage.BarrierGate;
-using PMS.BLL.hardWareManage.VoiceEquipment;
-using PMS.Model.hardWareManage.VoiceEquipmentManage;
-using PMS.BLL.hardWareManage.ScreenEquipment;
-using PMS.Model.hardWareManage.screenEquipment;
-using PMS.BLL.hardWareManage.Camera;
-using PMS.BLL.BasicInfo;
 using MySqlDAL;
 using System.Web;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using Aliyun.OSS;
 using Common;
 using IDAL;
-using HuaweiOBSService;
-using static Common.EnumHelper;
 using MySqlDAL.hardwareSetting;
 
 namespace BLL.ManageAPI

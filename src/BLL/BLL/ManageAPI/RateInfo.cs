@@ -32,7 +32,7 @@ namespace BLL.ManageAPI
                 Common.ExLog.ExceptionLog(model.name + "一级费率插入失败");
                 return ReturnFail(model.name + " Add Failed");
             }
-            return ReturnSuccess(null);
+            return ReturnSuccess();
 
         }
 
@@ -89,7 +89,7 @@ namespace BLL.ManageAPI
                 Common.ExLog.ExceptionLog(model.RateOneID + "二级费率插入失败");
                 return ReturnFail(model.RateOneID + " Add Failed");
             }
-            return ReturnSuccess(null);
+            return ReturnSuccess();
         }
 
         private RateInfoList2 GetRateInfo2Model(JObject dr)
@@ -147,7 +147,7 @@ namespace BLL.ManageAPI
                 return ReturnFail(model.RateOneID + " Add Failed");
             }
             Common.ExLog.ExceptionLog(model.name + "一级特殊费率插入成功");
-            return ReturnSuccess(null);
+            return ReturnSuccess();
         }
 
         private SpecialRateInfoOne GetSpeciaRate1Model(JObject dr)
@@ -202,7 +202,7 @@ namespace BLL.ManageAPI
                 return ReturnFail(model.RateOneId?.ToString() + " Add Failed");
             }
             Common.ExLog.ExceptionLog(model.RateOneId?.ToString() + "二级特殊费率插入成功");
-            return ReturnSuccess(null);
+            return ReturnSuccess();
         }
 
         private SpecialRateOneConnInfo GetSpeciaRate2Model(JObject dr)

@@ -37,7 +37,7 @@ namespace BLL.ManageAPI
                 status, parkingAreaID, ParkID, "color",package_id) == 1)
             {
                 Common.ExLog.ExceptionLog(plateColor + "车牌颜色费率，添加成功");
-                return ReturnSuccess(null);
+                return ReturnSuccess();
             }
             Common.ExLog.ExceptionLog(plateColor + "车牌颜色费率，添加失败");
             return ReturnFail(plateColor + "车牌颜色费率，添加失败");

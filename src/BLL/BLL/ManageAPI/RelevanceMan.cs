@@ -46,7 +46,7 @@ namespace BLL.ManageAPI
                 return ReturnFail("车牌识别关联插入失败");
             }
             Common.ExLog.ExceptionLog("车牌识别关联插入成功");
-            return ReturnSuccess(null);
+            return ReturnSuccess();
         }
         #endregion
 
@@ -77,14 +77,14 @@ namespace BLL.ManageAPI
             {
                 devSettingBusiness.Add(model);
                 Common.ExLog.ExceptionLog(model.pcAdr + "//" + model.devAdr + "PC关联设置添加成功");
-                return ReturnSuccess(null);
+                return ReturnSuccess();
             }
             else
             {
                 if (devSettingBusiness.Update(model) > 0)
                 {
                     Common.ExLog.ExceptionLog((model.pcAdr + "\\" + model.devAdr) + "开闸关联地址更新绑定成功");
-                    return ReturnSuccess(null);
+                    return ReturnSuccess();
                 }
                 Common.ExLog.ExceptionLog((model.pcAdr + "\\" + model.devAdr) + "开闸关联地址更新绑定失败");
                 return ReturnFail((model.pcAdr + "\\" + model.devAdr) + "开闸关联地址更新绑定失败");

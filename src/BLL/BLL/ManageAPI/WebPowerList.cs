@@ -90,7 +90,7 @@ namespace BLL.ManageAPI
 
             if (bll.AddWebPageNew(model, TerraceType))
             {
-                return ReturnSuccess(null);
+                return ReturnSuccess();
             }
             return ReturnFail("设置失败");
         }
@@ -102,7 +102,7 @@ namespace BLL.ManageAPI
             int TerraceType = GetIntDefaultFromJson(obj, "TerraceType", 0);
             if (bll.DeleteWebPageNew(userId, id, TerraceType))
             {
-                return ReturnSuccess(null);
+                return ReturnSuccess();
             }
             return ReturnFail("设置失败");
         }

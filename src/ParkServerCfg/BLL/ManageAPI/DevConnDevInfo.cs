@@ -3,8 +3,6 @@ using System.Data;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using PMS.BLL.hardwareSetting;
-using PMS.BLL.commonHandle;
-using static BLL.ManageAPI.LoginPro;
 using Newtonsoft.Json;
 using MySqlDAL.hardwareSetting;
 using PMS.Model.hardwareSetting;

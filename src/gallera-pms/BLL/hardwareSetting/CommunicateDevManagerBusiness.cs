@@ -1,4 +1,3 @@
-using iPayResultCode;
 using PMS.Model.hardwareSetting;
 using System.Data;
 using IDAL.hardwareSetting;

@@ -1,19 +1,16 @@
 using System;
 using System.Data;
 using System.Linq;
-using PMS.BLL.commonHandle;
 using PMS.BLL.hardwareSetting;
 using BLL.ManageAPI;
 using PMS.Common;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using static BLL.ManageAPI.LoginPro;
 using MySqlDAL.hardwareSetting;
 using PMS.Model.hardwareSetting;
 using MySqlDAL.businessSetting;
 using PMS.Model.businessSetting;
 using Common;
-using Common.Util;
 
 namespace BLL.ManageAPI
 {
