@@ -851,8 +851,272 @@ CREATE TABLE CommunicateDevManager (
   UNIQUE KEY ux_CommunicateDevManager_devAdr (devAdr)
 ) DEFAULT CHARSET=utf8mb4;
 
--- 种子数据：启动所需的车场，及超级管理员 001（密码 123456）
-INSERT INTO Park (name, addr, phone, PMSID) VALUES ('PMS', '127.0.0.1:9000', ':::', 'P0001');
+-- 缴费机（PayStationID 为设备编号；ParkingAreaID 为所属车道设备 DevConnDevInfo.devAdr；State/LastHeartbeat 为终端上报的状态与心跳；IsRegister/Version 为终端注册信息）
+CREATE TABLE PayStation (
+  id int NOT NULL AUTO_INCREMENT,
+  PayStationID varchar(50) NOT NULL,
+  Name varchar(100) NOT NULL DEFAULT '',
+  SerialNumber varchar(100) NOT NULL DEFAULT '',
+  Type varchar(50) NOT NULL DEFAULT '',
+  ParkingAreaID varchar(50) NOT NULL DEFAULT '',
+  HeartbeatInterval int NOT NULL DEFAULT 60,
+  LeaveTm int NOT NULL DEFAULT 0,
+  DelState int NOT NULL DEFAULT 0,
+  IsCenter int NOT NULL DEFAULT 0,
+  DevIP varchar(50) NOT NULL DEFAULT '',
+  ParkInfoID varchar(50) NOT NULL DEFAULT '',
+  State varchar(50) NOT NULL DEFAULT '',
+  StateTm datetime NULL,
+  LastHeartbeat datetime NULL,
+  IsRegister int NOT NULL DEFAULT 0,
+  Version varchar(50) NOT NULL DEFAULT '',
+  RegisterTm datetime NULL,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_PayStation_PayStationID (PayStationID),
+  KEY ix_PayStation_SerialNumber (SerialNumber),
+  KEY ix_PayStation_ParkingAreaID (ParkingAreaID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机故障信息（dealState 1 已处理；emailResult 为故障邮件发送结果）
+CREATE TABLE PayStationFaultMsg (
+  id int NOT NULL AUTO_INCREMENT,
+  PayStationID varchar(50) NOT NULL DEFAULT '',
+  moduleName varchar(100) NOT NULL DEFAULT '',
+  faultCode varchar(50) NOT NULL DEFAULT '',
+  faultMsg varchar(500) NOT NULL DEFAULT '',
+  picPath varchar(500) NOT NULL DEFAULT '',
+  license varchar(50) NOT NULL DEFAULT '',
+  faultTm datetime NOT NULL,
+  dealState int NOT NULL DEFAULT 0,
+  dealUser varchar(50) NOT NULL DEFAULT '',
+  dealDevice varchar(50) NOT NULL DEFAULT '',
+  dealTm datetime NULL,
+  emailResult varchar(200) NOT NULL DEFAULT '',
+  emailTm datetime NULL,
+  PRIMARY KEY (id),
+  KEY ix_PayStationFaultMsg_station (PayStationID, dealState)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机各项系统设置最近一次更新（下发）的时间，及所用小票/票据格式（每台缴费机一行）
+CREATE TABLE PayStationUpdateConfig (
+  PayStationID varchar(50) NOT NULL,
+  PcInfoTm datetime NULL,
+  ConfigurationInfoTm datetime NULL,
+  InitTckInfoTm datetime NULL,
+  SlipID varchar(50) NOT NULL DEFAULT '',
+  SlipFormationTm datetime NULL,
+  TicketID varchar(50) NOT NULL DEFAULT '',
+  TicketFormatTm datetime NULL,
+  ICInitTm datetime NULL,
+  DevModuleEnableTm datetime NULL,
+  PRIMARY KEY (PayStationID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机缴费明细
+CREATE TABLE PSPayDetail (
+  id int NOT NULL AUTO_INCREMENT,
+  PayStationID varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  cdId varchar(100) NOT NULL DEFAULT '',
+  payType int NOT NULL DEFAULT 0,
+  shouldPay decimal(18,2) NOT NULL DEFAULT 0,
+  realPay decimal(18,2) NOT NULL DEFAULT 0,
+  receiveMon decimal(18,2) NOT NULL DEFAULT 0,
+  changeMon decimal(18,2) NOT NULL DEFAULT 0,
+  payTm datetime NOT NULL,
+  uCode varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_PSPayDetail_station_tm (PayStationID, payTm),
+  KEY ix_PSPayDetail_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费项（缴费机上出售的额外收费项目）
+CREATE TABLE ExtraPayment (
+  id int NOT NULL AUTO_INCREMENT,
+  name varchar(100) NOT NULL DEFAULT '',
+  price decimal(18,2) NOT NULL DEFAULT 0,
+  extend varchar(200) NOT NULL DEFAULT '',
+  extend1 varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费项缴费记录（devAdr 缴费设备，paymentId 为 ExtraPayment.id，name 为缴费时的项目名称）
+CREATE TABLE ExtraPaymentRecord (
+  id int NOT NULL AUTO_INCREMENT,
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  paymentId int NOT NULL DEFAULT 0,
+  name varchar(100) NOT NULL DEFAULT '',
+  price decimal(18,2) NOT NULL DEFAULT 0,
+  userCode varchar(50) NOT NULL DEFAULT '',
+  payTm datetime NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_ExtraPaymentRecord_dev_user (devAdr, userCode),
+  KEY ix_ExtraPaymentRecord_payTm (payTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 纸币找零箱加钞记录（缴费机 PayStationOpera.AddCashTemp 亦写此表）
+CREATE TABLE add_mon_to_cash_out_dev_info_tmp (
+  id int NOT NULL AUTO_INCREMENT,
+  uCode varchar(50) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  yuan_1 int NOT NULL DEFAULT 0,
+  yuan_5 int NOT NULL DEFAULT 0,
+  yuan_10 int NOT NULL DEFAULT 0,
+  yuan_20 int NOT NULL DEFAULT 0,
+  yuan_50 int NOT NULL DEFAULT 0,
+  yuan_100 int NOT NULL DEFAULT 0,
+  dealTm datetime NOT NULL,
+  dealMon float NOT NULL DEFAULT 0,
+  Add_msg varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_add_mon_to_cash_out_dev_user (devAdr, uCode)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 硬币找零器加币记录（coinDevAdr 为硬币找零器地址；缴费机 PayStationOpera.AddCoinTemp 亦写此表）
+CREATE TABLE add_mon_to_coin_dev_info_tmp (
+  id int NOT NULL AUTO_INCREMENT,
+  uCode varchar(50) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  coinDevAdr varchar(50) NOT NULL DEFAULT '',
+  Jiao_5 int NOT NULL DEFAULT 0,
+  yuan_1 int NOT NULL DEFAULT 0,
+  dealTm datetime NOT NULL,
+  dealMon float NOT NULL DEFAULT 0,
+  Add_msg varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_add_mon_to_coin_dev_user (devAdr, uCode)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 纸币收币箱清箱记录
+CREATE TABLE clear_cash_in_dev_info_tmp (
+  Id int NOT NULL AUTO_INCREMENT,
+  uCode varchar(50) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  yuan_1 int NOT NULL DEFAULT 0,
+  yuan_5 int NOT NULL DEFAULT 0,
+  yuan_10 int NOT NULL DEFAULT 0,
+  yuan_20 int NOT NULL DEFAULT 0,
+  yuan_50 int NOT NULL DEFAULT 0,
+  yuan_100 int NOT NULL DEFAULT 0,
+  yuan_500 int NOT NULL DEFAULT 0,
+  dealTm datetime NOT NULL,
+  dealMon float NOT NULL DEFAULT 0,
+  Add_msg varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (Id),
+  KEY ix_clear_cash_in_dev_user (devAdr, uCode)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 纸币找零箱清箱（减钞）记录（缴费机 PayStationOpera.ClearCashTemp 亦写此表）
+CREATE TABLE clear_cash_out_dev_info_tmp (
+  id int NOT NULL AUTO_INCREMENT,
+  uCode varchar(50) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  yuan_1 int NOT NULL DEFAULT 0,
+  yuan_5 int NOT NULL DEFAULT 0,
+  yuan_10 int NOT NULL DEFAULT 0,
+  yuan_20 int NOT NULL DEFAULT 0,
+  yuan_50 int NOT NULL DEFAULT 0,
+  yuan_100 int NOT NULL DEFAULT 0,
+  dealTm datetime NOT NULL,
+  dealMon float NOT NULL DEFAULT 0,
+  Add_msg varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_clear_cash_out_dev_user (devAdr, uCode)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 硬币找零器减币（清币）记录
+CREATE TABLE clear_coin_dev_info_tmp (
+  id int NOT NULL AUTO_INCREMENT,
+  uCode varchar(50) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  coinDevAdr varchar(50) NOT NULL DEFAULT '',
+  Jiao_5 int NOT NULL DEFAULT 0,
+  yuan_1 int NOT NULL DEFAULT 0,
+  dealTm datetime NOT NULL,
+  dealMon float NOT NULL DEFAULT 0,
+  Add_msg varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_clear_coin_dev_user (devAdr, uCode)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机找零箱当前存量（每台缴费机一行）
+CREATE TABLE paystation_now_changecash (
+  PayStationID varchar(50) NOT NULL,
+  cash_yuan_1 int NOT NULL DEFAULT 0,
+  cash_yuan_5 int NOT NULL DEFAULT 0,
+  cash_yuan_10 int NOT NULL DEFAULT 0,
+  cash_yuan_20 int NOT NULL DEFAULT 0,
+  cash_yuan_50 int NOT NULL DEFAULT 0,
+  cash_yuan_100 int NOT NULL DEFAULT 0,
+  coin_Jiao_5 int NOT NULL DEFAULT 0,
+  coin_yuan_1 int NOT NULL DEFAULT 0,
+  totalMon decimal(18,2) NOT NULL DEFAULT 0,
+  updateTm datetime NOT NULL,
+  PRIMARY KEY (PayStationID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机纳币箱当前存量（每台缴费机一行）
+CREATE TABLE paystation_now_receivecash (
+  PayStationID varchar(50) NOT NULL,
+  cash_yuan_1 int NOT NULL DEFAULT 0,
+  cash_yuan_5 int NOT NULL DEFAULT 0,
+  cash_yuan_10 int NOT NULL DEFAULT 0,
+  cash_yuan_20 int NOT NULL DEFAULT 0,
+  cash_yuan_50 int NOT NULL DEFAULT 0,
+  cash_yuan_100 int NOT NULL DEFAULT 0,
+  cash_yuan_500 int NOT NULL DEFAULT 0,
+  coin_Jiao_5 int NOT NULL DEFAULT 0,
+  coin_yuan_1 int NOT NULL DEFAULT 0,
+  totalMon decimal(18,2) NOT NULL DEFAULT 0,
+  updateTm datetime NOT NULL,
+  PRIMARY KEY (PayStationID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机银联支付记录
+CREATE TABLE paystation_unionpayinfo (
+  id int NOT NULL AUTO_INCREMENT,
+  PayStationID varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  TerminalNumber varchar(50) NOT NULL DEFAULT '',
+  MerchantNumber varchar(50) NOT NULL DEFAULT '',
+  CardNumber varchar(50) NOT NULL DEFAULT '',
+  Amount decimal(18,2) NOT NULL DEFAULT 0,
+  PosTraceNumber varchar(50) NOT NULL DEFAULT '',
+  BatchNumber varchar(50) NOT NULL DEFAULT '',
+  ReferenceNo varchar(50) NOT NULL DEFAULT '',
+  AuthNumber varchar(50) NOT NULL DEFAULT '',
+  TransTm datetime NOT NULL,
+  Remark varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_paystation_unionpayinfo_station (PayStationID, TransTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 币种（主币 isMajor=1，辅币 isMajor=0；currencySymbol 主币存 "符号|前置|税率"，辅币存 "符号|前置"；downDevAdr 已下发的设备地址，逗号分隔）
+CREATE TABLE Currency (
+  CurrencyID int NOT NULL AUTO_INCREMENT,
+  CurrencyName varchar(50) NOT NULL DEFAULT '',
+  isMajor int NOT NULL DEFAULT 0,
+  exchangeRate decimal(18,4) NOT NULL DEFAULT 1,
+  currencySymbol varchar(100) NOT NULL DEFAULT '',
+  downDevAdr varchar(1000) NOT NULL DEFAULT '',
+  PRIMARY KEY (CurrencyID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 面额（type 'R' 收币 / 'C' 找零；currencyType 纸币/硬币；isAvailable 1 启用；downDevAdr 已下发的设备地址，逗号分隔）
+CREATE TABLE Denomination (
+  denominationID varchar(50) NOT NULL,
+  CurrencyID int NOT NULL,
+  type varchar(10) NOT NULL DEFAULT '',
+  currencyType varchar(20) NOT NULL DEFAULT '',
+  isAvailable int NOT NULL DEFAULT 0,
+  denomination decimal(10,2) NOT NULL DEFAULT 0,
+  downDevAdr varchar(1000) NOT NULL DEFAULT '',
+  PRIMARY KEY (denominationID),
+  UNIQUE KEY uq_denomination (CurrencyID, type, currencyType, denomination)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 种子数据：启动所需的车场（addr、UnSenseServer 为本机 ip:port，车场设置界面按 ':' 拆分读取），及超级管理员 001（密码 123456）
+INSERT INTO Park (name, addr, phone, PMSID, UnSenseServer) VALUES ('PMS', '127.0.0.1:9000', ':::', 'P0001', '127.0.0.1:9001');
 INSERT INTO Employments (uCode, uName, uPwd, isAdmin) VALUES ('001', '管理员', '123456', 1);
 -- 种子数据：车场 P0001 的系统显示设置（150 位功能开关，第17、39位恒为1，与 MySetting.SaveSetting 一致；上传设置 19 项全0）
 INSERT INTO SysShow (sysType, chgeUserInfo, ParkID) VALUES (CONCAT(REPEAT('0', 17), '1', REPEAT('0', 21), '1', REPEAT('0', 110)), REPEAT('0,', 19), 'P0001');

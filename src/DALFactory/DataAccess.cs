@@ -159,5 +159,15 @@ namespace DALFactory
         {
             return new MySqlDAL.hardwareSetting.DevConnDevInfo();
         }
+
+        public static IDAL.hardwareSetting.IPSPayDetil PSPayDetil()
+        {
+            return new MySqlDAL.hardwareSetting.PSPayDetil();
+        }
+
+        public static IDAL.PayStation.IPayStationOperaSqlHandle PayStationOperaSqlHandle()
+        {
+            return new MySqlDAL.PayStation.PayStationOperaSqlHandle();
+        }
     }
 }

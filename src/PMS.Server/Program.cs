@@ -88,19 +88,19 @@ namespace PMS.Server
         }
 
         /// <summary>
-        /// 调用 BLL.ManageAPI.{handler} 的公共实例方法 {method}；找不到时返回 null
+        /// 调用 BLL.ManageAPI.{handler} 的公共方法 {method}（实例方法或静态方法）；找不到时返回 null
         /// </summary>
         public static JObject Dispatch(string handler, string method, string body)
         {
             Type type = typeof(global::BLL.ManageAPI.BaseAPI).Assembly.GetType("BLL.ManageAPI." + handler);
-            MethodInfo info = type?.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            MethodInfo info = type?.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                 .FirstOrDefault(m => m.Name == method && m.ReturnType == typeof(JObject));
             if (info == null)
             {
                 return null;
             }
             FieldInfo field = type.GetField("instance", BindingFlags.Public | BindingFlags.Static);
-            object target = field != null ? field.GetValue(null) : Activator.CreateInstance(type);
+            object target = info.IsStatic ? null : field != null ? field.GetValue(null) : Activator.CreateInstance(type);
 
             ParameterInfo[] pars = info.GetParameters();
             object[] args = new object[pars.Length];

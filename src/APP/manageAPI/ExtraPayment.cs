@@ -28,7 +28,7 @@ namespace BLL.ManageAPI
             }
 
             ExLog.ExceptionLog(model.name+"缴费项信息成功");
-            return ReturnSuccess(null) ;
+            return ReturnSuccess() ;
         }
 
 

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using PMS.DAL.devInfo;
+using MySqlDAL.devInfo;
 using PMS.Model.devInfo;
 
 namespace PMS.BLL.devInfo

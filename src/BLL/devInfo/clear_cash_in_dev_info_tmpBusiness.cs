@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using PMS.DAL.devInfo;
+using MySqlDAL.devInfo;
 using PMS.Model.devInfo;
 
 namespace PMS.BLL.devInfo
@@ -11,7 +11,7 @@ namespace PMS.BLL.devInfo
     /// </summary>
     public class clear_cash_in_dev_info_tmpBusiness
     {
-        private readonly PMS.DAL.devInfo.clear_cash_in_dev_info_tmpSqlHandle dal=new PMS.DAL.devInfo.clear_cash_in_dev_info_tmpSqlHandle();
+        private readonly MySqlDAL.devInfo.clear_cash_in_dev_info_tmpSqlHandle dal=new MySqlDAL.devInfo.clear_cash_in_dev_info_tmpSqlHandle();
         public clear_cash_in_dev_info_tmpBusiness()
         { }
         #region  BasicMethod

@@ -1,4 +1,4 @@
-using PMS.DAL.devInfo;
+using MySqlDAL.devInfo;
 using PMS.Model.devInfo;
 
 namespace PMS.BLL.devInfo
@@ -8,7 +8,7 @@ namespace PMS.BLL.devInfo
     /// </summary>
     public class clear_cash_out_dev_info_tmp
     {
-        private readonly PMS.DAL.devInfo.clear_cash_out_dev_info_tmp dal=new PMS.DAL.devInfo.clear_cash_out_dev_info_tmp();
+        private readonly MySqlDAL.devInfo.clear_cash_out_dev_info_tmp dal=new MySqlDAL.devInfo.clear_cash_out_dev_info_tmp();
         public clear_cash_out_dev_info_tmp()
         { }
         #region  BasicMethod

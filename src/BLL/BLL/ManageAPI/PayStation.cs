@@ -3,7 +3,6 @@ using PMS.BLL.hardwareSetting;
 using PMS.Model.hardwareSetting;
 using System;
 using System.Data;
-using PMS.BLL.elseBusiness;
 using System.Web;
 using Common;
 using Newtonsoft.Json;
@@ -39,7 +38,7 @@ namespace BLL.ManageAPI
                 return ReturnFail("自助设备插入失败");
             }
             ExLog.ExceptionLog(model.PayStationID + "自助设备信息成功");
-            return ReturnSuccess(null);
+            return ReturnSuccess();
 
         }
 

@@ -10,7 +10,7 @@ namespace PMS.BLL.hardwareSetting
     /// </summary>
     public partial class PayStationBussiness
     {
-        private readonly PMS.MySqlDAL.hardwareSetting.PayStation dal = new PMS.MySqlDAL.hardwareSetting.PayStation();
+        private readonly MySqlDAL.hardwareSetting.PayStation dal = new MySqlDAL.hardwareSetting.PayStation();
 
         /// <summary>
         /// 是否存在该记录

@@ -2,7 +2,6 @@ using System.Data;
 using IDAL.PayStation;
 using DALFactory;
 using PMS.Model;
-using PMS.Model.PayStation;
 using PMS.Common;
 
 namespace PMS.BLL.PayStation

@@ -1,13 +1,11 @@
 using System.Data;
 using BLL.ManageAPI;
-using Common.Util;
 using MySqlDAL.CurrencyInfo;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PMS.BLL.businessSetting;
 using PMS.Common;
 using PMS.Model.businessSetting;
-using static BLL.ManageAPI.LoginPro;
 namespace BLL.ManageAPI
 {
     public class CurrencyPro : BaseAPI

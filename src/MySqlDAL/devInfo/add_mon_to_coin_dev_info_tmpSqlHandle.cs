@@ -1,0 +1,141 @@
+using System;
+using System.Data;
+using System.Text;
+using MySqlConnector;
+
+namespace MySqlDAL.devInfo
+{
+    /// <summary>
+    /// 数据访问类：硬币找零器加币记录 add_mon_to_coin_dev_info_tmp
+    /// </summary>
+    public class add_mon_to_coin_dev_info_tmpSqlHandle
+    {
+        private const string Table = "add_mon_to_coin_dev_info_tmp";
+        private const string Columns = "uCode,devAdr,coinDevAdr,Jiao_5,yuan_1,dealTm,dealMon,Add_msg";
+        private const string Values = "@uCode,@devAdr,@coinDevAdr,@Jiao_5,@yuan_1,@dealTm,@dealMon,@Add_msg";
+
+        public add_mon_to_coin_dev_info_tmpSqlHandle()
+        { }
+
+        /// <summary>
+        /// 得到最大ID（当前最大ID+1，空表为1）
+        /// </summary>
+        public int GetMaxId()
+        {
+            return DevInfoTable.GetMaxId(Table, "id");
+        }
+
+        /// <summary>
+        /// 是否存在该记录
+        /// </summary>
+        public bool Exists(int id)
+        {
+            return DevInfoTable.Exists(Table, "id", id);
+        }
+
+        /// <summary>
+        /// 增加一条数据（未给出时间时取当前时间），返回新记录ID
+        /// </summary>
+        public int Add(PMS.Model.devInfo.add_mon_to_coin_dev_info_tmp model)
+        {
+            string strSql = "insert into " + Table + "(" + Columns + ") values (" + Values + ")";
+            return DevInfoTable.InsertAndGetId(strSql, Parameters(model));
+        }
+
+        /// <summary>
+        /// 增加一条数据，同一设备、同一硬币找零器、同一时间的加币记录只记一条（重发的报文不重复记录）；
+        /// 返回新增行数（0 为已有该记录）
+        /// </summary>
+        public int AddOne(PMS.Model.devInfo.add_mon_to_coin_dev_info_tmp model)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("insert into " + Table + "(" + Columns + ") select " + Values + " from dual ");
+            strSql.Append("where not exists (select 1 from " + Table + " where devAdr=@devAdr and coinDevAdr=@coinDevAdr and dealTm=@dealTm)");
+            return DbHelperMySQL.ExecuteSql(strSql.ToString(), Parameters(model));
+        }
+
+        /// <summary>
+        /// 按ID更新一条数据
+        /// </summary>
+        public bool Update(PMS.Model.devInfo.add_mon_to_coin_dev_info_tmp model)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("update " + Table + " set uCode=@uCode,devAdr=@devAdr,coinDevAdr=@coinDevAdr,Jiao_5=@Jiao_5,yuan_1=@yuan_1,");
+            strSql.Append("dealTm=@dealTm,dealMon=@dealMon,Add_msg=@Add_msg where id=@id");
+            return DbHelperMySQL.ExecuteSql(strSql.ToString(), Parameters(model)) > 0;
+        }
+
+        /// <summary>
+        /// 删除一条数据，返回影响行数
+        /// </summary>
+        public int Delete(int id)
+        {
+            return DevInfoTable.Delete(Table, "id", id);
+        }
+
+        /// <summary>
+        /// 按设备地址与操作员（为空时不限）得到最近一条加币记录（无记录时为 null）
+        /// </summary>
+        public PMS.Model.devInfo.add_mon_to_coin_dev_info_tmp GetModel(string devAdr, string userCode)
+        {
+            DataRow row = DevInfoTable.GetLatest(Table, "id", devAdr, userCode);
+            if (row == null)
+            {
+                return null;
+            }
+            PMS.Model.devInfo.add_mon_to_coin_dev_info_tmp model = new PMS.Model.devInfo.add_mon_to_coin_dev_info_tmp();
+            model.id = Convert.ToInt32(row["id"]);
+            model.uCode = row["uCode"].ToString();
+            model.devAdr = row["devAdr"].ToString();
+            model.coinDevAdr = row["coinDevAdr"].ToString();
+            model.Jiao_5 = Convert.ToInt32(row["Jiao_5"]);
+            model.yuan_1 = Convert.ToInt32(row["yuan_1"]);
+            model.dealTm = Convert.ToDateTime(row["dealTm"]);
+            model.dealMon = Convert.ToSingle(row["dealMon"]);
+            model.Add_msg = row["Add_msg"].ToString();
+            return model;
+        }
+
+        /// <summary>
+        /// 获得数据列表
+        /// </summary>
+        public DataSet GetList(string strWhere)
+        {
+            return DevInfoTable.GetList(Table, "id", strWhere);
+        }
+
+        /// <summary>
+        /// 获得前几行数据
+        /// </summary>
+        public DataSet GetList(int Top, string strWhere, string filedOrder)
+        {
+            return DevInfoTable.GetList(Table, "id", Top, strWhere, filedOrder);
+        }
+
+        private static MySqlParameter[] Parameters(PMS.Model.devInfo.add_mon_to_coin_dev_info_tmp model)
+        {
+            MySqlParameter[] parameters = {
+                    new MySqlParameter("@uCode", MySqlDbType.VarChar, 50),
+                    new MySqlParameter("@devAdr", MySqlDbType.VarChar, 50),
+                    new MySqlParameter("@coinDevAdr", MySqlDbType.VarChar, 50),
+                    new MySqlParameter("@Jiao_5", MySqlDbType.Int32),
+                    new MySqlParameter("@yuan_1", MySqlDbType.Int32),
+                    new MySqlParameter("@dealTm", MySqlDbType.DateTime),
+                    new MySqlParameter("@dealMon", MySqlDbType.Float),
+                    new MySqlParameter("@Add_msg", MySqlDbType.VarChar, 200),
+                    new MySqlParameter("@id", MySqlDbType.Int32)};
+            parameters[0].Value = model.uCode ?? "";
+            parameters[1].Value = model.devAdr ?? "";
+            parameters[2].Value = model.coinDevAdr ?? "";
+            parameters[3].Value = model.Jiao_5;
+            parameters[4].Value = model.yuan_1;
+            // 精确到秒，使 AddOne 按时间判重与库中 datetime 一致
+            DateTime dealTm = model.dealTm == DateTime.MinValue ? DateTime.Now : model.dealTm;
+            parameters[5].Value = dealTm.AddTicks(-(dealTm.Ticks % TimeSpan.TicksPerSecond));
+            parameters[6].Value = model.dealMon;
+            parameters[7].Value = model.Add_msg ?? "";
+            parameters[8].Value = model.id;
+            return parameters;
+        }
+    }
+}
