@@ -43,16 +43,17 @@ namespace PMS.Tests
         }
 
         [Fact]
-        public void RestDays_AreAddedAndUpdatedByPark_WithEnglishOrChineseColumns()
+        public void RestDays_AreAddedWithAnIdAndUpdatedById_WithEnglishOrChineseColumns()
         {
             RestDayInfoBusiness business = new RestDayInfoBusiness();
             string park = Key("TD-REST-");
 
-            Assert.Equal(0, business.Add(new RestDayInfo { RestID = "R1", ParkID = park, Saturday = 1, Sunday = 1 }));
-            Assert.True(business.Update(new RestDayInfo { RestID = "", ParkID = park, Monday = 1, Sunday = 1 }));
+            Assert.Equal(0, business.Add(new RestDayInfo { RestID = "", ParkID = park, Saturday = 1, Sunday = 1 }));
+            string restId = business.GetListByParkID("en", park).Tables[0].Rows[0]["RestID"].ToString();
+            Assert.NotEmpty(restId);
+            Assert.True(business.Update(new RestDayInfo { RestID = restId, ParkID = park, Monday = 1, Sunday = 1 }));
 
             DataRow en = business.GetListByParkID("en", park).Tables[0].Rows[0];
-            Assert.Equal("R1", en["RestID"]);
             Assert.Equal(1, Convert.ToInt32(en["Monday"]));
             Assert.Equal(0, Convert.ToInt32(en["Saturday"]));
             DataRow zh = business.GetListByParkID("1", park).Tables[0].Rows[0];

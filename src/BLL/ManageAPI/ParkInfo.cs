@@ -448,7 +448,7 @@ namespace BLL.ManageAPI
 
         public JObject ExecRestDayInfo(JObject objReq)
         {
-            string restId = GetStringFromJson(objReq, "ParkID");
+            string restId = GetStringFromJson(objReq, "RestID");
             if (string.IsNullOrEmpty(restId))
             {
                 RestDayInfo model = GetRestDayInfoModel(objReq);

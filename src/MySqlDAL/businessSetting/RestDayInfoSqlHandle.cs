@@ -29,26 +29,26 @@ namespace MySqlDAL.businessSetting
         { }
 
         /// <summary>
-        /// 增加一条数据。返回结果码：0 成功；1 未增加
+        /// 增加一条数据（RestID 为空时生成）。返回结果码：0 成功；1 未增加
         /// </summary>
         public int Add(PMS.Model.businessSetting.RestDayInfo model)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("insert into RestDayInfo(RestID,ParkID,Monday,Tuesday,Wednesday,Thursday,Friday,Saturday,Sunday)");
-            strSql.Append(" values (@RestID,@ParkID,@Monday,@Tuesday,@Wednesday,@Thursday,@Friday,@Saturday,@Sunday)");
+            strSql.Append(" values (if(@RestID='',replace(uuid(),'-',''),@RestID),@ParkID,@Monday,@Tuesday,@Wednesday,@Thursday,@Friday,@Saturday,@Sunday)");
             int rows = DbHelperMySQL.ExecuteSql(strSql.ToString(), ModelParameters(model));
             return rows > 0 ? 0 : 1;
         }
 
         /// <summary>
-        /// 按车场编号更新星期设置；RestID 非空时一并更新
+        /// 按编号 RestID 更新星期设置
         /// </summary>
         public bool Update(PMS.Model.businessSetting.RestDayInfo model)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("update RestDayInfo set Monday=@Monday,Tuesday=@Tuesday,Wednesday=@Wednesday,Thursday=@Thursday,");
-            strSql.Append("Friday=@Friday,Saturday=@Saturday,Sunday=@Sunday,RestID=if(@RestID='',RestID,@RestID)");
-            strSql.Append(" where ParkID=@ParkID");
+            strSql.Append("Friday=@Friday,Saturday=@Saturday,Sunday=@Sunday,ParkID=@ParkID");
+            strSql.Append(" where RestID=@RestID");
             return DbHelperMySQL.ExecuteSql(strSql.ToString(), ModelParameters(model)) > 0;
         }
 
