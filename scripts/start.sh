@@ -3,4 +3,5 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash scripts/db.sh
+bash scripts/native.sh
 dotnet run --project src/PMS.Server/PMS.Server.csproj

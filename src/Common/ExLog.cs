@@ -34,6 +34,30 @@ namespace Common
             WriteLog("API", msg);
         }
 
+        /// <summary>
+        /// LED屏日志（车道屏、车位引导屏、全彩屏）
+        /// </summary>
+        public static void LEDLog(string msg)
+        {
+            WriteLog("LED", msg);
+        }
+
+        /// <summary>
+        /// 文本日志（对象存储上传等）
+        /// </summary>
+        public static void WriteTxt(string msg)
+        {
+            WriteLog("Txt", msg);
+        }
+
+        /// <summary>
+        /// 中转服务器通讯日志
+        /// </summary>
+        public static void TransferServerLog(string msg)
+        {
+            WriteLog("TransferServer", msg);
+        }
+
         private static void WriteLog(string kind, string msg)
         {
             try

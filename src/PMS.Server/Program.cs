@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
+using PMS.BLL.hardwareSetting;
 using PMS.BLL.sysSetting;
 using PMS.Common;
 
@@ -17,6 +18,18 @@ namespace PMS.Server
     /// </summary>
     public class Program
     {
+        /// <summary>
+        /// 车位引导屏刷新间隔（毫秒）
+        /// </summary>
+        public const int LEDRefreshInterval = 5000;
+
+        /// <summary>
+        /// 车位引导屏刷新定时器（SysShow 的 LEDSpaces 位为 1 时由启动创建）
+        /// </summary>
+        public static Timer LEDTimer;
+
+        private static readonly object ledLock = new object();
+
         public static void Main(string[] args)
         {
             Start();
@@ -32,6 +45,7 @@ namespace PMS.Server
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             MyVar.config = SettingsOperate.GetSettings();
             MyVar.DtPark = new ParkBusiness().GetList().Tables["Park"];
+            StartLED();
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add(prefix ?? MyVar.config.ApiUrl);
@@ -45,6 +59,44 @@ namespace PMS.Server
                 }
             });
             return listener;
+        }
+
+        /// <summary>
+        /// LEDSpaces（sysType 第 8 位）为 1 时：显示一次欢迎屏，并定时刷新车位引导屏的空车位数（再次启动时按当时的标志重来）
+        /// </summary>
+        private static void StartLED()
+        {
+            LEDTimer?.Dispose();
+            LEDTimer = null;
+            PMS.Model.sysSetting.SysShow show = new SysShowBusiness().GetModel();
+            if (show == null || show.sysType == null || show.sysType.Length <= 8 || show.sysType[8] != '1')
+            {
+                return;
+            }
+            YBLED.ParkName = MyVar.DtPark.Rows.Count > 0 ? MyVar.DtPark.Rows[0]["name"].ToString() : string.Empty;
+            YBLED.Instance.InitLED();
+            LEDTimer = new Timer(RefreshLED, null, 0, LEDRefreshInterval);
+        }
+
+        /// <summary>
+        /// 重新读取车位引导屏的控制卡，发送变化了的空车位数（上一次未完成时跳过）
+        /// </summary>
+        private static void RefreshLED(object state)
+        {
+            if (!Monitor.TryEnter(ledLock))
+            {
+                return;
+            }
+            try
+            {
+                string msg = string.Empty;
+                YBLED.Instance.GetBX5kControl(ref msg);
+                YBLED.Instance.YBLEDRefresh(ref msg);
+            }
+            finally
+            {
+                Monitor.Exit(ledLock);
+            }
         }
 
         private static void Handle(HttpListenerContext context)

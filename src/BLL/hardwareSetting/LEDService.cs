@@ -2,7 +2,6 @@ using System;
 using MySqlDAL;
 using PMS.Model;
 using Common;
-using Common.Log;
 using static PMS.BLL.hardwareSetting.SCLED;
 
 namespace PMS.BLL.hardwareSetting

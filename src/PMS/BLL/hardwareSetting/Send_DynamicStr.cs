@@ -15,7 +15,7 @@ namespace PMS.BLL.hardwareSetting
           
                 IntPtr playlist = LedYNetSdk.create_playlist(LEDFullColorSetting.width, LEDFullColorSetting.height, LEDFullColorSetting.Type);
                 IntPtr program = LedYNetSdk.create_program("program_0", "0xff000000");
-                Common.ExLog.LEDLog("准备更新动态区域：" + playlist.ToString() + "//" + program.ToString());
+                global::Common.ExLog.LEDLog("准备更新动态区域：" + playlist.ToString() + "//" + program.ToString());
                 int Effect = 2;//显示效果
                 int Speed = 16;//显示速度
                 int Stay = 0;//停留时间
@@ -56,14 +56,14 @@ namespace PMS.BLL.hardwareSetting
                 ret = LedYNetSdk.add_program_in_playlist(playlist, program, 1, 10, Date_Range, Week_range, Time_range, Seconds_range, 127);//将节目添加到节目单
                 ret = LedYNetSdk.update_dynamic_small(LEDFullColorSetting.ip, LEDFullColorSetting.port, LEDFullColorSetting.str, LEDFullColorSetting.str, playlist, "", 0, 0);
                 if (ret == 0) 
-                    Common.ExLog.LEDLog("更新动态区字符串成功：" + Msg1 + "//" + Msg2);
+                    global::Common.ExLog.LEDLog("更新动态区字符串成功：" + Msg1 + "//" + Msg2);
                 else
-                    Common.ExLog.LEDLog(Errer.GetError(ret));
+                    global::Common.ExLog.LEDLog(Errer.GetError(ret));
                 LedYNetSdk.delete_playlist(playlist);
             }
             catch (Exception er) 
             {
-                Common.ExLog.LEDLog(er.ToString());
+                global::Common.ExLog.LEDLog(er.ToString());
             }
         }
 

@@ -14,7 +14,7 @@ namespace PMS.BLL.hardwareSetting
                 string path = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "LED.jpg";
                 if (!File.Exists(path))
                 {
-                    Common.ExLog.LEDLog(path+"不存在");
+                    global::Common.ExLog.LEDLog(path+"不存在");
                     return false;
                 }
                     
@@ -31,12 +31,12 @@ namespace PMS.BLL.hardwareSetting
                 string Seconds_range = "";
                 ret = LedYNetSdk.add_program_in_playlist(playlist, program, 1, 10, Date_Range, Week_range, Time_range, Seconds_range, 127);//将节目添加到节目单
                 if (ret == 0)
-                    Common.ExLog.LEDLog("更新节目图片成功！");
+                    global::Common.ExLog.LEDLog("更新节目图片成功！");
                 else
-                    Common.ExLog.LEDLog(Errer.GetError(ret)); 
+                    global::Common.ExLog.LEDLog(Errer.GetError(ret)); 
             }catch(Exception er)
             {
-                Common.ExLog.LEDLog(er.ToString());
+                global::Common.ExLog.LEDLog(er.ToString());
             }
             return true;
         }

@@ -35,9 +35,9 @@ namespace PMS.BLL.hardwareSetting
             ret = LedYNetSdk.send_program(LEDFullColorSetting.ip, LEDFullColorSetting.port, LEDFullColorSetting.str, LEDFullColorSetting.str, PgPath, playlist, RecvIp, ref spp, ref L, IntPtr.Zero, packet, 0, 1);
 
             if (ret == 0)
-                Common.ExLog.LEDLog("更新LED屏幕时间成功！");
+                global::Common.ExLog.LEDLog("更新LED屏幕时间成功！");
             else
-                Common.ExLog.LEDLog(Errer.GetError(ret));
+                global::Common.ExLog.LEDLog(Errer.GetError(ret));
         }
     }
 }

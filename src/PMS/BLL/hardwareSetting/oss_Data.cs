@@ -1,7 +1,6 @@
 using PMS.BLL.sysSetting;
 using Aliyun.OSS;
 using Aliyun.OSS.Common;
-using Aliyun.OSS.Util;
 using System;
 using System.IO;
 using System.Linq;
