@@ -851,6 +851,585 @@ CREATE TABLE CommunicateDevManager (
   UNIQUE KEY ux_CommunicateDevManager_devAdr (devAdr)
 ) DEFAULT CHARSET=utf8mb4;
 
+-- 月卡类型（套餐）：id 为月卡的 kd_id，MonKdID 为套餐编号（MK…，Add_Cloud 以此增改）
+CREATE TABLE MonCdKdInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  name varchar(100) NOT NULL DEFAULT '',
+  psbkSta int NOT NULL DEFAULT 0,
+  shouldPay float NOT NULL DEFAULT 0,
+  months int NOT NULL DEFAULT 0,
+  IntervalTm int NOT NULL DEFAULT 0,
+  feteDaySta int NOT NULL DEFAULT 0,
+  restDaySta int NOT NULL DEFAULT 0,
+  MonKdID varchar(50) NOT NULL DEFAULT '',
+  Status int NOT NULL DEFAULT 0,
+  PaytmType int NOT NULL DEFAULT 0,
+  RateId varchar(50) NOT NULL DEFAULT '',
+  ClearTag int NOT NULL DEFAULT 0,
+  st_tm datetime NULL,
+  ov_tm datetime NULL,
+  Spaces int NOT NULL DEFAULT 0,
+  AlarmMon decimal(10,2) NOT NULL DEFAULT 0,
+  LeftMon decimal(10,2) NOT NULL DEFAULT 0,
+  AllAddMon decimal(10,2) NOT NULL DEFAULT 0,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  LEDShow varchar(200) NOT NULL DEFAULT '',
+  LEDVoice varchar(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_MonCdKdInfo_MonKdID (MonKdID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月租车基本信息：一行一张月卡（车牌），orderId 为该行订单号（接口的 Id，修改以此为准）；inStatus 场内状态；
+-- addMsg2：一车多位时 '1' 为车位已满时入场（按临时车收费），'0' 免费；devTag 0 为待下载白名单
+CREATE TABLE MonCdBscInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  orderId varchar(50) NOT NULL,
+  cdId varchar(50) NOT NULL,
+  cdCode varchar(50) NOT NULL DEFAULT '',
+  carNum varchar(50) NOT NULL DEFAULT '',
+  name varchar(100) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  uAddr varchar(200) NOT NULL DEFAULT '',
+  uIdCdNum varchar(50) NOT NULL DEFAULT '',
+  kd_id int NOT NULL DEFAULT 0,
+  MonKdID varchar(50) NOT NULL DEFAULT '',
+  st_tm datetime NULL,
+  ov_tm datetime NULL,
+  devTag int NOT NULL DEFAULT 0,
+  isOpen int NOT NULL DEFAULT 1,
+  lastDoTm datetime NULL,
+  carType varchar(50) NOT NULL DEFAULT '',
+  carColor varchar(50) NOT NULL DEFAULT '',
+  addMsg1 varchar(200) NOT NULL DEFAULT '',
+  addMsg2 varchar(200) NOT NULL DEFAULT '',
+  cdTag int NOT NULL DEFAULT 1,
+  inStatus varchar(10) NOT NULL DEFAULT 'init',
+  Spaces int NOT NULL DEFAULT 1,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  allAddMon float NOT NULL DEFAULT 0,
+  addMonUserCode varchar(50) NOT NULL DEFAULT '',
+  LeftMon decimal(10,2) NOT NULL DEFAULT 0,
+  AlarmMon decimal(10,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_MonCdBscInfo_orderId (orderId),
+  KEY ix_MonCdBscInfo_cdId (cdId),
+  KEY ix_MonCdBscInfo_kd_id (kd_id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 一车多位：挂在月卡订单 orderId 下的其他车牌（inStatus 为该车牌场内状态，addMsg2 同 MonCdBscInfo.addMsg2）
+CREATE TABLE MonCdOtherPlate (
+  id int NOT NULL AUTO_INCREMENT,
+  orderId varchar(50) NOT NULL DEFAULT '',
+  cdId varchar(50) NOT NULL DEFAULT '',
+  othercdId varchar(50) NOT NULL,
+  Status int NOT NULL DEFAULT 1,
+  inStatus varchar(10) NOT NULL DEFAULT 'init',
+  addMsg2 varchar(200) NOT NULL DEFAULT '0',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_MonCdOtherPlate (orderId, othercdId),
+  KEY ix_MonCdOtherPlate_othercdId (othercdId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月卡（或月卡类型）可用设备/区域：tag 0 为设备，1 为区域
+CREATE TABLE MonCdConnDev (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL,
+  devAdr varchar(50) NOT NULL,
+  tag int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_MonCdConnDev (cdId, devAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 储值卡可用设备
+CREATE TABLE AddMonCdConnDev (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL,
+  devAdr varchar(50) NOT NULL,
+  tag int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_AddMonCdConnDev (cdId, devAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月卡限行时段：按月卡类型（kd_id/MonKdID）或按区域规则（RuleId）
+CREATE TABLE MonCdLimitTmInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  kd_id int NOT NULL DEFAULT 0,
+  Sunday varchar(200) NOT NULL DEFAULT '',
+  Monday varchar(200) NOT NULL DEFAULT '',
+  Tuesday varchar(200) NOT NULL DEFAULT '',
+  Wednesday varchar(200) NOT NULL DEFAULT '',
+  Thursday varchar(200) NOT NULL DEFAULT '',
+  Friday varchar(200) NOT NULL DEFAULT '',
+  Saturday varchar(200) NOT NULL DEFAULT '',
+  LimDay varchar(200) NOT NULL DEFAULT '',
+  MonKdID varchar(50) NOT NULL DEFAULT '',
+  IsFreeHolidays varchar(10) NOT NULL DEFAULT '0',
+  RuleId varchar(50) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_MonCdLimitTmInfo_kd_id (kd_id),
+  KEY ix_MonCdLimitTmInfo_RuleId (RuleId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月卡区域规则：某区域（AreaId = ParkingAreaID）内月卡的收费标准
+CREATE TABLE T_PAK_MonthPackageInfo_AreaRule (
+  id int NOT NULL AUTO_INCREMENT,
+  RuleId varchar(50) NOT NULL,
+  RuleName varchar(100) NOT NULL DEFAULT '',
+  AreaId varchar(50) NOT NULL DEFAULT '',
+  LimitTimeId varchar(50) NOT NULL DEFAULT '',
+  ParkId varchar(50) NOT NULL DEFAULT '',
+  RateID varchar(50) NOT NULL DEFAULT '',
+  HolidayRateID varchar(50) NOT NULL DEFAULT '',
+  WeekEndRateID varchar(50) NOT NULL DEFAULT '',
+  ParkType int NOT NULL DEFAULT 0,
+  MTime varchar(50) NOT NULL DEFAULT '',
+  Status int NOT NULL DEFAULT 1,
+  MUser varchar(50) NOT NULL DEFAULT '',
+  Settle_tag int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_T_PAK_MonthPackageInfo_AreaRule (RuleId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月卡类型与区域规则的关系（packageId = MonCdKdInfo.MonKdID）
+CREATE TABLE T_PAK_MonthPackageInfo_ToAreaRule (
+  id int NOT NULL AUTO_INCREMENT,
+  RuleId varchar(50) NOT NULL,
+  packageId varchar(50) NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_ToAreaRule_packageId (packageId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月卡类型可用区域（MonKdID = MonCdKdInfo.MonKdID，AreaId = ParkingAreaID）
+CREATE TABLE T_PAK_MonthPackageInfo_Area (
+  id int NOT NULL AUTO_INCREMENT,
+  MonKdID varchar(50) NOT NULL,
+  AreaId varchar(50) NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_MonthPackageInfo_Area_MonKdID (MonKdID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车卡基本信息：所有卡/车牌的总表。cdKdTag：1 临时，2 月租，3 储值；isDown 为黑名单标记（空/0 正常）
+CREATE TABLE AllCdInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL,
+  cdKdTag int NOT NULL DEFAULT 1,
+  kd_id int NOT NULL DEFAULT 0,
+  name varchar(100) NOT NULL DEFAULT '',
+  carNum varchar(50) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  isOpen int NOT NULL DEFAULT 1,
+  isDown varchar(10) NOT NULL DEFAULT '0',
+  inStatus varchar(10) NOT NULL DEFAULT 'init',
+  ParkingAreaID varchar(50) NOT NULL DEFAULT '',
+  RoomNo varchar(50) NOT NULL DEFAULT '',
+  isCheck int NOT NULL DEFAULT 0,
+  ETCStatus varchar(10) NOT NULL DEFAULT '',
+  ETCTm datetime NULL,
+  lastDoTm datetime NULL,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_AllCdInfo (cdId, ParkID),
+  KEY ix_AllCdInfo_carNum (carNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车辆黑名单/特殊车辆。SpecialClass：1 黑名单，2 特殊车辆（残疾车优惠，Extend2 为优惠费率）；Status：1 有效，0 已移除
+CREATE TABLE T_PAK_CarkitBlackList (
+  ID int NOT NULL AUTO_INCREMENT,
+  BlackID varchar(50) NOT NULL,
+  CarkitNo varchar(50) NOT NULL DEFAULT '',
+  ParkinglotID varchar(50) NOT NULL DEFAULT '',
+  ParkingAreaID varchar(500) NOT NULL DEFAULT '',
+  OpreateUser varchar(50) NOT NULL DEFAULT '',
+  CTime datetime NULL,
+  MTime datetime NULL,
+  Remark varchar(500) NOT NULL DEFAULT '',
+  Status int NOT NULL DEFAULT 1,
+  Extend1 varchar(50) NOT NULL DEFAULT '',
+  Extend2 varchar(50) NOT NULL DEFAULT '',
+  Extend3 varchar(50) NOT NULL DEFAULT '',
+  begin_Time varchar(50) NOT NULL DEFAULT '',
+  end_Time varchar(50) NOT NULL DEFAULT '',
+  SpecialClass varchar(10) NOT NULL DEFAULT '1',
+  record_id varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (ID),
+  UNIQUE KEY ux_T_PAK_CarkitBlackList_BlackID (BlackID),
+  KEY ix_T_PAK_CarkitBlackList_CarkitNo (CarkitNo)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 储值卡类型（储值卡 = 增充卡 AddMon）
+CREATE TABLE AddMonCdKdInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name varchar(50) NOT NULL DEFAULT '',
+  psbkSta int NOT NULL DEFAULT 0,
+  feteDaySta int NOT NULL DEFAULT 1,
+  restDaySta int NOT NULL DEFAULT 1,
+  getDiscount decimal(10,4) NOT NULL DEFAULT 1,
+  minEntryAmount decimal(10,2) NOT NULL DEFAULT 0,
+  KEY ix_AddMonCdKdInfo_name (name)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 储值卡基本信息（cdStatus：in 场内，out 场外）
+CREATE TABLE AddMonCdBscInfo (
+  cdId varchar(50) NOT NULL PRIMARY KEY,
+  cdKdId int NOT NULL DEFAULT 0,
+  cdNum varchar(50) NOT NULL DEFAULT '',
+  name varchar(50) NOT NULL DEFAULT '',
+  uIdCdNum varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  uAddr varchar(200) NOT NULL DEFAULT '',
+  carNum varchar(50) NOT NULL DEFAULT '',
+  st_tm datetime NULL,
+  ov_tm datetime NULL,
+  cdStatus varchar(20) NOT NULL DEFAULT 'out',
+  allAddMon decimal(12,2) NOT NULL DEFAULT 0,
+  allPayMon decimal(12,2) NOT NULL DEFAULT 0,
+  leftMon decimal(12,2) NOT NULL DEFAULT 0,
+  KEY ix_AddMonCdBscInfo_cdNum (cdNum),
+  KEY ix_AddMonCdBscInfo_cdKdId (cdKdId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 储值卡充值记录（临时表）
+CREATE TABLE AddMonCdAddMonInfoTemp (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  addMon decimal(12,2) NOT NULL DEFAULT 0,
+  presentPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  oddChange decimal(12,2) NOT NULL DEFAULT 0,
+  doTag int NOT NULL DEFAULT 0,
+  statTag int NOT NULL DEFAULT 0,
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  addTm datetime NULL,
+  KEY ix_AddMonCdAddMonInfoTemp_cdId (cdId),
+  KEY ix_AddMonCdAddMonInfoTemp_addTm (addTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 储值卡类型费率段（停车时长 bgnTm~endTm 分钟收 payMon）
+CREATE TABLE AddMonCdRateInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  AddMonKdID int NOT NULL DEFAULT 0,
+  bgnTm int NOT NULL DEFAULT 0,
+  endTm int NOT NULL DEFAULT 0,
+  payMon decimal(10,2) NOT NULL DEFAULT 0,
+  KEY ix_AddMonCdRateInfo_kd (AddMonKdID, bgnTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 计次卡类型
+CREATE TABLE NumCdKdInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name varchar(50) NOT NULL DEFAULT '',
+  psbkSta int NOT NULL DEFAULT 0,
+  feteDaySta int NOT NULL DEFAULT 1,
+  restDaySta int NOT NULL DEFAULT 1,
+  number int NOT NULL DEFAULT 0,
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  KEY ix_NumCdKdInfo_name (name)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 计次卡基本信息（allNum 剩余次数）
+CREATE TABLE NumCdBscInfo (
+  cdId varchar(50) NOT NULL PRIMARY KEY,
+  kd_id int NOT NULL DEFAULT 0,
+  cdCode varchar(50) NOT NULL DEFAULT '',
+  name varchar(50) NOT NULL DEFAULT '',
+  uIdCdNum varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  uAddr varchar(200) NOT NULL DEFAULT '',
+  carNum varchar(50) NOT NULL DEFAULT '',
+  st_tm datetime NULL,
+  ov_tm datetime NULL,
+  lastDoTm datetime NULL,
+  outStatus varchar(20) NOT NULL DEFAULT '',
+  inStatus varchar(20) NOT NULL DEFAULT '',
+  allAddMon decimal(12,2) NOT NULL DEFAULT 0,
+  allNum int NOT NULL DEFAULT 0,
+  KEY ix_NumCdBscInfo_cdCode (cdCode),
+  KEY ix_NumCdBscInfo_kd_id (kd_id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 注销（删除）的储值卡、计次卡记录（cdType：AddMon / Num），记下操作员
+CREATE TABLE CdDelInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdType varchar(20) NOT NULL DEFAULT '',
+  cdId varchar(50) NOT NULL DEFAULT '',
+  cdCode varchar(50) NOT NULL DEFAULT '',
+  name varchar(50) NOT NULL DEFAULT '',
+  carNum varchar(50) NOT NULL DEFAULT '',
+  leftMon decimal(12,2) NOT NULL DEFAULT 0,
+  leftNum int NOT NULL DEFAULT 0,
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  delTm datetime NULL,
+  KEY ix_CdDelInfo_cdId (cdId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- IC 卡初始化全局设置（一行，id=1）
+CREATE TABLE ICInitInfo (
+  id int NOT NULL PRIMARY KEY,
+  cusCode varchar(50) NOT NULL DEFAULT '',
+  cusName varchar(100) NOT NULL DEFAULT '',
+  sectorNum int NOT NULL DEFAULT 0,
+  sectorPwd varchar(50) NOT NULL DEFAULT '',
+  updTm datetime NULL
+) DEFAULT CHARSET=utf8mb4;
+
+-- 操作员班组
+CREATE TABLE ATmWork (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name varchar(50) NOT NULL DEFAULT '',
+  bgnTm datetime NULL,
+  endTm datetime NULL,
+  remark varchar(200) NOT NULL DEFAULT '',
+  KEY ix_ATmWork_name (name, bgnTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- VIP 卡类型（等级）
+CREATE TABLE VIPCdKdInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name varchar(50) NOT NULL DEFAULT '',
+  Integral int NOT NULL DEFAULT 0,
+  discount decimal(10,4) NOT NULL DEFAULT 1,
+  KEY ix_VIPCdKdInfo_name (name)
+) DEFAULT CHARSET=utf8mb4;
+
+-- VIP 卡基本信息
+CREATE TABLE VIPCdBscInfo (
+  cdId varchar(50) NOT NULL PRIMARY KEY,
+  cdCode varchar(50) NOT NULL DEFAULT '',
+  kd_id int NOT NULL DEFAULT 0,
+  name varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  carNum varchar(50) NOT NULL DEFAULT '',
+  Integral int NOT NULL DEFAULT 0,
+  st_tm datetime NULL,
+  ov_tm datetime NULL,
+  cdStatus varchar(20) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+
+-- 房间类型
+CREATE TABLE RoomKdInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name varchar(50) NOT NULL DEFAULT '',
+  devInfo varchar(200) NOT NULL DEFAULT '',
+  price decimal(10,2) NOT NULL DEFAULT 0,
+  deposit decimal(10,2) NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
+-- 房间信息
+CREATE TABLE RoomBscInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  kd_id int NOT NULL DEFAULT 0,
+  roomName varchar(50) NOT NULL DEFAULT '',
+  roomStatus varchar(20) NOT NULL DEFAULT '',
+  KEY ix_RoomBscInfo_roomName (roomName),
+  KEY ix_RoomBscInfo_kd_id (kd_id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 临时卡类型（cdType 渠道类型，rateId 费率，settle_tag 结算标志）
+CREATE TABLE TmpCdKdInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name varchar(50) NOT NULL DEFAULT '',
+  cdType int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  settle_tag int NOT NULL DEFAULT 0,
+  remark varchar(200) NOT NULL DEFAULT '',
+  KEY ix_TmpCdKdInfo_name (name)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 临时卡类型的星期时段限制（云端下发类型时一并写入，每个类型一行）
+CREATE TABLE TmpCdKdLimitTmInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  kd_id int NOT NULL,
+  Sunday varchar(200) NOT NULL DEFAULT '',
+  Monday varchar(200) NOT NULL DEFAULT '',
+  Tuesday varchar(200) NOT NULL DEFAULT '',
+  Wednesday varchar(200) NOT NULL DEFAULT '',
+  Thursday varchar(200) NOT NULL DEFAULT '',
+  Friday varchar(200) NOT NULL DEFAULT '',
+  Saturday varchar(200) NOT NULL DEFAULT '',
+  LimDay varchar(50) NOT NULL DEFAULT '',
+  IsFreeHolidays varchar(10) NOT NULL DEFAULT '',
+  UNIQUE KEY ux_TmpCdKdLimitTmInfo_kd_id (kd_id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 临时卡基本信息（cdStatus：空 未用/已初始化，in 场内，out 场外）
+CREATE TABLE TmpCdBscInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdId varchar(50) NOT NULL,
+  cdCode varchar(50) NOT NULL DEFAULT '',
+  kd_id int NOT NULL DEFAULT 0,
+  cdStatus varchar(20) NOT NULL DEFAULT '',
+  statusTm datetime NULL,
+  isOpen int NOT NULL DEFAULT 1,
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  addTm datetime NULL,
+  UNIQUE KEY ux_TmpCdBscInfo_cdId (cdId),
+  KEY ix_TmpCdBscInfo_cdCode (cdCode)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 商户（余额与已领优惠券卷数）
+CREATE TABLE TradeCompany (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  code varchar(50) NOT NULL,
+  name varchar(100) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  address varchar(200) NOT NULL DEFAULT '',
+  getDiscount decimal(10,2) NOT NULL DEFAULT 0,
+  allAddMon decimal(12,2) NOT NULL DEFAULT 0,
+  allPayMon decimal(12,2) NOT NULL DEFAULT 0,
+  leftMon decimal(12,2) NOT NULL DEFAULT 0,
+  discountReel int NOT NULL DEFAULT 0,
+  UNIQUE KEY ux_TradeCompany_code (code)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 商户充值临时记录
+CREATE TABLE TradeCompanyAddMonTemp (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  code varchar(50) NOT NULL DEFAULT '',
+  addMon decimal(12,2) NOT NULL DEFAULT 0,
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  addTm datetime NOT NULL,
+  KEY ix_TradeCompanyAddMonTemp_code (code)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 商户优惠券卷
+CREATE TABLE TradeCompanyDiscountReel (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  code varchar(50) NOT NULL DEFAULT '',
+  drCode varchar(50) NOT NULL DEFAULT '',
+  reelNum int NOT NULL DEFAULT 0,
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  addTm datetime NOT NULL,
+  KEY ix_TradeCompanyDiscountReel_code (code)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 优惠券类型（本地券 code='0'；APP 券带折扣码 code、绑定票号 TckCode，Status '0' 可用 '1' 已用 'nouse' 停用）
+CREATE TABLE CouponBscInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name varchar(100) NOT NULL DEFAULT '',
+  SendCompany varchar(100) NOT NULL DEFAULT '',
+  Price decimal(10,2) NOT NULL DEFAULT 0,
+  Time int NOT NULL DEFAULT 0,
+  TotalTime int NOT NULL DEFAULT 0,
+  Addmsg2 varchar(50) NOT NULL DEFAULT '',
+  Addmsg3 int NOT NULL DEFAULT 0,
+  Addmsg4 varchar(50) NOT NULL DEFAULT '',
+  Addmsg5 varchar(50) NOT NULL DEFAULT '',
+  rateId int NOT NULL DEFAULT 0,
+  code varchar(100) NOT NULL DEFAULT '0',
+  StartTm datetime NULL,
+  EndTm datetime NULL,
+  IsFreeAll tinyint(1) NOT NULL DEFAULT 0,
+  Status varchar(20) NOT NULL DEFAULT '0',
+  TckCode varchar(100) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  KEY ix_CouponBscInfo_name (name),
+  KEY ix_CouponBscInfo_code (code),
+  KEY ix_CouponBscInfo_TckCode (TckCode)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 打印的优惠券（DiscountRateID 为 CouponBscInfo.id，AddMsg1 为已用次数）
+CREATE TABLE DiscountInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DiscountRateID int NULL,
+  DiscountNumber varchar(100) NOT NULL,
+  PrintTm datetime NOT NULL,
+  isUsed int NOT NULL DEFAULT 0,
+  UseTm datetime NULL,
+  Plate varchar(20) NOT NULL DEFAULT '',
+  SmTm int NOT NULL DEFAULT 0,
+  AddMsg1 varchar(50) NOT NULL DEFAULT '0',
+  UNIQUE KEY ux_DiscountInfo_DiscountNumber (DiscountNumber),
+  KEY ix_DiscountInfo_DiscountRateID (DiscountRateID),
+  KEY ix_DiscountInfo_PrintTm (PrintTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 优惠券交易临时记录（handleSta：0 未处理，1 已处理）
+CREATE TABLE CouponBargainInfoTemp (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  tckCode varchar(100) NOT NULL DEFAULT '',
+  name varchar(100) NOT NULL DEFAULT '',
+  AddMonId int NOT NULL DEFAULT 0,
+  Vipcardid varchar(50) NOT NULL DEFAULT '',
+  CouponId int NOT NULL DEFAULT 0,
+  CouponNum int NOT NULL DEFAULT 0,
+  DealTime datetime NULL,
+  Price decimal(10,2) NOT NULL DEFAULT 0,
+  TotalMoney decimal(12,2) NOT NULL DEFAULT 0,
+  StatTag int NOT NULL DEFAULT 0,
+  AddMsg1 varchar(100) NOT NULL DEFAULT '',
+  AddMsg2 varchar(100) NOT NULL DEFAULT '',
+  AddMsg3 varchar(100) NOT NULL DEFAULT '',
+  AddMsg4 varchar(100) NOT NULL DEFAULT '',
+  AddMsg5 varchar(100) NOT NULL DEFAULT '',
+  handleSta int NOT NULL DEFAULT 0,
+  KEY ix_CouponBargainInfoTemp_serialNum (serialNum),
+  KEY ix_CouponBargainInfoTemp_AddMonId (AddMonId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 优惠券交易历史记录（每个流水号一条）
+CREATE TABLE CouponBargainInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  serialNum varchar(100) NOT NULL,
+  tckCode varchar(100) NOT NULL DEFAULT '',
+  name varchar(100) NOT NULL DEFAULT '',
+  AddMonId int NOT NULL DEFAULT 0,
+  Vipcardid varchar(50) NOT NULL DEFAULT '',
+  CouponId int NOT NULL DEFAULT 0,
+  CouponNum int NOT NULL DEFAULT 0,
+  DealTime datetime NULL,
+  Price decimal(10,2) NOT NULL DEFAULT 0,
+  TotalMoney decimal(12,2) NOT NULL DEFAULT 0,
+  StatTag int NOT NULL DEFAULT 0,
+  AddMsg1 varchar(100) NOT NULL DEFAULT '',
+  AddMsg2 varchar(100) NOT NULL DEFAULT '',
+  AddMsg3 varchar(100) NOT NULL DEFAULT '',
+  AddMsg4 varchar(100) NOT NULL DEFAULT '',
+  AddMsg5 varchar(100) NOT NULL DEFAULT '',
+  UNIQUE KEY ux_CouponBargainInfoHis_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 卡操作日志（style 为操作类型 AlarmMessage 的值，carNo 为卡号/类型号）
+CREATE TABLE CdUsedLog (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  uCode varchar(50) NOT NULL DEFAULT '',
+  carNo varchar(50) NOT NULL DEFAULT '',
+  style int NOT NULL DEFAULT 0,
+  doTm datetime NOT NULL,
+  KEY ix_CdUsedLog_doTm (doTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 数据操作日志（同时追加到调用方给出的文本文件）
+CREATE TABLE DataOpLog (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  uName varchar(50) NOT NULL DEFAULT '',
+  doTm datetime NOT NULL,
+  theAction varchar(500) NOT NULL DEFAULT '',
+  KEY ix_DataOpLog_doTm (doTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 错误日志
+CREATE TABLE ErrorInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  errTm datetime NOT NULL,
+  errSource varchar(100) NOT NULL DEFAULT '',
+  errMsg varchar(1000) NOT NULL DEFAULT '',
+  KEY ix_ErrorInfo_errTm (errTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 自动收费日志（自动收费设备上线/下线，upOrDown：1 上线，0 下线）
+CREATE TABLE UpOrDownInfoTemp (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  devName varchar(100) NOT NULL DEFAULT '',
+  upOrDown int NOT NULL DEFAULT 0,
+  dealTm datetime NOT NULL,
+  remark varchar(500) NOT NULL DEFAULT '',
+  KEY ix_UpOrDownInfoTemp_dealTm (dealTm)
+) DEFAULT CHARSET=utf8mb4;
+
 -- 种子数据：启动所需的车场，及超级管理员 001（密码 123456）
 INSERT INTO Park (name, addr, phone, PMSID) VALUES ('PMS', '127.0.0.1:9000', ':::', 'P0001');
 INSERT INTO Employments (uCode, uName, uPwd, isAdmin) VALUES ('001', '管理员', '123456', 1);

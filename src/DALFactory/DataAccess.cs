@@ -159,5 +159,125 @@ namespace DALFactory
         {
             return new MySqlDAL.hardwareSetting.DevConnDevInfo();
         }
+
+        public static IDAL.businessSetting.IATmWorkSqlHandle ATmWorkSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.ATmWorkSqlHandle();
+        }
+
+        public static IDAL.businessSetting.IAddMonCdAddMonInfoTempSqlHandle AddMonCdAddMonInfoTempSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.AddMonCdAddMonInfoTempSqlHandle();
+        }
+
+        public static IDAL.businessSetting.IAddMonCdBscInfoSqlHandle AddMonCdBscInfoSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.AddMonCdBscInfoSqlHandle();
+        }
+
+        public static IDAL.businessSetting.IAddMonCdKdInfoSqlHandle AddMonCdKdInfoSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.AddMonCdKdInfoSqlHandle();
+        }
+
+        public static IDAL.businessSetting.IAddMonCdRateInfo AddMonCdRateInfo()
+        {
+            return new MySqlDAL.businessSetting.AddMonCdRateInfo();
+        }
+
+        public static IDAL.businessSetting.ICouponBargainInfoHis CouponBargainInfoHis()
+        {
+            return new MySqlDAL.businessSetting.CouponBargainInfoHis();
+        }
+
+        public static IDAL.businessSetting.ICouponBargainInfoTemp CouponBargainInfoTemp()
+        {
+            return new MySqlDAL.businessSetting.CouponBargainInfoTemp();
+        }
+
+        public static IDAL.businessSetting.IICInitInfoSqlHandle ICInitInfoSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.ICInitInfoSqlHandle();
+        }
+
+        public static IDAL.businessSetting.ILicensePlateSqlHandle LicensePlateSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.LicensePlateSqlHandle();
+        }
+
+        public static IDAL.parkCharges.IAllCdInfo AllCdInfo()
+        {
+            return new MySqlDAL.parkCharges.AllCdInfo();
+        }
+
+        public static IDAL.reports.IT_PAK_CarkitBlackListSqlHandle T_PAK_CarkitBlackListSqlHandle()
+        {
+            return new MySqlDAL.reports.T_PAK_CarkitBlackListSqlHandle();
+        }
+
+        public static IDAL.logs.ILogsSqlHandle LogsSqlHandle()
+        {
+            return new MySqlDAL.logs.LogsSqlHandle();
+        }
+
+        public static IDAL.businessSetting.IMonCdLimitTmInfo MonCdLimitTmInfo()
+        {
+            return new MySqlDAL.businessSetting.MonCdLimitTmInfo();
+        }
+
+        public static IDAL.businessSetting.INumCdBscInfoSqlHandle NumCdBscInfoSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.NumCdBscInfoSqlHandle();
+        }
+
+        public static IDAL.businessSetting.INumCdKdInfoSqlHandle NumCdKdInfoSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.NumCdKdInfoSqlHandle();
+        }
+
+        public static IDAL.businessSetting.IRoomBscInfo RoomBscInfo()
+        {
+            return new MySqlDAL.businessSetting.RoomBscInfo();
+        }
+
+        public static IDAL.businessSetting.IRoomKdInfo RoomKdInfo()
+        {
+            return new MySqlDAL.businessSetting.RoomKdInfo();
+        }
+
+        public static IDAL.businessSetting.ITmpCdKdInfoSqlHandle TmpCdKdInfoSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.TmpCdKdInfoSqlHandle();
+        }
+
+        public static IDAL.businessSetting.ITradeCompanyAddMonTempSqlHandle TradeCompanyAddMonTempSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.TradeCompanyAddMonTempSqlHandle();
+        }
+
+        public static IDAL.businessSetting.ITradeCompanyDiscountReelSqlHandle TradeCompanyDiscountReelSqlHandle()
+        {
+            return new MySqlDAL.businessSetting.TradeCompanyDiscountReelSqlHandle();
+        }
+
+        public static IDAL.businessSetting.ITradeCompanySqlHandle TradeCompanySqlHandle()
+        {
+            return new MySqlDAL.businessSetting.TradeCompanySqlHandle();
+        }
+
+        public static IDAL.logs.IUpOrDownInfoTemp UpOrDownInfoTemp()
+        {
+            return new MySqlDAL.logs.UpOrDownInfoTemp();
+        }
+
+        public static IDAL.businessSetting.IVIPCdBscInfo VIPCdBscInfo()
+        {
+            return new MySqlDAL.businessSetting.VIPCdBscInfo();
+        }
+
+        public static IDAL.businessSetting.IVIPCdKdInfo VIPCdKdInfo()
+        {
+            return new MySqlDAL.businessSetting.VIPCdKdInfo();
+        }
     }
 }

@@ -86,7 +86,7 @@ namespace BLL.ManageAPI
                     }
                     if (MyCouponBscInfo.Add(model) == 0)
                     {
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                     return ReturnFail("Add failed");
 
@@ -116,7 +116,7 @@ namespace BLL.ManageAPI
                     model.id = id;
                     if (MyCouponBscInfo.Update(model) == 0)
                     {
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                 }
             }
@@ -145,7 +145,7 @@ namespace BLL.ManageAPI
                     if (MyCouponBscInfo.Delete(id) == 0)
                     {
                         id = 0;
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                 }
                 else
@@ -153,7 +153,7 @@ namespace BLL.ManageAPI
                     if (MyCouponBscInfo.Delete(id) == 0)
                     {
                         id = 0;
-                        return ReturnSuccess(null);
+                        return ReturnSuccess();
                     }
                 }
             }

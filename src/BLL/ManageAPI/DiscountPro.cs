@@ -9,7 +9,6 @@ using PMS.BLL.businessSetting;
 using PMS.BLL.sysSetting;
 using PMS.Common;
 using PMS.Model.businessSetting;
-using static BLL.ManageAPI.LoginPro;
 
 namespace BLL.ManageAPI
 {

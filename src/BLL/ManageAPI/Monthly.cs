@@ -748,7 +748,7 @@ namespace BLL.ManageAPI
         /// <returns></returns>
         public JObject BlackUpdate(JObject objReq)
         {
-            T_PAK_CarkitBlackList blackModel = GetBlackModel(objReq);
+            PMS.Model.Park_Carkit.T_PAK_CarkitBlackList blackModel = GetBlackModel(objReq);
             if (blackModel == null)
             {
                 ExLog.ExceptionLog("Get model failed");
@@ -772,9 +772,9 @@ namespace BLL.ManageAPI
         /// </summary>
         /// <param name="dr"></param>
         /// <returns></returns>
-        public T_PAK_CarkitBlackList GetBlackModel(JObject dr)
+        public PMS.Model.Park_Carkit.T_PAK_CarkitBlackList GetBlackModel(JObject dr)
         {
-            T_PAK_CarkitBlackList blackModel = new T_PAK_CarkitBlackList();
+            PMS.Model.Park_Carkit.T_PAK_CarkitBlackList blackModel = new PMS.Model.Park_Carkit.T_PAK_CarkitBlackList();
 
             try
             {

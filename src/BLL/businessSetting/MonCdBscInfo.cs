@@ -337,14 +337,14 @@ namespace PMS.BLL.businessSetting
             //缓存名称
             string CacheKey = "MonCdBscInfoBusiness";
 
-            object objModel = Common.WebDataCache.GetCache(CacheKey);
+            object objModel = global::Common.WebDataCache.GetCache(CacheKey);
             if (objModel == null)
             {
                 DataSet ds = dal.GetList();
                 objModel = DataTableToDic(ds.Tables[0], cdId);
                 if (objModel != null)
                 {
-                    Common.WebDataCache.SetCache(CacheKey, objModel, DateTime.Now.AddSeconds(ModelCache), TimeSpan.Zero);
+                    global::Common.WebDataCache.SetCache(CacheKey, objModel, DateTime.Now.AddSeconds(ModelCache), TimeSpan.Zero);
                 }
             }
             if (objModel != null)

@@ -161,14 +161,14 @@ namespace PMS.BLL.businessSetting
             //缓存名称
             string CacheKey = "MonCdKdInfoBusiness";
 
-            object objModel = Common.WebDataCache.GetCache(CacheKey);
+            object objModel = global::Common.WebDataCache.GetCache(CacheKey);
             if (objModel == null)
             {
                 DataSet ds = dal.GetList();
                 objModel = DataTableToDic(ds.Tables[0], id.ToString());
                 if (objModel != null)
                 {
-                    Common.WebDataCache.SetCache(CacheKey, objModel);
+                    global::Common.WebDataCache.SetCache(CacheKey, objModel);
                 }
             }
             if (objModel != null)
@@ -257,7 +257,7 @@ namespace PMS.BLL.businessSetting
         /// </summary>
         /// <param name="dataRow"></param>
         /// <param name="monCdLimitTmInfoModel"></param>
-        public void AddAreaRule(DataRow dataRow, MonCdLimitTmInfo monCdLimitTmInfoModel)
+        public void AddAreaRule(DataRow dataRow, Model.businessSetting.MonCdLimitTmInfo monCdLimitTmInfoModel)
         {
             dal.AddAreaRule(dataRow, monCdLimitTmInfoModel);
         }

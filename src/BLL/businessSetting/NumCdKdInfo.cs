@@ -67,7 +67,7 @@ namespace PMS.BLL.businessSetting
 		/// </summary>
 		public System.Collections.Generic.List<PMS.Model.businessSetting.NumCdKdInfo> GetModelList(string strWhere)
 		{
-			DataSet ds = dal.GetList(strWhere);
+			DataSet ds = dal.GetList(0,strWhere,"");
 			return DataTableToList(ds.Tables[0]);
 		}
 		/// <summary>

@@ -71,6 +71,35 @@ namespace MySqlDAL.businessSetting
             return model;
         }
 
+        /// <summary>
+        /// 获得数据列表（strWhere 接在 where 后，空为全部）（表名 EmailInfo）
+        /// </summary>
+        public DataSet GetList(string strWhere)
+        {
+            return GetList(0, strWhere, "");
+        }
+
+        /// <summary>
+        /// 获得前几行数据（Top 不大于 0 为全部，filedOrder 空时按 id）（表名 EmailInfo）
+        /// </summary>
+        public DataSet GetList(int Top, string strWhere, string filedOrder)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("select id,SenderAddress,SenderUserName,SenderPwd,RecipientAddress,CCAddress,MailSubject,MailContent,MailAttachments from EmailInfo");
+            if (!string.IsNullOrEmpty(strWhere))
+            {
+                strSql.Append(" where " + strWhere);
+            }
+            strSql.Append(" order by " + (string.IsNullOrEmpty(filedOrder) ? "id" : filedOrder));
+            if (Top > 0)
+            {
+                strSql.Append(" limit " + Top);
+            }
+            DataSet ds = DbHelperMySQL.Query(strSql.ToString());
+            ds.Tables[0].TableName = "EmailInfo";
+            return ds;
+        }
+
         private static MySqlParameter[] GetParameters(PMS.Model.hardwareSetting.EmailInfo model)
         {
             MySqlParameter[] parameters = {

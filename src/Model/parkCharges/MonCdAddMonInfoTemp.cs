@@ -1,0 +1,51 @@
+using System;
+
+namespace PMS.Model.parkCharges
+{
+    /// <summary>
+    /// 月卡充值/续费记录 MonCdAddMonInfoTemp
+    /// </summary>
+    public class MonCdAddMonInfoTemp
+    {
+        /// <summary>
+        /// 卡号
+        /// </summary>
+        public string cdId { get; set; }
+        /// <summary>
+        /// 交易方式：0 开卡，1 续费
+        /// </summary>
+        public int dealStyle { get; set; }
+        /// <summary>
+        /// 收费员编号
+        /// </summary>
+        public string cashierCode { get; set; }
+        /// <summary>
+        /// 交易时间
+        /// </summary>
+        public DateTime doTm { get; set; }
+        /// <summary>
+        /// 缴费设备地址
+        /// </summary>
+        public string payPcAdr { get; set; }
+        /// <summary>
+        /// 应缴金额
+        /// </summary>
+        public float shouldPay { get; set; }
+        /// <summary>
+        /// 实缴金额
+        /// </summary>
+        public float realPay { get; set; }
+        /// <summary>
+        /// 赠送（开卡时为有效天数）
+        /// </summary>
+        public float PresentPay { get; set; }
+        /// <summary>
+        /// 找零
+        /// </summary>
+        public float oddChange { get; set; }
+        /// <summary>
+        /// 处理标记：0 平台处理
+        /// </summary>
+        public int statTag { get; set; }
+    }
+}
