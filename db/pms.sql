@@ -1115,7 +1115,7 @@ CREATE TABLE Denomination (
   UNIQUE KEY uq_denomination (CurrencyID, type, currencyType, denomination)
 ) DEFAULT CHARSET=utf8mb4;
 
--- 月卡类型（套餐）：id 为月卡的 kd_id，MonKdID 为套餐编号（MK…，Add_Cloud 以此增改）
+-- 月卡类型（套餐）：id 为月卡的 kd_id，MonKdID 为套餐编号（MK…，Add_Cloud 以此增改）；DownTm 为云端下载时间
 CREATE TABLE MonCdKdInfo (
   id int NOT NULL AUTO_INCREMENT,
   name varchar(100) NOT NULL DEFAULT '',
@@ -1139,12 +1139,13 @@ CREATE TABLE MonCdKdInfo (
   ParkID varchar(50) NOT NULL DEFAULT '',
   LEDShow varchar(200) NOT NULL DEFAULT '',
   LEDVoice varchar(200) NOT NULL DEFAULT '',
+  DownTm datetime NULL,
   PRIMARY KEY (id),
   KEY ix_MonCdKdInfo_MonKdID (MonKdID)
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 月租车基本信息：一行一张月卡（车牌），orderId 为该行订单号（接口的 Id，修改以此为准）；inStatus 场内状态；
--- addMsg2：一车多位时 '1' 为车位已满时入场（按临时车收费），'0' 免费；devTag 0 为待下载白名单
+-- addMsg2：一车多位时 '1' 为车位已满时入场（按临时车收费），'0' 免费；devTag 0 为待下载白名单；DownTm 为云端下载时间
 CREATE TABLE MonCdBscInfo (
   id int NOT NULL AUTO_INCREMENT,
   orderId varchar(50) NOT NULL,
@@ -1174,6 +1175,7 @@ CREATE TABLE MonCdBscInfo (
   addMonUserCode varchar(50) NOT NULL DEFAULT '',
   LeftMon decimal(10,2) NOT NULL DEFAULT 0,
   AlarmMon decimal(10,2) NOT NULL DEFAULT 0,
+  DownTm datetime NULL,
   PRIMARY KEY (id),
   UNIQUE KEY ux_MonCdBscInfo_orderId (orderId),
   KEY ix_MonCdBscInfo_cdId (cdId),
@@ -1692,6 +1694,713 @@ CREATE TABLE UpOrDownInfoTemp (
   dealTm datetime NOT NULL,
   remark varchar(500) NOT NULL DEFAULT '',
   KEY ix_UpOrDownInfoTemp_dealTm (dealTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- ===== temp helper (issue 10): temp-car in/out records, payment records, prepaid consume records, cloud-sync flags =====
+-- Also needed (in place in db/pms.sql): MonCdBscInfo.DownTm, MonCdKdInfo.DownTm (datetime NULL, 云端下载时间);
+-- and on the records helper's MonCdInOutInfoTemp: UpLoadTag int NOT NULL DEFAULT -1, UpPicTag int NOT NULL DEFAULT -1.
+
+-- 临时车进出场记录（dealTag 0 场内，1 已出场；payTag 0 未缴费，>0 已缴费方式）；
+-- UpLoadTag/UpPicTag：已上传云端的记录/图片所对应的 dealTag（-1 未上传；与 dealTag 不同即待上传）
+CREATE TABLE TmpCdInOutInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  payTm datetime NULL,
+  deadline datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  remarks varchar(500) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  payTag int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  offInsert int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  is_offLine int NOT NULL DEFAULT 0,
+  sysflag int NOT NULL DEFAULT 0,
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  other decimal(10,2) NOT NULL DEFAULT 0,
+  offLineTckNum varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  Area2Id varchar(50) NOT NULL DEFAULT '',
+  parkName varchar(100) NOT NULL DEFAULT '',
+  parkId varchar(50) NOT NULL DEFAULT '',
+  UpLoadTag int NOT NULL DEFAULT -1,
+  UpPicTag int NOT NULL DEFAULT -1,
+  PRIMARY KEY (id),
+  KEY ix_TmpCdInOutInfoTemp_cd_id (cd_id, dealTag),
+  KEY ix_TmpCdInOutInfoTemp_serialNum (serialNum),
+  KEY ix_TmpCdInOutInfoTemp_inCarNo (inCarNo),
+  KEY ix_TmpCdInOutInfoTemp_inTm (inTm),
+  KEY ix_TmpCdInOutInfoTemp_inDevAdr (inDevAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 临时车内嵌区域进出记录（列同 TmpCdInOutInfoTemp；dealTag 0 区域内，1 已出区域）
+CREATE TABLE TmpCdInOutInAreaInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  payTm datetime NULL,
+  deadline datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  remarks varchar(500) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  payTag int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  offInsert int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  is_offLine int NOT NULL DEFAULT 0,
+  sysflag int NOT NULL DEFAULT 0,
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  other decimal(10,2) NOT NULL DEFAULT 0,
+  offLineTckNum varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  Area2Id varchar(50) NOT NULL DEFAULT '',
+  parkName varchar(100) NOT NULL DEFAULT '',
+  parkId varchar(50) NOT NULL DEFAULT '',
+  UpLoadTag int NOT NULL DEFAULT -1,
+  UpPicTag int NOT NULL DEFAULT -1,
+  PRIMARY KEY (id),
+  KEY ix_TmpCdInOutInAreaInfoTemp_cd_id (cd_id, dealTag),
+  KEY ix_TmpCdInOutInAreaInfoTemp_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费记录（临时车/月租车每次收费一行，serialNum 为进出场流水号；addMonLater 应收，addMonReal 实收，ptickets 优惠；
+-- AddMsg 入场时间，AddMsg1 缴费终端，AddMsg3 缴费时间，AddMsg4 用户类型（0 临时，1 票/卡，2 月租），Remark 缴费方式（-1 待缴费）；
+-- offLineTckNum 所用优惠券码；UpLoadTag 0 未推送云端，>0 已推送（推送类型））
+CREATE TABLE AddMonToTmpDealTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  addMonLater decimal(10,2) NULL,
+  addMonReal decimal(10,2) NOT NULL DEFAULT 0,
+  AddMonChange decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  other decimal(10,2) NOT NULL DEFAULT 0,
+  addMonUserCode varchar(50) NOT NULL DEFAULT '',
+  addMonTm int NOT NULL DEFAULT 0,
+  AddMsg datetime NULL,
+  AddMsg1 varchar(100) NOT NULL DEFAULT '',
+  AddMsg2 varchar(100) NOT NULL DEFAULT '',
+  AddMsg3 varchar(100) NOT NULL DEFAULT '',
+  AddMsg4 varchar(100) NOT NULL DEFAULT '',
+  AddMsg5 varchar(100) NOT NULL DEFAULT '',
+  Remark varchar(100) NOT NULL DEFAULT '',
+  StatTag int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  receiveTckTag varchar(50) NOT NULL DEFAULT '',
+  offLineTckNum varchar(100) NOT NULL DEFAULT '',
+  InvoiceNo varchar(100) NOT NULL DEFAULT '',
+  payTm datetime NULL,
+  ParkId varchar(50) NOT NULL DEFAULT '',
+  UpLoadTag int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  KEY ix_AddMonToTmpDealTemp_serialNum (serialNum),
+  KEY ix_AddMonToTmpDealTemp_cd_id (cd_id),
+  KEY ix_AddMonToTmpDealTemp_payTm (payTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费历史记录（列同 AddMonToTmpDealTemp）
+CREATE TABLE AddMonToTmpDealHis (
+  id int NOT NULL AUTO_INCREMENT,
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  addMonLater decimal(10,2) NULL,
+  addMonReal decimal(10,2) NOT NULL DEFAULT 0,
+  AddMonChange decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  other decimal(10,2) NOT NULL DEFAULT 0,
+  addMonUserCode varchar(50) NOT NULL DEFAULT '',
+  addMonTm int NOT NULL DEFAULT 0,
+  AddMsg datetime NULL,
+  AddMsg1 varchar(100) NOT NULL DEFAULT '',
+  AddMsg2 varchar(100) NOT NULL DEFAULT '',
+  AddMsg3 varchar(100) NOT NULL DEFAULT '',
+  AddMsg4 varchar(100) NOT NULL DEFAULT '',
+  AddMsg5 varchar(100) NOT NULL DEFAULT '',
+  Remark varchar(100) NOT NULL DEFAULT '',
+  StatTag int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  receiveTckTag varchar(50) NOT NULL DEFAULT '',
+  offLineTckNum varchar(100) NOT NULL DEFAULT '',
+  InvoiceNo varchar(100) NOT NULL DEFAULT '',
+  payTm datetime NULL,
+  ParkId varchar(50) NOT NULL DEFAULT '',
+  UpLoadTag int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  KEY ix_AddMonToTmpDealHis_serialNum (serialNum),
+  KEY ix_AddMonToTmpDealHis_payTm (payTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 终端缴费完成记录（缴费平台轮询，据此发短信通知；sendTag 0 未通知）
+CREATE TABLE PayLastRecord (
+  id int NOT NULL AUTO_INCREMENT,
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  addMonLater decimal(10,2) NOT NULL DEFAULT 0,
+  addMonReal decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  payTm datetime NULL,
+  payDev varchar(100) NOT NULL DEFAULT '',
+  ParkId varchar(50) NOT NULL DEFAULT '',
+  sendTag int NOT NULL DEFAULT 0,
+  addTm datetime NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_PayLastRecord_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 电子发票申请记录（serialNum 为缴费流水号）
+CREATE TABLE InvoiceRecord (
+  id int NOT NULL AUTO_INCREMENT,
+  userId varchar(100) NOT NULL DEFAULT '',
+  userName varchar(100) NOT NULL DEFAULT '',
+  address varchar(200) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  email varchar(100) NOT NULL DEFAULT '',
+  invoiceNo varchar(100) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  remark varchar(200) NOT NULL DEFAULT '',
+  addTm datetime NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_InvoiceRecord_userId (userId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车卡收费历史记录（写入后不再修改）
+CREATE TABLE AddMonToTckDealInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  addMonLater decimal(10,2) NOT NULL DEFAULT 0,
+  addMonReal decimal(10,2) NOT NULL DEFAULT 0,
+  AddMonChange decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  addMonUserCode varchar(50) NOT NULL DEFAULT '',
+  addMonTm int NOT NULL DEFAULT 0,
+  AddMsg datetime NULL,
+  AddMsg1 varchar(100) NOT NULL DEFAULT '',
+  AddMsg2 varchar(100) NOT NULL DEFAULT '',
+  AddMsg3 varchar(100) NOT NULL DEFAULT '',
+  AddMsg4 varchar(100) NOT NULL DEFAULT '',
+  AddMsg5 varchar(100) NOT NULL DEFAULT '',
+  Remark varchar(100) NOT NULL DEFAULT '',
+  StatTag int NOT NULL DEFAULT 0,
+  payTm datetime NULL,
+  ParkId varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_AddMonToTckDealInfo_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 储值卡进出场消费记录（dealTag 0 场内，1 已出场；payMon 应扣，realPay 实扣；isPerson 1 人工收费；in/outCarNo、in/outPic 进出车牌与图片）
+CREATE TABLE AddMonCdConsumeInfoPersonalTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  dealTag int NOT NULL DEFAULT 0,
+  isPerson int NOT NULL DEFAULT 0,
+  leaveTm int NOT NULL DEFAULT 0,
+  payMon decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  oddChange decimal(10,2) NOT NULL DEFAULT 0,
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_AddMonCdConsumeInfoPersonalTemp_cdId (cdId),
+  KEY ix_AddMonCdConsumeInfoPersonalTemp_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- ETC 停车场消费请求（ETC 出口扣费并开闸；isUpload 0 未上报）
+CREATE TABLE CarParkConsumptionReq (
+  id int NOT NULL AUTO_INCREMENT,
+  plateNo varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  amount decimal(10,2) NOT NULL DEFAULT 0,
+  reqTm datetime NOT NULL,
+  isUpload int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  KEY ix_CarParkConsumptionReq_plateNo (plateNo, isUpload)
+) DEFAULT CHARSET=utf8mb4;
+
+-- ===== records helper (issue 10): in/out, passback, in-area, top-up records, loop press, space counts =====
+
+-- 月租车进出场记录（dealTag 0 场内，1 已出场）；列与临时车进出表对应（cdId↔cd_id，ParkID↔parkId）；UpLoadTag/UpPicTag 已上传云端的记录/图片所对应的 dealTag（-1 未上传）
+CREATE TABLE MonCdInOutInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  payTm datetime NULL,
+  deadline datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  remarks varchar(500) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  payTag int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  offInsert int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  is_offLine int NOT NULL DEFAULT 0,
+  sysflag int NOT NULL DEFAULT 0,
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  other decimal(10,2) NOT NULL DEFAULT 0,
+  offLineTckNum varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  Area2Id varchar(50) NOT NULL DEFAULT '',
+  parkName varchar(100) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  UpLoadTag int NOT NULL DEFAULT -1,
+  UpPicTag int NOT NULL DEFAULT -1,
+  PRIMARY KEY (id),
+  KEY ix_MonCdInOutInfoTemp_cdId (cdId, dealTag),
+  KEY ix_MonCdInOutInfoTemp_serialNum (serialNum),
+  KEY ix_MonCdInOutInfoTemp_inCarNo (inCarNo),
+  KEY ix_MonCdInOutInfoTemp_inTm (inTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月租车转移进出记录（AddTransfer 写入，列同 MonCdInOutInfoTemp）
+CREATE TABLE MonCdInOutInfoTransfer (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  payTm datetime NULL,
+  deadline datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  remarks varchar(500) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  payTag int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  offInsert int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  is_offLine int NOT NULL DEFAULT 0,
+  sysflag int NOT NULL DEFAULT 0,
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  other decimal(10,2) NOT NULL DEFAULT 0,
+  offLineTckNum varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  Area2Id varchar(50) NOT NULL DEFAULT '',
+  parkName varchar(100) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_MonCdInOutInfoTransfer_serialNum (serialNum),
+  KEY ix_MonCdInOutInfoTransfer_cdId (cdId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月租车内嵌区域进出记录（dealTag 0 区域内，1 已出区域）
+CREATE TABLE MonCdInOutInAreaInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  remarks varchar(500) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_MonCdInOutInAreaInfoTemp_cdId (cdId, dealTag),
+  KEY ix_MonCdInOutInAreaInfoTemp_inCarNo (inCarNo, inTm),
+  KEY ix_MonCdInOutInAreaInfoTemp_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月租车防潜回刷卡记录
+CREATE TABLE MonCdPassbackInOutInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  dealTm datetime NULL,
+  dealDevAdr varchar(50) NOT NULL DEFAULT '',
+  userCode varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_MonCdPassbackInOutInfoTemp_cdId (cdId, dealTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月卡开卡/续费记录（st_tm、ov_tm 为本次缴费后的有效期）
+CREATE TABLE MonCdAddMonInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  dealStyle int NOT NULL DEFAULT 0,
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  doTm datetime NULL,
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  PresentPay decimal(10,2) NOT NULL DEFAULT 0,
+  oddChange decimal(10,2) NOT NULL DEFAULT 0,
+  statTag int NOT NULL DEFAULT 0,
+  st_tm datetime NULL,
+  ov_tm datetime NULL,
+  PRIMARY KEY (id),
+  KEY ix_MonCdAddMonInfoTemp_cdId (cdId, doTm),
+  KEY ix_MonCdAddMonInfoTemp_doTm (doTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 计次卡进出场记录（dealTag 0 场内，1 已出场）
+CREATE TABLE NumCdInOutInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  remarks varchar(500) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_NumCdInOutInfoTemp_cdId (cdId, dealTag),
+  KEY ix_NumCdInOutInfoTemp_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 计次卡内嵌区域进出记录（dealTag 0 区域内，1 已出区域）
+CREATE TABLE NumCdInOutInAreaInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  remarks varchar(500) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_NumCdInOutInAreaInfoTemp_cdId (cdId, dealTag),
+  KEY ix_NumCdInOutInAreaInfoTemp_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 计次卡防潜回刷卡记录
+CREATE TABLE NumCdPassbackInOutInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  dealTm datetime NULL,
+  dealDevAdr varchar(50) NOT NULL DEFAULT '',
+  userCode varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_NumCdPassbackInOutInfoTemp_cdId (cdId, dealTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 计次卡充值记录（addNum 本次增加次数；st_tm、ov_tm 为本次充值后的有效期）
+CREATE TABLE NumCdAddMonInfoTemp (
+  id int NOT NULL AUTO_INCREMENT,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  dealStyle int NOT NULL DEFAULT 0,
+  addNum int NOT NULL DEFAULT 0,
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  doTm datetime NULL,
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  PresentPay decimal(10,2) NOT NULL DEFAULT 0,
+  oddChange decimal(10,2) NOT NULL DEFAULT 0,
+  statTag int NOT NULL DEFAULT 0,
+  st_tm datetime NULL,
+  ov_tm datetime NULL,
+  PRIMARY KEY (id),
+  KEY ix_NumCdAddMonInfoTemp_cdId (cdId, doTm),
+  KEY ix_NumCdAddMonInfoTemp_doTm (doTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车道压车数据：设备最近识别的车牌、照片与识别时间（addMsg，yyyy-MM-dd HH:mm:ss）
+CREATE TABLE PressInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  carNum varchar(50) NOT NULL DEFAULT '',
+  picAdr varchar(500) NOT NULL DEFAULT '',
+  addMsg varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_PressInfo_devAdr (devAdr),
+  KEY ix_PressInfo_carNum (carNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 地感线圈状态时间：每个线圈（loopIndex）每种状态（p_status 1 压下，0 离开）最近一次的时间
+CREATE TABLE PressLoopInfo (
+  loopIndex int NOT NULL,
+  p_status int NOT NULL,
+  addTm datetime NOT NULL,
+  PRIMARY KEY (loopIndex, p_status)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车道压车标记：设备 devAdr 当前是否有车压着（isPress）
+CREATE TABLE PressVehicles (
+  devAdr varchar(50) NOT NULL,
+  isPress int NOT NULL DEFAULT 0,
+  updateTm datetime NULL,
+  PRIMARY KEY (devAdr)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 一级区域实时车位数（AreaKd1Id=0 为全场）：各类在场车辆数
+CREATE TABLE ParkingNumberManage (
+  id int NOT NULL AUTO_INCREMENT,
+  AreaKd1Id int NOT NULL DEFAULT 0,
+  TmpCdCarsNumber int NOT NULL DEFAULT 0,
+  TmpTicketCarsNumber int NOT NULL DEFAULT 0,
+  MonCdCarsNumber int NOT NULL DEFAULT 0,
+  AddMonCdCarNum int NOT NULL DEFAULT 0,
+  NumCdCars int NOT NULL DEFAULT 0,
+  CityCdCars int NOT NULL DEFAULT 0,
+  VIPCdCars int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_ParkingNumberManage_AreaKd1Id (AreaKd1Id)
+) DEFAULT CHARSET=utf8mb4;
+
+-- schema_now.sql — tables of issue 10 that the "now" helper's queries need and nobody else owns.
+-- (Current in/out records of temp, monthly and count cards are in schema_temp.sql / schema_records.sql.)
+
+-- 商户优惠券绑定记录（云端下发，serialNum 为入场流水号；UseState：0 未使用，1 已使用）
+CREATE TABLE T_Trade_CouponInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  CarNo varchar(50) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  MerchantName varchar(100) NOT NULL DEFAULT '',
+  DiscountType int NOT NULL DEFAULT 0,
+  coupon_discount decimal(10,4) NOT NULL DEFAULT 0,
+  coupon_amount decimal(10,2) NOT NULL DEFAULT 0,
+  coupon_time int NOT NULL DEFAULT 0,
+  coupon_rateId varchar(50) NOT NULL DEFAULT '',
+  CanUseTmForFree int NOT NULL DEFAULT -1,
+  DisTimeType int NOT NULL DEFAULT 0,
+  c_time datetime NULL,
+  actual_coupon_amount decimal(10,2) NOT NULL DEFAULT 0,
+  actual_coupon_discount decimal(10,4) NOT NULL DEFAULT 0,
+  actual_coupon_time int NOT NULL DEFAULT 0,
+  UseState int NOT NULL DEFAULT 0,
+  KEY ix_T_Trade_CouponInfo_serialNum (serialNum),
+  KEY ix_T_Trade_CouponInfo_CarNo (CarNo)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 商户长期免费券（按车牌，StartTm 至 EndTm 内免费）
+CREATE TABLE T_Trade_CouponInfo_LTFreeInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  CarNo varchar(50) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  MerchantName varchar(100) NOT NULL DEFAULT '',
+  StartTm datetime NULL,
+  EndTm datetime NULL,
+  c_time datetime NULL,
+  KEY ix_T_Trade_CouponInfo_LTFreeInfo_CarNo (CarNo)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 手动开闸（道闸）记录：uCode 操作员，devAdr 车道设备，isNormal 1 正常开闸 0 异常（强制）开闸
+CREATE TABLE ForceOpenBanister (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  uCode varchar(50) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  devName varchar(100) NOT NULL DEFAULT '',
+  dealTm datetime NOT NULL,
+  reason varchar(200) NOT NULL DEFAULT '',
+  pic varchar(500) NOT NULL DEFAULT '',
+  isNormal int NOT NULL DEFAULT 0,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  KEY ix_ForceOpenBanister_dealTm (dealTm),
+  KEY ix_ForceOpenBanister_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 交班记录：userCode 交班操作员，pcAdr 岗亭电脑，bgnTm 上班时间，chgeTime 交班时间；金额为本班收入
+CREATE TABLE ChgeUserInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userCode varchar(50) NOT NULL DEFAULT '',
+  pcAdr varchar(50) NOT NULL DEFAULT '',
+  bgnTm datetime NULL,
+  chgeTime datetime NOT NULL,
+  changeType int NOT NULL DEFAULT 0,
+  tmpCarNum int NOT NULL DEFAULT 0,
+  monCarNum int NOT NULL DEFAULT 0,
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  cashPay decimal(12,2) NOT NULL DEFAULT 0,
+  otherPay decimal(12,2) NOT NULL DEFAULT 0,
+  couponMon decimal(12,2) NOT NULL DEFAULT 0,
+  KEY ix_ChgeUserInfo_chgeTime (chgeTime),
+  KEY ix_ChgeUserInfo_userCode (userCode)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 日结记录：每次日结一行，statTm 日结时间，bgnTm~endTm 为所结时段；金额为该时段收入
+CREATE TABLE DayStatInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  statTm datetime NOT NULL,
+  bgnTm datetime NULL,
+  endTm datetime NULL,
+  userCode varchar(50) NOT NULL DEFAULT '',
+  tmpCarNum int NOT NULL DEFAULT 0,
+  monCarNum int NOT NULL DEFAULT 0,
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  cashPay decimal(12,2) NOT NULL DEFAULT 0,
+  otherPay decimal(12,2) NOT NULL DEFAULT 0,
+  couponMon decimal(12,2) NOT NULL DEFAULT 0,
+  KEY ix_DayStatInfo_statTm (statTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 市民（按时次收费）车辆出入场记录（当前）：dealTag 0 场内 1 已出场
+CREATE TABLE CitizenInOutInfoTemp (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  inPic varchar(500) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outTm datetime NULL,
+  outPic varchar(500) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  payTm datetime NULL,
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  remarks varchar(200) NOT NULL DEFAULT '',
+  dealTag int NOT NULL DEFAULT 0,
+  statTag int NOT NULL DEFAULT 0,
+  KEY ix_CitizenInOutInfoTemp_cd_id (cd_id),
+  KEY ix_CitizenInOutInfoTemp_inTm (inTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- VIP 卡出入场记录（当前）：dealTag 0 场内 1 已出场
+CREATE TABLE VIPCdInOutInfoTemp (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  inPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outTm datetime NULL,
+  outPic varchar(500) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  KEY ix_VIPCdInOutInfoTemp_cd_id (cd_id),
+  KEY ix_VIPCdInOutInfoTemp_inTm (inTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 包时车出入场记录（当前）：dealTag 0 场内 1 已出场
+CREATE TABLE RentCdInOutInfoTemp (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  inPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outTm datetime NULL,
+  outPic varchar(500) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  KEY ix_RentCdInOutInfoTemp_cd_id (cd_id),
+  KEY ix_RentCdInOutInfoTemp_inTm (inTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 卡授权记录（C/AC/D/S 类卡）：impowerTag 授权类别（入场/出场/续期标记），inValidTm/outValidTm 入场与出场授权有效期
+CREATE TABLE CardImpowerInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  cdType varchar(50) NOT NULL DEFAULT '',
+  UserCode varchar(50) NOT NULL DEFAULT '',
+  impowerTag varchar(50) NOT NULL DEFAULT '',
+  inValidTm datetime NULL,
+  outValidTm datetime NULL,
+  RoomNo varchar(50) NOT NULL DEFAULT '',
+  addTm datetime NULL,
+  KEY ix_CardImpowerInfo_cdId (cdId)
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 种子数据：启动所需的车场（addr、UnSenseServer 为本机 ip:port，车场设置界面按 ':' 拆分读取），及超级管理员 001（密码 123456）

@@ -289,5 +289,135 @@ namespace DALFactory
         {
             return new MySqlDAL.businessSetting.VIPCdKdInfo();
         }
+
+        public static IDAL.CloudOPR.IMonCdBscInfo MonCdBscInfo()
+        {
+            return new MySqlDAL.CloudOPR.MonCdBscInfo();
+        }
+
+        public static IDAL.CloudOPR.IMonCdInOutInfoTemp MonCdInOutInfoTemp1()
+        {
+            return new MySqlDAL.CloudOPR.MonCdInOutInfoTemp();
+        }
+
+        public static IDAL.CloudOPR.IMonCdKdInfo MonCdKdInfo()
+        {
+            return new MySqlDAL.CloudOPR.MonCdKdInfo();
+        }
+
+        public static IDAL.CloudOPR.ITmpCdInOutInfoTemp TmpCdInOutInfoTempCloudOPR()
+        {
+            return new MySqlDAL.CloudOPR.TmpCdInOutInfoTemp();
+        }
+
+        public static IDAL.nowParkMsg.INowUserIOViewHandle NowUserIOViewHandle()
+        {
+            return new MySqlDAL.nowParkMsg.NowUserIOViewHandle();
+        }
+
+        public static IDAL.parkCharges.IAddMonCdConsumeInfoPersonalTemp AddMonCdConsumeInfoPersonalTemp()
+        {
+            return new MySqlDAL.parkCharges.AddMonCdConsumeInfoPersonalTemp();
+        }
+
+        public static IDAL.parkCharges.IAddMonToTckDealInfo AddMonToTckDealInfo()
+        {
+            return new MySqlDAL.parkCharges.AddMonToTckDealInfo();
+        }
+
+        public static IDAL.parkCharges.IAddMonToTmpDealTemp AddMonToTmpDealTemp()
+        {
+            return new MySqlDAL.parkCharges.AddMonToTmpDealTemp();
+        }
+
+        public static IDAL.parkCharges.IAreaCarInfo AreaCarInfo()
+        {
+            return new MySqlDAL.parkCharges.AreaCarInfo();
+        }
+
+        public static IDAL.parkCharges.IParkingNumberManage ParkingNumberManage()
+        {
+            return new MySqlDAL.parkCharges.ParkingNumberManage();
+        }
+
+        public static IDAL.parkCharges.IMonCdAddMonInfoTempSqlHandle MonCdAddMonInfoTempSqlHandle()
+        {
+            return new MySqlDAL.parkCharges.MonCdAddMonInfoTempSqlHandle();
+        }
+
+        public static IDAL.parkCharges.IMonCdInOutInAreaInfoTemp MonCdInOutInAreaInfoTemp()
+        {
+            return new MySqlDAL.parkCharges.MonCdInOutInAreaInfoTemp();
+        }
+
+        public static IDAL.parkCharges.IMonCdInOutInfoTemp MonCdInOutInfoTemp()
+        {
+            return new MySqlDAL.parkCharges.MonCdInOutInfoTemp();
+        }
+
+        public static IDAL.parkCharges.IMonCdPassbackInOutInfoTemp MonCdPassbackInOutInfoTemp()
+        {
+            return new MySqlDAL.parkCharges.MonCdPassbackInOutInfoTemp();
+        }
+
+        public static IDAL.nowParkMsg.INowCdDealSqlHandle NowCdDealSqlHandle()
+        {
+            return new MySqlDAL.nowParkMsg.NowCdDealSqlHandle();
+        }
+
+        public static IDAL.nowParkMsg.INowDealPhotoSqlHandle NowDealPhotoSqlHandle()
+        {
+            return new MySqlDAL.nowParkMsg.NowDealPhotoSqlHandle();
+        }
+
+        public static IDAL.nowParkMsg.INowDealPhotoSqlHandleClient NowDealPhotoSqlHandleClient()
+        {
+            return new MySqlDAL.nowParkMsg.NowDealPhotoSqlHandleClient();
+        }
+
+        public static IDAL.nowParkMsg.INowTckDealSqlHandle NowTckDealSqlHandle()
+        {
+            return new MySqlDAL.nowParkMsg.NowTckDealSqlHandle();
+        }
+
+        public static IDAL.parkCharges.INumCdAddMonInfoTempSqlHandle NumCdAddMonInfoTempSqlHandle()
+        {
+            return new MySqlDAL.parkCharges.NumCdAddMonInfoTempSqlHandle();
+        }
+
+        public static IDAL.parkCharges.INumCdInOutInAreaInfoTempSqlHandle NumCdInOutInAreaInfoTempSqlHandle()
+        {
+            return new MySqlDAL.parkCharges.NumCdInOutInAreaInfoTempSqlHandle();
+        }
+
+        public static IDAL.parkCharges.INumCdInOutInfoTempSqlHandle NumCdInOutInfoTempSqlHandle()
+        {
+            return new MySqlDAL.parkCharges.NumCdInOutInfoTempSqlHandle();
+        }
+
+        public static IDAL.parkCharges.INumCdPassbackInOutInfoTempSqlHandle NumCdPassbackInOutInfoTempSqlHandle()
+        {
+            return new MySqlDAL.parkCharges.NumCdPassbackInOutInfoTempSqlHandle();
+        }
+
+        public static IDAL.parkCharges.IParkDataOperate ParkDataOperate()
+        {
+            return new MySqlDAL.parkCharges.ParkDataOperate();
+        }
+
+        public static IDAL.parkCharges.IPcVideoDevDetailViewYS PcVideoDevDetailViewYS()
+        {
+            return new MySqlDAL.parkCharges.PcVideoDevDetailViewYS();
+        }
+
+        public static IDAL.parkCharges.IPressInfo PressInfo()
+        {
+            return new MySqlDAL.parkCharges.PressInfo();
+        }
+
+        public static IDAL.parkCharges.ITmpCdInOutInfoTemp TmpCdInOutInfoTemp()
+        {
+            return new MySqlDAL.parkCharges.TmpCdInOutInfoTemp();
+        }
     }
 }

@@ -7,7 +7,6 @@ using Common;
 using PMS.Model;
 using PMS.Model.nowParkMsg;
 using PMS.Model.parkCharges;
-using PMS.Model.print;
 using PMS.BLL.nowParkMsg;
 using PMS.BLL.parkCharges;
 
@@ -16,8 +15,8 @@ namespace BLL.ManageAPI
     public class InOut : BaseAPI
     {
         private static readonly NowCdDealBusiness nowBusiness = new NowCdDealBusiness();
-        private static readonly AddMonToTmpDealTemp addmontotmpBussiness = new AddMonToTmpDealTemp();
-        private static readonly TmpCdInOutInfoTemp TmpCdInOutInfoTempBll = new TmpCdInOutInfoTemp();
+        private static readonly PMS.BLL.parkCharges.AddMonToTmpDealTemp addmontotmpBussiness = new PMS.BLL.parkCharges.AddMonToTmpDealTemp();
+        private static readonly PMS.BLL.parkCharges.TmpCdInOutInfoTemp TmpCdInOutInfoTempBll = new PMS.BLL.parkCharges.TmpCdInOutInfoTemp();
         /// <summary>
         /// 查询进出场信息
         /// </summary>
@@ -139,7 +138,7 @@ namespace BLL.ManageAPI
             string serialNum = objReq["serialNum"].ToString();
             if (TmpCdInOutInfoTempBll.AllCdInfo_DeleteBySerialNum(serialNum, tag))
             {
-                return ReturnSuccess(null);
+                return ReturnSuccess();
             }
             else
             {

@@ -8,6 +8,10 @@ namespace PMS.Model.parkCharges
     public class MonCdAddMonInfoTemp
     {
         /// <summary>
+        /// 自增编号
+        /// </summary>
+        public int id { get; set; }
+        /// <summary>
         /// 卡号
         /// </summary>
         public string cdId { get; set; }

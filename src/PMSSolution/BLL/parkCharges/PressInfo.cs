@@ -81,7 +81,7 @@ namespace PMS.BLL.parkCharges
         /// </summary>
          public DataSet GetListInOutPicture(string strWhere)
         {
-            return dal.GetListInOutPicture("");
+            return dal.GetListInOutPicture(strWhere);
        
         }
 

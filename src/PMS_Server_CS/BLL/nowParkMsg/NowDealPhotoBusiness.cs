@@ -1,5 +1,4 @@
 using IDAL.nowParkMsg;
-using PMS.Api.util;
 using System;
 using System.Data;
 

@@ -188,7 +188,7 @@ namespace PMS.BLL.nowParkMsg
                 {
                     DataTable dtAdd = GetAddMonCdPersonalTmpInPhotoInfo(inDevName, inTmBgTm, inTmEndTm, inCarNo, lan);
                     DataTable dt2 = new DataTable();
-                    dt.Merge(dt2);
+                    dt.Merge(dtAdd);
                 }
                 catch
                 {
