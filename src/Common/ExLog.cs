@@ -58,6 +58,14 @@ namespace Common
             WriteLog("TransferServer", msg);
         }
 
+        /// <summary>
+        /// 在线支付日志（支付宝、微信扫码支付与订单查询）
+        /// </summary>
+        public static void OnlinePayLog(string title, string type, string msg)
+        {
+            WriteLog("OnlinePay", title + " " + type + " " + msg);
+        }
+
         private static void WriteLog(string kind, string msg)
         {
             try

@@ -19,5 +19,10 @@ namespace PMS.Common
         /// 界面语言：1 中文，2 英文
         /// </summary>
         public string LanguageType { get; set; } = "1";
+
+        /// <summary>
+        /// 本机（服务器）地址：记入结算记录的结算电脑
+        /// </summary>
+        public string PcAdr { get; set; } = "127.0.0.1";
     }
 }

@@ -2,10 +2,7 @@ using System;
 using PMS.Model.parkCharges;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PMS.Model.cardReaderManage;
 using PMS.Model.areaSetting;
-using PMS.Model.rate;
-using PMS.Model.userSetting;
 using Common;
 
 namespace PMS.BLL.parkCharges
@@ -21,7 +18,7 @@ namespace PMS.BLL.parkCharges
         /// <param name="area1Model">收费员登录收费点的配置</param>
         /// <param name="rateID">费率Id</param>
         /// <param name="st_tm">优惠到期时间</param>
-        public static decimal GetFee(TmpCdInOutInfoTemp tmpCdInOutInfoTempModel, AreaKd1 area1Model,ref string rateID, DateTime st_tm)
+        public static decimal GetFee(PMS.Model.parkCharges.TmpCdInOutInfoTemp tmpCdInOutInfoTempModel, AreaKd1 area1Model,ref string rateID, DateTime st_tm)
         {
             bool payTagFlag = true;
             decimal money;

@@ -1,6 +1,6 @@
 namespace PMS.BLL.parkCharges
 {
-    using Common;
+    using global::Common;
     using PMS.BLL.businessSetting;
     using PMS.Model.businessSetting;
     using System;
@@ -335,7 +335,7 @@ namespace PMS.BLL.parkCharges
 
         private static void ForeachPeriodMon(ref decimal mon, RateInfoList2 rate2Model, ref int parkTm, ref int leaveTm, out DataTable table, out bool startCount, RateInfoList1 rate1Model, int? OraFreeTime, bool IsTwoTimeSpan)
         {
-            table = rate2.GetList(rate1Model.RateOneID)
+            table = rate2.GetList(rate1Model.id)
                             .Tables["RateInfoList2"];
             startCount = false;
             foreach (DataRow row in table.Rows)
@@ -843,21 +843,21 @@ namespace PMS.BLL.parkCharges
             RateInfoList2 rate2Model;
             if (rate1Model.isMutiTm == 1)//是否区分时段.
             {
-                rate2Model = rate2.GetInTime(rate1Model.RateOneID.ToString(), inTime.ToString("HH:mm:ss"));
+                rate2Model = rate2.GetInTime(rate1Model.id.ToString(), inTime.ToString("HH:mm:ss"));
             }
             else
             {
-                rate2Model = rate2.GetModel(rate1Model.RateOneID.ToString());
+                rate2Model = rate2.GetModel(rate1Model.id.ToString());
             }
 
             if (calFreeTime && rate1Model.isForBuss == 4)
             {
-                RateInfoList2 rate2get = rate2.GetInTime(rate1Model.RateOneID.ToString(), inTime.AddMinutes(freeTm).ToString("HH:mm:ss"));
+                RateInfoList2 rate2get = rate2.GetInTime(rate1Model.id.ToString(), inTime.AddMinutes(freeTm).ToString("HH:mm:ss"));
                 if (rate2get.id != rate2Model.id)
                 {
                     OraFreeTime = freeTm;
                     inTime = inTime.AddMinutes(freeTm);
-                    rate2Model = rate2.GetInTime(rate1Model.RateOneID.ToString(), inTime.ToString("HH:mm:ss"));
+                    rate2Model = rate2.GetInTime(rate1Model.id.ToString(), inTime.ToString("HH:mm:ss"));
                 }
             }
 
@@ -934,7 +934,7 @@ namespace PMS.BLL.parkCharges
         /// </summary>
         private static decimal CumulativeCalMon(DateTime inTime, string id, ref decimal mon, DateTime OverTm, RateInfoList1 rate1Model, int stayTime, int parkDay)
         {
-            DataTable table = rate2.GetList(rate1Model.RateOneID).Tables["RateInfoList2"];
+            DataTable table = rate2.GetList(rate1Model.id).Tables["RateInfoList2"];
             Dictionary<TimeSpan, PeriodInfo> dicPeriodTime = new Dictionary<TimeSpan, PeriodInfo>();
             int i = 0;
             for (DateTime dt = inTime; dt.Date <= OverTm.Date; dt = dt.AddDays(1))

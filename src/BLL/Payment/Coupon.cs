@@ -1,10 +1,7 @@
 using System;
 using PMS.Model.businessSetting;
-using PMS.BLL.pubInfoManager;
 using PMS.Common;
 using PMS.Model.pubInfoManager;
-using PMS.BLL.prepaidCard;
-using PMS.BLL.MCManagement;
 using Common;
 
 namespace PMS.BLL.Payment
@@ -201,7 +198,7 @@ namespace PMS.BLL.Payment
                 rateInfo.restDay_rateId = newRateIdString;
                 rateInfo.feteDay_rateId = newRateIdString;
 
-                return Math.Round(PMS.BLL.parkCharges.RateNew2.GetMoney(rateInfo, tmpCdInOutInfoTempModel.leaveTm, tempInTm, DateTime.Now, CalFreeTime), 2);
+                return Math.Round(PMS.BLL.parkCharges.RateNew2.GetMoney(rateInfo, tmpCdInOutInfoTempModel.leaveTm, tempInTm, DateTime.Now, CalFreeTime, 1), 2);
             }
 
             PMS.Model.areaSetting.AreaKd2 AreaKd2Model = area2.GetModel(int.Parse(area2Id));

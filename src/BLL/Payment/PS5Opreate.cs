@@ -75,7 +75,7 @@ namespace PMS.BLL.Payment
             DataSet ds = pp.GetList(rateId);
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                if ((Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]) <= Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]))
+                if ((Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]) <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]))
                     && inTime >= Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"])
                     && inTime <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"])
                     || (Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]) >= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"])

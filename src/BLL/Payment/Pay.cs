@@ -5,30 +5,19 @@ using PMS.Model.hardwareSetting;
 using PMS.Model.businessSetting;
 using PMS.BLL.areaSetting;
 using PMS.Model.areaSetting;
-using StringExtensions;
-using DateTimeConvert;
 using PMS.Common;
 using PMS.Model;
-using PMS.BLL.yxb;
-using PMS.Model.yxb;
-using PMS.BLL.payStation;
+using PMS.BLL.PayStation;
 using System.Data;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using PMS.Model.parkSetting;
-using PMS.MQTT;
 using PMS.BLL.hardwareSetting;
 using MySqlDAL.businessSetting;
 using MySqlDAL.parkCharges;
 using MySqlDAL.hardwareSetting;
 using MySqlDAL.PayStation;
 using MySqlDAL.areaSetting;
-using MySqlDAL.parkSetting;
 using Common;
-using PMS.BLL.businessSetting.kd2.Sp_cardRate;
-using MySqlDAL.businessSetting.kd2.carType;
-using MySqlDAL.businessSetting.kd2.Sp_CardRate;
-using PMS.Model.businessSetting.kd2;
 
 
 namespace PMS.BLL.Payment
@@ -597,7 +586,7 @@ namespace PMS.BLL.Payment
 
             PMS.Model.hardwareSetting.PayStation payStation = dalPC.GetModel(pcAdr);
             var allCdInfo = dalCd.GetModel(cardNo, payStation.ParkInfoID);
-            if (allCdInfo.isOpen == 1)
+            if (allCdInfo?.isOpen == 1)
             {
                 AddMonCdBscInfoSqlHandle bll = new AddMonCdBscInfoSqlHandle();
                 AddMonCdBscInfo addMonBll = bll.GetModel(cardNo);

@@ -19,9 +19,6 @@ using static PMS.BLL.parkCharges.RateNew2;
 using System.Net;
 using System.Net.Sockets;
 
-using PMS.BLL.serviceCharges;
-using PMS.Model.serviceCharges;
-
 namespace PMS.BLL.Payment
 {
 	public class PaymentBase
@@ -82,7 +79,7 @@ namespace PMS.BLL.Payment
 			return money;
 		}
 
-		public void GetPayRateAndArea(string paystationID, out PayStation paystationModel, out int AreaId2, out AreaKd1 area1Model)
+		public void GetPayRateAndArea(string paystationID, out PMS.Model.hardwareSetting.PayStation paystationModel, out int AreaId2, out AreaKd1 area1Model)
 		{
 			PMS.Model.hardwareSetting.DevConnDevInfo devconndevinfo;
 			if(paystationID.Length > 4)
@@ -92,7 +89,7 @@ namespace PMS.BLL.Payment
 			}
 			else
 			{
-				paystationModel = new PayStation()
+				paystationModel = new PMS.Model.hardwareSetting.PayStation()
 				{
 					LeaveTm = 0,
 					ParkingAreaID = paystationID,

@@ -76,7 +76,7 @@ namespace PMS.BLL.Payment
 							{
 								DateTime inTm_Dt = Convert.ToDateTime(tmpCdInOutInfoTempModel.inTm);
 								couponTotalTime += (int)( inTm_Dt.Date.AddDays(1) - inTm_Dt ).TotalMinutes;
-								dic_cd_list.Add(T_Trade_CouponInfoModel.serialNum,T_Trade_CouponInfoModel);
+								dic_cd_list.Add(keyValue.Key,T_Trade_CouponInfoModel);
 							}
 							else //全免优惠券如果有可免免时间限制，需要判断，如果超出了免费时长免费金额则等绑定时的支付金额
 							{
@@ -171,7 +171,7 @@ namespace PMS.BLL.Payment
 								if(T_Trade_CouponInfoModel.coupon_time > 0) //多个免费类型优化
 								{
 									couponTotalTime += T_Trade_CouponInfoModel.coupon_time;
-									dic_cd_list.Add(T_Trade_CouponInfoModel.serialNum,T_Trade_CouponInfoModel);
+									dic_cd_list.Add(keyValue.Key,T_Trade_CouponInfoModel);
 								}
 								else
 								{

@@ -188,5 +188,71 @@ namespace PMS.BLL.parkCharges
             return dal.AllCdInfo_DeleteBySerialNum(serialNum, tag);
         }
         #endregion  BasicMethod
+
+        /// <summary>
+        /// 当前应缴金额（CalFeeNew：扣除已缴、宽限与延续计费），所用费率编号（标识+id）与该费率的免费分钟数
+        /// </summary>
+        public void GetNeedPaybyTmpCdModel(PMS.Model.parkCharges.TmpCdInOutInfoTemp model, PMS.Model.areaSetting.AreaKd1 area1Model, out decimal needPay, out string rateId, out int freeMin, DateTime st_tm)
+        {
+            rateId = "";
+            needPay = CalFeeNew.GetFee(model, area1Model, ref rateId, st_tm);
+            if (rateId == "")
+            {
+                rateId = area1Model.nml_rateId;
+            }
+            freeMin = string.IsNullOrEmpty(rateId) ? 0 : rateId.StartsWith("1") ? RateNew2.GetFreeTime(rateId.Substring(1), model.inTm) : PMS.BLL.Payment.PS5Opreate.GetFreeTime(rateId);
+        }
+
+        /// <summary>
+        /// 缴费确认：更新在场记录（userType "2" 为月租车表），写入缴费记录（有该流水的待缴费记录时改为已缴），isPayLastRecord 时另记终端缴费完成记录，message 记入日志
+        /// </summary>
+        public bool TmpCdPayConfirm(decimal couponMon, decimal realPay, PMS.Model.parkCharges.TmpCdInOutInfoTemp model, PayConfirm payConfirm, bool isPayLastRecord = false, string message = "")
+        {
+            if (model.payTm.Year < 2000)
+            {
+                model.payTm = DateTime.Now;
+            }
+            if (model.deadline.Year < 2000)
+            {
+                model.deadline = model.payTm;
+            }
+            model.cashierCode = payConfirm.userCode;
+            bool result = dal.Update(model, payConfirm.userType == "2" ? 2 : 0);
+            AddMonToTmpDealTemp deal = new AddMonToTmpDealTemp();
+            PMS.Model.parkCharges.AddMonToTmpDealTemp record = deal.GetModel_NoPay(model.serialNum, model.cd_id) ?? new PMS.Model.parkCharges.AddMonToTmpDealTemp();
+            record.serialNum = model.serialNum;
+            record.cd_id = model.cd_id;
+            record.addMonLater = realPay + couponMon;
+            record.addMonReal = realPay;
+            record.ptickets = couponMon;
+            record.addMonTm = model.leaveTm;
+            record.addMonUserCode = payConfirm.userCode;
+            record.AddMsg = model.inTm;
+            record.AddMsg1 = model.payPcAdr ?? record.AddMsg1;
+            record.AddMsg3 = model.payTm.ToString("yyyy-MM-dd HH:mm:ss");
+            record.AddMsg4 = payConfirm.userType;
+            record.AddMsg5 = payConfirm.areaKd2ID;
+            record.Remark = model.payTag.ToString();
+            record.StatTag = model.rateId;
+            record.payTm = model.payTm;
+            record.ParkId = model.parkId;
+            if (record.id > 0)
+            {
+                deal.Update(record);
+            }
+            else
+            {
+                record.id = deal.Add(record);
+            }
+            if (isPayLastRecord)
+            {
+                deal.AddPayLastRecord(record);
+            }
+            if (!string.IsNullOrEmpty(message))
+            {
+                global::Common.ExLog.ExceptionLog(model.cd_id + "缴费确认报文：" + message);
+            }
+            return result;
+        }
     }
 }

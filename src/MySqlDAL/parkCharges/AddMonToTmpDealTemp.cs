@@ -127,6 +127,15 @@ namespace MySqlDAL.parkCharges
         }
 
         /// <summary>
+        /// 该卡号/票号（或流水号）最近一条状态 StatTag 为 state 的缴费记录
+        /// </summary>
+        public PMS.Model.parkCharges.AddMonToTmpDealTemp GetModelByCode(string code, int state)
+        {
+            return FirstModel("select * from AddMonToTmpDealTemp where (cd_id=@code or serialNum=@code) and StatTag=@state order by id desc limit 1",
+                TmpCdDalHelper.P("@code", code, "@state", state));
+        }
+
+        /// <summary>
         /// 得到一条缴费记录：调用方传 Add 返回的记录 id（数字串）；不是 id 或没有该 id 时按流水号取最近一条
         /// </summary>
         public PMS.Model.parkCharges.AddMonToTmpDealTemp GetModel(string SerialNum)

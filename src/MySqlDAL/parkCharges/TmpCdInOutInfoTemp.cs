@@ -84,6 +84,17 @@ namespace MySqlDAL.parkCharges
         }
 
         /// <summary>
+        /// 该票号/卡号最近一条已出场（dealTag 1）的记录
+        /// </summary>
+        public PMS.Model.parkCharges.TmpCdInOutInfoTemp GetModelHis(string code)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append(TmpCdDalHelper.SelectFrom(TmpCdDalHelper.TmpTable));
+            strSql.Append(" where cd_id=@cd_id and dealTag=1 order by outTm desc,id desc limit 1");
+            return TmpCdDalHelper.FirstModel(strSql.ToString(), TmpCdDalHelper.P("@cd_id", code));
+        }
+
+        /// <summary>
         /// 按流水号获取记录：先月租车在场记录，再临时车在场记录；都没有时取临时车、再月租车中该流水号最近的记录
         /// </summary>
         public PMS.Model.parkCharges.TmpCdInOutInfoTemp GetModelBySerialNum(string serialNum)

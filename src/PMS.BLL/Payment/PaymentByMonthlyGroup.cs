@@ -199,8 +199,8 @@ namespace PMS.BLL.Payment
         {
             try
             {
-                PMS.BLL.parkCharges.TmpCdInOutInforTemp tmpCdInOutInfoTempBll = new PMS.BLL.parkCharges.TmpCdInOutInforTemp();
-                PMS.Model.parkCharges.TmpCdInOutInforTemp model = tmpCdInOutInfoTempBll.GetModel(Plate);
+                PMS.BLL.parkCharges.TmpCdInOutInfoTemp tmpCdInOutInfoTempBll = new PMS.BLL.parkCharges.TmpCdInOutInfoTemp();
+                PMS.Model.parkCharges.TmpCdInOutInfoTemp model = tmpCdInOutInfoTempBll.GetModel(Plate);
                 if (model != null)
                 {
 
@@ -211,11 +211,11 @@ namespace PMS.BLL.Payment
                     tmpCdInOutInfoTempModel.inUserCode = "1";
                     tmpCdInOutInfoTempModel.inDevAdr = model.inDevAdr;
                     tmpCdInOutInfoTempModel.inCarNo = model.inCarNo;
-                    tmpCdInOutInfoTempModel.parkId = model.ParkID;
+                    tmpCdInOutInfoTempModel.parkId = model.parkId;
 
 
                     tmpCdInOutInfoTempBusiness.Add(tmpCdInOutInfoTempModel);
-                    tmpCdInOutInfoTempModel = tmpCdInOutInfoTempBusiness.GetModel(model.cd_id, model.ParkID);
+                    tmpCdInOutInfoTempModel = tmpCdInOutInfoTempBusiness.GetModel(model.cd_id, model.parkId);
                     if (tmpCdInOutInfoTempModel != null)
                     {
                         tmpCdInOutInfoTempBusiness.Update(tmpCdInOutInfoTempModel);
@@ -246,7 +246,7 @@ namespace PMS.BLL.Payment
         private decimal GetRentPayMoney(DateTime inTm, int stayTm, TmpCdKdInfo kdModel)
         {
             string rateID = kdModel.rateId.ToString();
-            return GetNewPay(ref rateID, stayTm, inTm, null);
+            return GetNewPay(ref rateID, stayTm, DateTime.Now.AddMinutes(-stayTm), null);
         }
         /// <summary>
         /// 获取折扣率Model

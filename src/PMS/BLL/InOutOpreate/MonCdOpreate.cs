@@ -18,7 +18,7 @@ namespace PMS.BLL.InOutOpreate
         {
             try
             {
-                PayStation paystationModel;
+                PMS.Model.hardwareSetting.PayStation paystationModel;
                 int devSubArea;
                 AreaKd1 areaKdModel;
                 PaymentByMonthly.instance.GetPayRateAndArea(paystationID, out paystationModel, out devSubArea, out areaKdModel);

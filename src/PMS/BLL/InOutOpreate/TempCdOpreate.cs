@@ -9,9 +9,9 @@ namespace PMS.BLL.InOutOpreate
 {
     public class TempCdOpreate
     {
-        public static int SearchPayOpreate(string paystationID, TmpCdInOutInfoTemp tmpCdInOutInfoTempModel,
+        public static int SearchPayOpreate(string paystationID, PMS.Model.parkCharges.TmpCdInOutInfoTemp tmpCdInOutInfoTempModel,
             ref string serialNum, ref DateTime payTime, ref DateTime outTime, ref decimal charge,
-            ref int tmSum, ref string couponPay_cloud, ref PayStation paystationModel)
+            ref int tmSum, ref string couponPay_cloud, ref PMS.Model.hardwareSetting.PayStation paystationModel)
         {
             string rateID = string.Empty;
             PMS.BLL.Payment.SearchPayInfo searchModel = new PMS.BLL.Payment.SearchPayInfo { usertype = 0 };

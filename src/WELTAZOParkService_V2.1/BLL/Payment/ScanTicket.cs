@@ -1,10 +1,8 @@
 using Common;
-using Common.commClass;
 using PMS.BLL;
 using PMS.BLL.sysSetting;
 using PMS.Common;
 using PMS.Model;
-using PMS.Model.businesssetting;
 using PMS.Model.hardwareSetting;
 using PMS.Model.parkCharges;
 using PMS.Model.sysSetting;
@@ -223,7 +221,7 @@ namespace PMS.BLL.Payment
         /// <param name="pcInfoModel">当前缴费机</params>
         /// <param name="OverTm">折扣时间</params>
         /// <returns></returns>
-        public int NoPayOpreate(ref TmpCdInOutInfoTemp tckBargainInfoTempModel, PayStation pcInfoModel, out DateTime OverTm, string RateId, DateTime? inTime, string inDev = "")
+        public int NoPayOpreate(ref TmpCdInOutInfoTemp tckBargainInfoTempModel, PMS.Model.hardwareSetting.PayStation pcInfoModel, out DateTime OverTm, string RateId, DateTime? inTime, string inDev = "")
         {
             int result = 0;
             OverTm = DateTime.Now;
@@ -260,13 +258,13 @@ namespace PMS.BLL.Payment
                         var area2FreeTime = BLL.parkCharges.RateNew2.GetFreeTime(rateID.ToString(), tempTicketInTime);
                         if (resultNew > area2FreeTime)
                         {
-                            payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, resultNew, tempTicketCompareTime, OutTm, carType: area1Model.TimeOutPayType);
+                            payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, resultNew, tempTicketCompareTime, OutTm, true, area1Model.TimeOutPayType);
                         }
                     }
                     else
                     {
                         int tempTicketLeaveTm = (int)(OutTm - tempTicketCompareTime).TotalMinutes;
-                        payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, tempTicketLeaveTm, tempTicketCompareTime, OutTm, carType: area1Model.TimeOutPayType);
+                        payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, tempTicketLeaveTm, tempTicketCompareTime, OutTm, true, area1Model.TimeOutPayType);
                     }
                 }
                 else
@@ -288,7 +286,7 @@ namespace PMS.BLL.Payment
                         int resultNew = (int)(tckBargainInfoTempOther.inTm - tempTicketInTime).TotalMinutes;
                         if (resultNew > area2FreeTime)
                         {
-                            payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, Convert.ToInt32(tckBargainInfoTempModel.leaveTm), (inTime == null ? tempTicketInTime : Convert.ToDateTime(inTime)), OverTm);
+                            payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, Convert.ToInt32(tckBargainInfoTempModel.leaveTm), (inTime == null ? tempTicketInTime : Convert.ToDateTime(inTime)), OverTm, true, 1);
                         }
                         else
                         {
@@ -301,12 +299,12 @@ namespace PMS.BLL.Payment
                                 feteDay_rateId = area1Model.feteDay_rateId,
                             };
                             int tempTicketLeaveTm = (int)(OutTm - tempTicketCompareTime).TotalMinutes;
-                            payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, tempTicketLeaveTm, tempTicketCompareTime, OutTm);
+                            payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, tempTicketLeaveTm, tempTicketCompareTime, OutTm, true, area1Model.TimeOutPayType);
                         }
                     }
                     else
                     {
-                        payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, Convert.ToInt32(tckBargainInfoTempModel.leaveTm), (inTime == null ? tempTicketInTime : Convert.ToDateTime(inTime)), OverTm);
+                        payMoney = BLL.parkCharges.RateNew2.GetMoney(rateInfo, Convert.ToInt32(tckBargainInfoTempModel.leaveTm), (inTime == null ? tempTicketInTime : Convert.ToDateTime(inTime)), OverTm, true, 1);
                     }
                 }
                 if (payMoney == 0)
@@ -334,7 +332,7 @@ namespace PMS.BLL.Payment
         /// <param name="pcInfoModel">当前缴费机</params>
         /// <param name="OverTm">折扣时间</params>
         /// <returns></returns>
-        public int HavePayOpeate(ref TmpCdInOutInfoTemp tckBargainInfoTempModel, PayStation pcInfoModel, out DateTime OverTm, string RateId, string inDev, out decimal discountPay)
+        public int HavePayOpeate(ref TmpCdInOutInfoTemp tckBargainInfoTempModel, PMS.Model.hardwareSetting.PayStation pcInfoModel, out DateTime OverTm, string RateId, string inDev, out decimal discountPay)
         {
             int result = 0;
             OverTm = DateTime.Now;

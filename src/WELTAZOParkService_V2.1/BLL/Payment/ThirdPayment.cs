@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using PMS.BLL.Payment.QF;
 using PMS.BLL.sysSetting;
 using PMS.Common;
-using PMS.Model.businesssetting;
 using PMS.Model.parkCharges;
 using ScanToPay.AliPay;
 using ScanToPay.WeChatPay;

@@ -41,7 +41,7 @@ namespace PMS.BLL.parkCharges
             {
                 if (area1Model == null)
                 {
-                    Common.ExLog.ExceptionLog("计算费率异常area1Model为空");
+                    global::Common.ExLog.ExceptionLog("计算费率异常area1Model为空");
                     return 0;
                 }
                 rateID = string.Empty;
@@ -67,7 +67,7 @@ namespace PMS.BLL.parkCharges
             }
             catch (Exception ex)
             {
-                Common.ExLog.ExceptionLog("计算费率异常" + ex);
+                global::Common.ExLog.ExceptionLog("计算费率异常" + ex);
                 return 0;
             }
         }
@@ -118,7 +118,7 @@ namespace PMS.BLL.parkCharges
             }
             catch (Exception ex)
             {
-                Common.ExLog.ExceptionLog(ex.ToString());
+                global::Common.ExLog.ExceptionLog(ex.ToString());
                 return 0;
             }
         }
@@ -133,7 +133,7 @@ namespace PMS.BLL.parkCharges
             }
             catch (Exception ex)
             {
-                Common.ExLog.ExceptionLog(ex.ToString());
+                global::Common.ExLog.ExceptionLog(ex.ToString());
                 return 0;
             }
         }
@@ -156,7 +156,7 @@ namespace PMS.BLL.parkCharges
                 RateInfoList1 rateModel1 = rate1.GetModel(id);
                 if (rateModel1 == null)
                 {
-                    Common.ExLog.ExceptionLog("计算费率异常rate1Model为空,查询id=" + id.ToString());
+                    global::Common.ExLog.ExceptionLog("计算费率异常rate1Model为空,查询id=" + id.ToString());
                     return 0;
                 }
                 RateInfoList2 rateModel2 = new RateInfoList2();
@@ -171,7 +171,7 @@ namespace PMS.BLL.parkCharges
                 }
                 if (rateModel2 == null)
                 {
-                    Common.ExLog.ExceptionLog("计算费率异常rate2Model为空,查询id=" + id.ToString());
+                    global::Common.ExLog.ExceptionLog("计算费率异常rate2Model为空,查询id=" + id.ToString());
                     return 0;
                 }
                 int parkDay = 0;
@@ -369,15 +369,15 @@ namespace PMS.BLL.parkCharges
             else
             {
                 #region 特殊费率
-                Common.ExLog.ExceptionLog("开始计算特殊费率=" + id.ToString());
+                global::Common.ExLog.ExceptionLog("开始计算特殊费率=" + id.ToString());
                 SpecialRateInfoOne spRateModel1 = spRate1.GetModel(id);
                 if (spRateModel1 == null)
-                { Common.ExLog.ExceptionLog("计算费率异常spRate1Model为空,查询id=" + id.ToString()); return 0; }
+                { global::Common.ExLog.ExceptionLog("计算费率异常spRate1Model为空,查询id=" + id.ToString()); return 0; }
                 DataTable dtSpRate2 = spRate2.GetList(id).Tables[0];
                 if (dtSpRate2 == null)
-                { Common.ExLog.ExceptionLog("计算费率异常dtSpRate2为空,查询id=" + id.ToString()); return 0; }
+                { global::Common.ExLog.ExceptionLog("计算费率异常dtSpRate2为空,查询id=" + id.ToString()); return 0; }
                 if (dtSpRate2.Rows.Count <= 0)
-                { Common.ExLog.ExceptionLog("计算费率异常dtSpRate2.Rows.Count=0,查询id=" + id.ToString()); return 0; }
+                { global::Common.ExLog.ExceptionLog("计算费率异常dtSpRate2.Rows.Count=0,查询id=" + id.ToString()); return 0; }
 
                 int parkDay = 0;
                 int parkTime = stayTime;
@@ -387,7 +387,7 @@ namespace PMS.BLL.parkCharges
                 float fstDayMon = spRateModel1.fstDayMon;
                 float thenDayMon = spRateModel1.thenDayMon;
                 paramfreeTime = freeTm;
-                Common.ExLog.ExceptionLog("特殊费率免费时间=" + freeTm.ToString());
+                global::Common.ExLog.ExceptionLog("特殊费率免费时间=" + freeTm.ToString());
                 if (parkTime <= freeTm)
                 {
                     mon = 0;
@@ -879,7 +879,7 @@ namespace PMS.BLL.parkCharges
             }
             catch (Exception ex)
             {
-                Common.ExLog.ExceptionLog(ex.ToString());
+                global::Common.ExLog.ExceptionLog(ex.ToString());
                 return 0;
             }
         }
@@ -906,7 +906,7 @@ namespace PMS.BLL.parkCharges
             }
             catch (Exception ex)
             {
-                Common.ExLog.ExceptionLog(ex.ToString());
+                global::Common.ExLog.ExceptionLog(ex.ToString());
                 return 0;
             }
         }
@@ -1306,11 +1306,11 @@ namespace PMS.BLL.parkCharges
             businessSetting.FeteDayInfoBusiness fete = new businessSetting.FeteDayInfoBusiness();
             string rateID = "";
             businessSetting.RestDayInfoBusiness rest = new businessSetting.RestDayInfoBusiness();
-            if (fete.Exists(DateTime.Now.ToShortDateString()))
+            if (fete.Exists(DateTime.Now.ToString("yyyy-MM-dd")))
             {
                 rateID = area1Model.feteDay_rateId;
             }
-            else if (rest.GetList().Tables[0].Rows[0][DateTime.Now.DayOfWeek.ToString()].ToString() == "Yes")
+            else if (rest.GetList().Tables[0].Rows[0][DateTime.Now.DayOfWeek.ToString()].ToString() == "1")
             {
                 rateID = area1Model.restDay_rateId;
             }
