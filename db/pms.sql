@@ -2403,6 +2403,366 @@ CREATE TABLE CardImpowerInfo (
   KEY ix_CardImpowerInfo_cdId (cdId)
 ) DEFAULT CHARSET=utf8mb4;
 
+-- 临时车进出场历史记录（日结时从 TmpCdInOutInfoTemp 移入已出场记录，列同原表，statDate 为归档时间）
+CREATE TABLE TmpCdInOutInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  payTm datetime NULL,
+  deadline datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  remarks varchar(500) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  payTag int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  offInsert int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  is_offLine int NOT NULL DEFAULT 0,
+  sysflag int NOT NULL DEFAULT 0,
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  other decimal(10,2) NOT NULL DEFAULT 0,
+  offLineTckNum varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  Area2Id varchar(50) NOT NULL DEFAULT '',
+  parkName varchar(100) NOT NULL DEFAULT '',
+  parkId varchar(50) NOT NULL DEFAULT '',
+  UpLoadTag int NOT NULL DEFAULT -1,
+  UpPicTag int NOT NULL DEFAULT -1,
+  statDate datetime NULL,
+  statCode varchar(50) NOT NULL DEFAULT '',
+  KEY ix_TmpCdInOutInfoHis_serialNum (serialNum),
+  KEY ix_TmpCdInOutInfoHis_outTm (outTm),
+  KEY ix_TmpCdInOutInfoHis_inCarNo (inCarNo)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 临时车内嵌区域进出历史记录（列同 TmpCdInOutInAreaInfoTemp，statDate 归档时间）
+CREATE TABLE TmpCdInOutInAreaInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  payTm datetime NULL,
+  deadline datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  remarks varchar(500) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  payTag int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  offInsert int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  is_offLine int NOT NULL DEFAULT 0,
+  sysflag int NOT NULL DEFAULT 0,
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  other decimal(10,2) NOT NULL DEFAULT 0,
+  offLineTckNum varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  Area2Id varchar(50) NOT NULL DEFAULT '',
+  parkName varchar(100) NOT NULL DEFAULT '',
+  parkId varchar(50) NOT NULL DEFAULT '',
+  UpLoadTag int NOT NULL DEFAULT -1,
+  UpPicTag int NOT NULL DEFAULT -1,
+  statDate datetime NULL,
+  KEY ix_TmpCdInOutInAreaInfoHis_serialNum (serialNum),
+  KEY ix_TmpCdInOutInAreaInfoHis_outTm (outTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月租车进出场历史记录（列同 MonCdInOutInfoTemp，statDate 归档时间）
+CREATE TABLE MonCdInOutInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  payTm datetime NULL,
+  deadline datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  remarks varchar(500) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  payTag int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  offInsert int NOT NULL DEFAULT 0,
+  rateId int NOT NULL DEFAULT 0,
+  is_offLine int NOT NULL DEFAULT 0,
+  sysflag int NOT NULL DEFAULT 0,
+  shouldPay decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  ptickets decimal(10,2) NOT NULL DEFAULT 0,
+  other decimal(10,2) NOT NULL DEFAULT 0,
+  offLineTckNum varchar(50) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  Area2Id varchar(50) NOT NULL DEFAULT '',
+  parkName varchar(100) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  UpLoadTag int NOT NULL DEFAULT -1,
+  UpPicTag int NOT NULL DEFAULT -1,
+  statDate datetime NULL,
+  KEY ix_MonCdInOutInfoHis_serialNum (serialNum),
+  KEY ix_MonCdInOutInfoHis_outTm (outTm),
+  KEY ix_MonCdInOutInfoHis_cdId (cdId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月租车内嵌区域进出历史记录（列同 MonCdInOutInAreaInfoTemp，statDate 归档时间）
+CREATE TABLE MonCdInOutInAreaInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  remarks varchar(500) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  statDate datetime NULL,
+  KEY ix_MonCdInOutInAreaInfoHis_serialNum (serialNum),
+  KEY ix_MonCdInOutInAreaInfoHis_outTm (outTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 计次车进出场历史记录（列同 NumCdInOutInfoTemp，statDate 归档时间）
+CREATE TABLE NumCdInOutInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  remarks varchar(500) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  statDate datetime NULL,
+  KEY ix_NumCdInOutInfoHis_serialNum (serialNum),
+  KEY ix_NumCdInOutInfoHis_outTm (outTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 储值车消费历史记录（列同 AddMonCdConsumeInfoPersonalTemp，statDate 归档时间）
+CREATE TABLE AddMonCdConsumeInfoPersonalHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  outTm datetime NULL,
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  dealTag int NOT NULL DEFAULT 0,
+  isPerson int NOT NULL DEFAULT 0,
+  leaveTm int NOT NULL DEFAULT 0,
+  payMon decimal(10,2) NOT NULL DEFAULT 0,
+  realPay decimal(10,2) NOT NULL DEFAULT 0,
+  oddChange decimal(10,2) NOT NULL DEFAULT 0,
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  inPic varchar(500) NOT NULL DEFAULT '',
+  outPic varchar(500) NOT NULL DEFAULT '',
+  statDate datetime NULL,
+  KEY ix_AddMonCdConsumeInfoPersonalHis_serialNum (serialNum),
+  KEY ix_AddMonCdConsumeInfoPersonalHis_outTm (outTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月租车防潜回历史记录（列同 MonCdPassbackInOutInfoTemp，statDate 归档时间）
+CREATE TABLE MonCdPassbackInOutInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  dealTm datetime NULL,
+  dealDevAdr varchar(50) NOT NULL DEFAULT '',
+  userCode varchar(50) NOT NULL DEFAULT '',
+  statDate datetime NULL,
+  KEY ix_MonCdPassbackInOutInfoHis_dealTm (dealTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 计次车防潜回历史记录（列同 NumCdPassbackInOutInfoTemp，statDate 归档时间）
+CREATE TABLE NumCdPassbackInOutInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cdId varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  dealTm datetime NULL,
+  dealDevAdr varchar(50) NOT NULL DEFAULT '',
+  userCode varchar(50) NOT NULL DEFAULT '',
+  statDate datetime NULL,
+  KEY ix_NumCdPassbackInOutInfoHis_dealTm (dealTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 市民车免费通行历史记录（列同 CitizenInOutInfoTemp，无 dealTag/statTag，statDate 归档时间）
+CREATE TABLE CitizenInOutInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  inPic varchar(500) NOT NULL DEFAULT '',
+  phone varchar(50) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outTm datetime NULL,
+  outPic varchar(500) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  leaveTm int NOT NULL DEFAULT 0,
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  cashierCode varchar(50) NOT NULL DEFAULT '',
+  payTm datetime NULL,
+  payPcAdr varchar(50) NOT NULL DEFAULT '',
+  remarks varchar(200) NOT NULL DEFAULT '',
+  statDate datetime NULL,
+  KEY ix_CitizenInOutInfoHis_serialNum (serialNum),
+  KEY ix_CitizenInOutInfoHis_outTm (outTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- VIP 车进出场历史记录（列同 VIPCdInOutInfoTemp，statDate 归档时间）
+CREATE TABLE VIPCdInOutInfoHis (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  cd_id varchar(50) NOT NULL DEFAULT '',
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  inTm datetime NULL,
+  inPic varchar(500) NOT NULL DEFAULT '',
+  inCarNo varchar(50) NOT NULL DEFAULT '',
+  inDevAdr varchar(50) NOT NULL DEFAULT '',
+  inUserCode varchar(50) NOT NULL DEFAULT '',
+  outTm datetime NULL,
+  outPic varchar(500) NOT NULL DEFAULT '',
+  outCarNo varchar(50) NOT NULL DEFAULT '',
+  outDevAdr varchar(50) NOT NULL DEFAULT '',
+  outUserCode varchar(50) NOT NULL DEFAULT '',
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  dealTag int NOT NULL DEFAULT 0,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  statDate datetime NULL,
+  KEY ix_VIPCdInOutInfoHis_serialNum (serialNum),
+  KEY ix_VIPCdInOutInfoHis_outTm (outTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 临时车交班记录（ChgeUserInfo.TmpChangeUserOperate / AddTmpShift 写入）：userCode 交班人，bgnTm 上班时间，chgeTime 交班时间；金额为本班临时车收费
+CREATE TABLE ChgeTmpUserInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userCode varchar(50) NOT NULL DEFAULT '',
+  pcAdr varchar(50) NOT NULL DEFAULT '',
+  bgnTm datetime NULL,
+  chgeTime datetime NOT NULL,
+  tmpCarNum int NOT NULL DEFAULT 0,
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  cashPay decimal(12,2) NOT NULL DEFAULT 0,
+  otherPay decimal(12,2) NOT NULL DEFAULT 0,
+  couponMon decimal(12,2) NOT NULL DEFAULT 0,
+  KEY ix_ChgeTmpUserInfo_userCode (userCode, chgeTime)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 日结对应的临时车交易统计（城市临停记录）：DayEndID 为 DayStatInfo.id；tckNum 缴费笔数，tmpCarNum 出场临时车数
+CREATE TABLE DayTckInfo (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DayEndID int NOT NULL DEFAULT 0,
+  bgnTm datetime NULL,
+  endTm datetime NULL,
+  tmpCarNum int NOT NULL DEFAULT 0,
+  tckNum int NOT NULL DEFAULT 0,
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  couponMon decimal(12,2) NOT NULL DEFAULT 0,
+  addTm datetime NULL,
+  KEY ix_DayTckInfo_DayEndID (DayEndID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 路内收费员（采集器）操作日志
+CREATE TABLE catc_t_collector_operationLog (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  collector_code varchar(50) NOT NULL DEFAULT '',
+  plateno varchar(20) NOT NULL DEFAULT '',
+  operation_type int NOT NULL DEFAULT 0,
+  operation_content varchar(500) NOT NULL DEFAULT '',
+  operation_time datetime NULL,
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  KEY ix_catc_t_collector_operationLog_time (operation_time)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机纸币找零箱加钞历史记录（列同 add_mon_to_cash_out_dev_info_tmp）
+CREATE TABLE add_mon_to_cash_out_dev_info_his LIKE add_mon_to_cash_out_dev_info_tmp;
+-- 缴费机硬币找零器加币历史记录（列同 add_mon_to_coin_dev_info_tmp）
+CREATE TABLE add_mon_to_coin_dev_info_his LIKE add_mon_to_coin_dev_info_tmp;
+-- 缴费机纸币收币箱清箱历史记录（列同 clear_cash_in_dev_info_tmp）
+CREATE TABLE clear_cash_in_dev_info_his LIKE clear_cash_in_dev_info_tmp;
+-- 缴费机纸币找零箱清箱历史记录（列同 clear_cash_out_dev_info_tmp）
+CREATE TABLE clear_cash_out_dev_info_his LIKE clear_cash_out_dev_info_tmp;
+-- 缴费机硬币清币历史记录（列同 clear_coin_dev_info_tmp）
+CREATE TABLE clear_coin_dev_info_his LIKE clear_coin_dev_info_tmp;
+
+-- 出入种类日统计（reportsBusiness.AddEntranceExit 生成）：entranceExit 0 入场 1 出场，kd 车类，num 车次
+CREATE TABLE EntranceExitReport (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  dater date NOT NULL,
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  entranceExit int NOT NULL DEFAULT 0,
+  kd varchar(20) NOT NULL DEFAULT '',
+  num int NOT NULL DEFAULT 0,
+  KEY ix_EntranceExitReport_dater (dater)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 月票续费按种类统计（reportsBusiness.AddAddmonReport/AddAddmonDayReport 生成）：dater 为 yyyy-MM 或 yyyy-MM-dd
+CREATE TABLE AddmonReport (
+  id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  dater varchar(10) NOT NULL DEFAULT '',
+  kd_id int NOT NULL DEFAULT 0,
+  num int NOT NULL DEFAULT 0,
+  shouldPay decimal(12,2) NOT NULL DEFAULT 0,
+  realPay decimal(12,2) NOT NULL DEFAULT 0,
+  KEY ix_AddmonReport_dater (dater)
+) DEFAULT CHARSET=utf8mb4;
+
+
 -- 种子数据：启动所需的车场（addr、UnSenseServer 为本机 ip:port，车场设置界面按 ':' 拆分读取），及超级管理员 001（密码 123456）
 INSERT INTO Park (name, addr, phone, PMSID, UnSenseServer) VALUES ('PMS', '127.0.0.1:9000', ':::', 'P0001', '127.0.0.1:9001');
 INSERT INTO Employments (uCode, uName, uPwd, isAdmin) VALUES ('001', '管理员', '123456', 1);

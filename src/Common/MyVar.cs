@@ -16,5 +16,10 @@ namespace PMS.Common
         /// 车场信息（Park表）
         /// </summary>
         public static DataTable DtPark;
+
+        /// <summary>
+        /// 语言名称：LanguageType 为 "2" 时 "en"，否则 "zh-CN"
+        /// </summary>
+        public static string languageName;
     }
 }

@@ -419,5 +419,90 @@ namespace DALFactory
         {
             return new MySqlDAL.parkCharges.TmpCdInOutInfoTemp();
         }
+
+        public static IDAL.hisParkMsg.IHisInOutSqlHandle HisInOutSqlHandle()
+        {
+            return new MySqlDAL.hisParkMsg.HisInOutSqlHandle();
+        }
+
+        public static IDAL.hisParkMsg.IHisPhotoSqlHandle HisPhotoSqlHandle()
+        {
+            return new MySqlDAL.hisParkMsg.HisPhotoSqlHandle();
+        }
+
+        public static IDAL.hisParkMsg.IStatInfoSqlHandle StatInfoSqlHandle()
+        {
+            return new MySqlDAL.hisParkMsg.StatInfoSqlHandle();
+        }
+
+        public static IDAL.parkCharges.ICardImpowerInfo CardImpowerInfo()
+        {
+            return new MySqlDAL.parkCharges.CardImpowerInfo();
+        }
+
+        public static IDAL.parkCharges.ICardImpowerInfoNew CardImpowerInfoNew()
+        {
+            return new MySqlDAL.parkCharges.CardImpowerInfoNew();
+        }
+
+        public static IDAL.parkCharges.ICatc_t_collector_operationLog Catc_t_collector_operationLog()
+        {
+            return new MySqlDAL.parkCharges.Catc_t_collector_operationLog();
+        }
+
+        public static IDAL.parkCharges.IChgeUserInfo ChgeUserInfo()
+        {
+            return new MySqlDAL.parkCharges.ChgeUserInfo();
+        }
+
+        public static IDAL.parkCharges.ICitizenInOutInfoHis CitizenInOutInfoHis()
+        {
+            return new MySqlDAL.parkCharges.CitizenInOutInfoHis();
+        }
+
+        public static IDAL.parkCharges.ICitizenInOutInfoTemp CitizenInOutInfoTemp()
+        {
+            return new MySqlDAL.parkCharges.CitizenInOutInfoTemp();
+        }
+
+        public static IDAL.parkCharges.IDayStatInfo DayStatInfo()
+        {
+            return new MySqlDAL.parkCharges.DayStatInfo();
+        }
+
+        public static IDAL.parkCharges.IForceOpenBanister ForceOpenBanister()
+        {
+            return new MySqlDAL.parkCharges.ForceOpenBanister();
+        }
+
+        public static IDAL.reports.IReportAPMSqlHandle ReportAPMSqlHandle()
+        {
+            return new MySqlDAL.reports.ReportAPMSqlHandle();
+        }
+
+        public static IDAL.reports.IReportSqlHandle ReportSqlHandle()
+        {
+            return new MySqlDAL.reports.ReportSqlHandle();
+        }
+
+        public static IDAL.reports.IReportSummarySqlHandle ReportSummarySqlHandle()
+        {
+            return new MySqlDAL.reports.ReportSummarySqlHandle();
+        }
+
+        public static IDAL.reports.IReportsSqlHandle ReportsSqlHandle()
+        {
+            return new MySqlDAL.reports.ReportsSqlHandle();
+        }
+
+        public static IDAL.reports.IReportTckSqlHandle ReportTckSqlHandle()
+        {
+            return new MySqlDAL.reports.ReportTckSqlHandle();
+        }
+
+        public static IDAL.opDataBase.IOpDataBase OpDataBase()
+        {
+            return new MySqlDAL.opDataBase.OpDataBase();
+        }
     }
 }

@@ -44,6 +44,7 @@ namespace PMS.Server
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             MyVar.config = SettingsOperate.GetSettings();
+            MyVar.languageName = MyVar.config.LanguageType == "2" ? "en" : "zh-CN";
             MyVar.DtPark = new ParkBusiness().GetList().Tables["Park"];
             StartLED();
 

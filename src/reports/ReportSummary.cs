@@ -1,4 +1,3 @@
-using PMS.Model.reports;
 using System;
 using System.Data;
 

@@ -15,7 +15,7 @@ namespace MySqlDAL.nowParkMsg
         public string KindZh;
         public string KindEn;
 
-        private PhotoSource(string table, string join, string cdId, string userName, string addr, string kindZh, string kindEn)
+        internal PhotoSource(string table, string join, string cdId, string userName, string addr, string kindZh, string kindEn)
         {
             From = table + " x" + join + " left join DevConnDevInfo di on di.devAdr=x.inDevAdr left join DevConnDevInfo do on do.devAdr=x.outDevAdr";
             CdId = cdId;

@@ -1,8 +1,8 @@
 using System;
 using System.Net.Mail;
 using PMS.BLL.opDataBase;
-using PMS.DALFactory;
-using PMS.IDAL.opDataBase;
+using DALFactory;
+using IDAL.opDataBase;
 using Common;
 
 namespace PMS.BLL.opDataBase

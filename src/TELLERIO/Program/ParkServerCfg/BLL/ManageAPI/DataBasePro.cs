@@ -1,10 +1,8 @@
 using System;
 using PMS.BLL.opDataBase;
-using PMS.BLL.commonHandle;
 using PMS.Common;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using static BLL.ManageAPI.LoginPro;
 using MySqlDAL.hardwareSetting;
 using PMS.Model.hardwareSetting;
 using MySqlDAL.businessSetting;
@@ -88,7 +86,7 @@ namespace BLL.ManageAPI
             DateTime sTime = Convert.ToDateTime(date1 + " " + date2);
             DateTime eTime = Convert.ToDateTime(date3 + " " + date4);
 
-            if (dataBusiness.ClearBusinessData(sTime, eTime))
+            if (dataBusiness.ClearHisBusinessData(sTime, eTime))
             {
                 return ReturnSuccess();
             }
