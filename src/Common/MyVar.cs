@@ -51,5 +51,10 @@ namespace PMS.Common
             }
             return model == null ? "" : model.sysType;
         }
+
+        /// <summary>
+        /// 语言名称：LanguageType 为 "2" 时 "en"，否则 "zh-CN"
+        /// </summary>
+        public static string languageName;
     }
 }
