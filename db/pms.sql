@@ -45,6 +45,10 @@ CREATE TABLE InvoiceInfo (
   invoice_url VARCHAR(255) NULL,
   invoice_qr_url VARCHAR(255) NULL,
   invoice_key VARCHAR(255) NULL,
+  SingaporeUrl VARCHAR(255) NULL,
+  username VARCHAR(100) NULL,
+  password VARCHAR(100) NULL,
+  ImgPath VARCHAR(255) NULL,
   UNIQUE KEY uk_InvoiceInfo_ParkID (ParkID)
 ) DEFAULT CHARSET=utf8mb4;
 
@@ -2401,6 +2405,130 @@ CREATE TABLE CardImpowerInfo (
   RoomNo varchar(50) NOT NULL DEFAULT '',
   addTm datetime NULL,
   KEY ix_CardImpowerInfo_cdId (cdId)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 第三方推送平台（ServerID 平台标识，Url 接口地址，AddMessage1..3 平台参数：如互助平台 AddMessage1 用户名、AddMessage3 平台车场ID）
+CREATE TABLE PushServerInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  ServerID varchar(50) NOT NULL DEFAULT '',
+  ServerName varchar(100) NOT NULL DEFAULT '',
+  Url varchar(255) NOT NULL DEFAULT '',
+  AddMessage1 varchar(255) NOT NULL DEFAULT '',
+  AddMessage2 varchar(255) NOT NULL DEFAULT '',
+  AddMessage3 varchar(255) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_PushServerInfo_ServerID (ServerID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 车场在推送平台的注册（PushParkID 主键号，ParkinglotId 平台泊位/车场号，Token/EncryptionType/DecryptionKey/ValidTime 平台鉴权）
+CREATE TABLE PushParkInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  PushParkID varchar(50) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  ServerID varchar(50) NOT NULL DEFAULT '',
+  ParkinglotId varchar(100) NOT NULL DEFAULT '',
+  Token varchar(500) NOT NULL DEFAULT '',
+  EncryptionType int NOT NULL DEFAULT 0,
+  DecryptionKey varchar(500) NOT NULL DEFAULT '',
+  ValidTime datetime NULL,
+  AddMessage1 varchar(255) NOT NULL DEFAULT '',
+  AddMessage2 varchar(255) NOT NULL DEFAULT '',
+  AddMessage3 varchar(255) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_PushParkInfo_PushParkID (PushParkID),
+  KEY ix_PushParkInfo_Park (ParkID, ServerID),
+  KEY ix_PushParkInfo_lot (ParkinglotId, ServerID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 推送开关：平台 ServerID 对表 PushTableName 推送类型 PushType（0 全部，1 数据项）
+CREATE TABLE PushOperateInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  ServerID varchar(50) NOT NULL DEFAULT '',
+  PushTableName varchar(100) NOT NULL DEFAULT '',
+  PushType int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  KEY ix_PushOperateInfo (ServerID, PushTableName, PushType)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 待推送数据：表 PushTableName 中键 PushKey 的行待推送到平台 ServerID（推送成功后删除）
+CREATE TABLE PushInfoDetail (
+  id int NOT NULL AUTO_INCREMENT,
+  ServerID varchar(50) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PushID varchar(100) NOT NULL DEFAULT '',
+  InsertTm datetime NULL,
+  PushTableName varchar(100) NOT NULL DEFAULT '',
+  PushType int NOT NULL DEFAULT 0,
+  PushKey varchar(100) NOT NULL DEFAULT '',
+  AddMessage1 varchar(500) NOT NULL DEFAULT '',
+  AddMessage2 varchar(500) NOT NULL DEFAULT '',
+  AddMessage3 varchar(500) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  KEY ix_PushInfoDetail (PushTableName, PushType, ServerID, InsertTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 推送历史（列同 PushInfoDetail，PushTm 推送时间；PushID 为键）
+CREATE TABLE PushInfoDetailHis (
+  id int NOT NULL AUTO_INCREMENT,
+  ServerID varchar(50) NOT NULL DEFAULT '',
+  ParkID varchar(50) NOT NULL DEFAULT '',
+  PushID varchar(100) NOT NULL DEFAULT '',
+  InsertTm datetime NULL,
+  PushTableName varchar(100) NOT NULL DEFAULT '',
+  PushType int NOT NULL DEFAULT 0,
+  PushKey varchar(100) NOT NULL DEFAULT '',
+  AddMessage1 varchar(500) NOT NULL DEFAULT '',
+  AddMessage2 varchar(500) NOT NULL DEFAULT '',
+  AddMessage3 varchar(500) NOT NULL DEFAULT '',
+  PushTm datetime NULL,
+  PRIMARY KEY (id),
+  KEY ix_PushInfoDetailHis_PushID (PushID)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 银联对账单明细（FTP 下载的对账文件每行一笔；OrderNo 为缴费流水号 serialNum；终端号+批次号+凭证号+交易日期相同的只存一次）
+CREATE TABLE UnionPayInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  TerminalNumber varchar(50) NOT NULL DEFAULT '',
+  IssName varchar(100) NOT NULL DEFAULT '',
+  CardType varchar(50) NOT NULL DEFAULT '',
+  CardNumber varchar(50) NOT NULL DEFAULT '',
+  TransDate varchar(20) NOT NULL DEFAULT '',
+  TransTime varchar(20) NOT NULL DEFAULT '',
+  TransType varchar(50) NOT NULL DEFAULT '',
+  AuthNumber varchar(50) NOT NULL DEFAULT '',
+  Amount decimal(10,2) NOT NULL DEFAULT 0,
+  Tips varchar(50) NOT NULL DEFAULT '',
+  Period varchar(50) NOT NULL DEFAULT '',
+  BankCharge varchar(50) NOT NULL DEFAULT '',
+  ReturnCharge varchar(50) NOT NULL DEFAULT '',
+  AccountAmount varchar(50) NOT NULL DEFAULT '',
+  PosTraceNumber varchar(50) NOT NULL DEFAULT '',
+  BatchNumber varchar(50) NOT NULL DEFAULT '',
+  Acquirer varchar(100) NOT NULL DEFAULT '',
+  Account varchar(100) NOT NULL DEFAULT '',
+  OrderNo varchar(100) NOT NULL DEFAULT '',
+  DeskNo varchar(50) NOT NULL DEFAULT '',
+  PosNo varchar(50) NOT NULL DEFAULT '',
+  ReferenceNo varchar(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_UnionPayInfo_trans (TerminalNumber, BatchNumber, PosTraceNumber, TransDate),
+  KEY ix_UnionPayInfo_OrderNo (OrderNo)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 银联对账结果（AccountDate yyyy-MM-dd；UnionAmount 银联金额，PayAmount 缴费记录实收合计；AccountState 1 一致，2 金额不符，3 无缴费记录）
+CREATE TABLE UnionPayAccount (
+  id int NOT NULL AUTO_INCREMENT,
+  AccountDate varchar(10) NOT NULL DEFAULT '',
+  OrderNo varchar(100) NOT NULL DEFAULT '',
+  TerminalNumber varchar(50) NOT NULL DEFAULT '',
+  PosTraceNumber varchar(50) NOT NULL DEFAULT '',
+  ReferenceNo varchar(50) NOT NULL DEFAULT '',
+  UnionAmount decimal(10,2) NOT NULL DEFAULT 0,
+  PayAmount decimal(10,2) NULL,
+  AccountState int NOT NULL DEFAULT 0,
+  AccountTm datetime NULL,
+  PRIMARY KEY (id),
+  KEY ix_UnionPayAccount_AccountDate (AccountDate)
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 种子数据：启动所需的车场（addr、UnSenseServer 为本机 ip:port，车场设置界面按 ':' 拆分读取），及超级管理员 001（密码 123456）

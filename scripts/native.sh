@@ -14,3 +14,8 @@ fi
 if [ ! -f "$out" ] || [ "$src" -nt "$out" ] || [ "$0" -nt "$out" ]; then
   gcc -shared -fPIC -O2 -Wall -fvisibility=hidden -pthread -o "$out" "$src" -ldl
 fi
+# System.Drawing (Common.HttpService.Get_Stream) needs Debian's libgdiplus on Linux.
+if ! dpkg -s libgdiplus >/dev/null 2>&1; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq libgdiplus >/dev/null
+fi

@@ -58,6 +58,22 @@ namespace Common
             WriteLog("TransferServer", msg);
         }
 
+        /// <summary>
+        /// 第三方平台推送日志
+        /// </summary>
+        public static void PushLog(string msg)
+        {
+            WriteLog("Push", msg);
+        }
+
+        /// <summary>
+        /// 对账日志（银联对账单导入与对账）
+        /// </summary>
+        public static void CheckOutLog(string msg)
+        {
+            WriteLog("CheckOut", msg);
+        }
+
         private static void WriteLog(string kind, string msg)
         {
             try

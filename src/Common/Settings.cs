@@ -19,5 +19,11 @@ namespace PMS.Common
         /// 界面语言：1 中文，2 英文
         /// </summary>
         public string LanguageType { get; set; } = "1";
+
+        /// <summary>
+        /// 银联对账单 FTP 用户名、密码
+        /// </summary>
+        public string FtpUser { get; set; } = "";
+        public string FtpPwd { get; set; } = "";
     }
 }

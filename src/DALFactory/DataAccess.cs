@@ -419,5 +419,30 @@ namespace DALFactory
         {
             return new MySqlDAL.parkCharges.TmpCdInOutInfoTemp();
         }
+
+        public static IDAL.ThirdService.IPushInfo_Parkinglot PushInfo_Parkinglot()
+        {
+            return new MySqlDAL.ThirdService.PushInfo_Parkinglot();
+        }
+
+        public static IDAL.ThirdService.IPushInfo_TmpCdInOutInfoTemp PushInfo_TmpCdInOutInfoTemp()
+        {
+            return new MySqlDAL.ThirdService.PushInfo_TmpCdInOutInfoTemp();
+        }
+
+        public static IDAL.ThirdService.IPushInfo_MonCdInOutInfoTemp PushInfo_MonCdInOutInfoTemp()
+        {
+            return new MySqlDAL.ThirdService.PushInfo_MonCdInOutInfoTemp();
+        }
+
+        public static IDAL.ThirdService.IPushInfoDetail_WELRERO PushInfoDetail_WELRERO()
+        {
+            return new MySqlDAL.ThirdService.PushInfoDetail_WELRERO();
+        }
+
+        public static IDAL.ThirdService.IPushServerInfo PushServerInfo()
+        {
+            return new MySqlDAL.ThirdService.PushServerInfo();
+        }
     }
 }

@@ -12,6 +12,11 @@ namespace HQQuery
     {
         public string Url { get; internal set; }
 
+        public JYHQBus()
+        {
+            Url = PMS.BLL.Properties.Settings.Default.PMS_BLL_HQQuery_JYHQBus;
+        }
+
         internal void Abort()
         {
         }

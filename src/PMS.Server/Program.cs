@@ -45,6 +45,7 @@ namespace PMS.Server
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             MyVar.config = SettingsOperate.GetSettings();
             MyVar.DtPark = new ParkBusiness().GetList().Tables["Park"];
+            PMS.BLL.otherSysInteface.PushBase.sysType = new SysShowBusiness().GetModel()?.sysType ?? "";
             StartLED();
 
             HttpListener listener = new HttpListener();

@@ -32,5 +32,6 @@ namespace IDAL.sysSetting
         DataSet GetT_PAK_RatePlateColorList(string ParkID, string SeachType);
         int AddCatc_t_road_within_special_vehicle(DataRow dr);
         int AddT_Trade_CouponInfo_Plate(DataRow dr);
+        int Gett_trade_couponinfo_plate(string plate);
     }
 }

@@ -121,5 +121,10 @@ namespace PMS.Model.parkCharges
         /// 停车场编号
         /// </summary>
         public string ParkId { get; set; }
+
+        /// <summary>
+        /// 缴费单号（推送用，不入库）
+        /// </summary>
+        public string AddMonId { get; set; }
     }
 }

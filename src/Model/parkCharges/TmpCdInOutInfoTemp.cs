@@ -176,5 +176,14 @@ namespace PMS.Model.parkCharges
         /// 停车场编号
         /// </summary>
         public string parkId { get; set; }
+
+        /// <summary>
+        /// 以下为推送用（不入库）：云端上传地址、在线优惠金额、空车位数、总车位数、车牌颜色
+        /// </summary>
+        public string UploadDownURL { get; set; }
+        public decimal discost { get; set; }
+        public int freeCount { get; set; }
+        public int maxNum { get; set; }
+        public int depositTag { get; set; }
     }
 }

@@ -394,6 +394,14 @@ namespace MySqlDAL.sysSetting
         }
 
         /// <summary>
+        /// 车牌在车牌优惠券表（T_Trade_CouponInfo_Plate）中的行数
+        /// </summary>
+        public int Gett_trade_couponinfo_plate(string plate)
+        {
+            return Convert.ToInt32(DbHelperMySQL.GetSingle("select count(1) from T_Trade_CouponInfo_Plate where Plate=@Plate", new MySqlParameter("@Plate", plate)));
+        }
+
+        /// <summary>
         /// 把 DataRow 中与目标表同名的列插入目标表，返回影响行数
         /// </summary>
         private static int InsertRow(string table, DataRow dr)

@@ -1,6 +1,5 @@
 using PMS.BLL.areaSetting;
 using PMS.Model.parkCharges;
-using PMS.Sql;
 using Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

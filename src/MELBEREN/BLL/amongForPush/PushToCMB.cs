@@ -1,5 +1,4 @@
 using Common;
-using Model;
 using Newtonsoft.Json.Linq;
 using PMS.BLL.hardwareSetting;
 using PMS.Model.hardwareSetting;

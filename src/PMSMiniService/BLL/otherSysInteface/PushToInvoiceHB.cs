@@ -1,3 +1,4 @@
+using Common;
 using Newtonsoft.Json.Linq;
 using PMS.Model;
 using PMS.Model.parkCharges;

@@ -169,7 +169,7 @@ namespace PMS.BLL.otherSysInteface
                 {
                     string imgName = gateId + "_" + DateTime.Now.ToString("yyyyMMddHHmmssfff").ToString() + ".jpg";
                     // 保存图片
-                    img.Save(imageAdr + "\\" + imgName);
+                    img.Save(imageAdr + "/" + imgName);
                     return imageAdr + "/" + imgName;
                 }
             }

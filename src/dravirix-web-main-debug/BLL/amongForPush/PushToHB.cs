@@ -1,5 +1,4 @@
 using Common;
-using Model;
 using PMS.BLL.hardwareSetting;
 using PMS.Model.hardwareSetting;
 using PMS.Model.parkCharges;
@@ -75,7 +74,7 @@ namespace PMS.BLL.otherSysInteface
             private void Paydata(AddMonToTmpDealTemp PayDetail, TmpCdInOutInfoTemp tmpCdInOutInfoTempModel, string PMSName)
             {
                 int SF = 100;
-                Common.XMLOperate.Setting_ZH s_zh = GetSetting_ZH(tmpCdInOutInfoTempModel.parkId);
+                global::Common.XMLOperate.Setting_ZH s_zh = GetSetting_ZH(tmpCdInOutInfoTempModel.parkId);
                 if (s_zh != null)
                 {
                     #region 支付数据
@@ -149,7 +148,7 @@ namespace PMS.BLL.otherSysInteface
             /// <param name="PMSName"></param>
             static void Indata(TmpCdInOutInfoTemp tmpCdInOutInfoTempModel, string PMSName, int CarType)
             {
-                Common.XMLOperate.Setting_ZH s_zh =GetSetting_ZH(tmpCdInOutInfoTempModel.parkId);
+                global::Common.XMLOperate.Setting_ZH s_zh =GetSetting_ZH(tmpCdInOutInfoTempModel.parkId);
                 if (s_zh != null)
                 {
                     PMS.Model.hardwareSetting.DevConnDevInfo devInfo = PushBase.M_devConnDevInfo.GetModel(tmpCdInOutInfoTempModel.inDevAdr);
@@ -216,7 +215,7 @@ namespace PMS.BLL.otherSysInteface
             /// <param name="PMSName"></param>
             static void Outdata(TmpCdInOutInfoTemp tmpCdInOutInfoTempModel, string PMSName, int CarType)
             {
-                Common.XMLOperate.Setting_ZH s_zh = GetSetting_ZH(tmpCdInOutInfoTempModel.parkId);
+                global::Common.XMLOperate.Setting_ZH s_zh = GetSetting_ZH(tmpCdInOutInfoTempModel.parkId);
                 if (s_zh != null)
                 {
                     PMS.Model.hardwareSetting.DevConnDevInfo devInfo = PushBase.M_devConnDevInfo.GetModel(tmpCdInOutInfoTempModel.inDevAdr);

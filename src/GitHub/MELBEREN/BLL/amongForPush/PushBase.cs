@@ -1,5 +1,4 @@
 using Common;
-using Model;
 using PMS.BLL.hardwareSetting;
 using PMS.Model.hardwareSetting;
 using PMS.Model.parkCharges;
@@ -27,12 +26,12 @@ namespace PMS.BLL.otherSysInteface
         /// <summary>
         /// 对接设备业务类
         /// </summary>
-        public static readonly DevConnDevInfo M_devConnDevInfo = new DevConnDevInfo();
+        public static readonly PMS.BLL.hardwareSetting.DevConnDevInfo M_devConnDevInfo = new PMS.BLL.hardwareSetting.DevConnDevInfo();
 
         /// <summary>
         /// 招行免密设置
         /// </summary>
-        public static Common.XMLOperate.Setting_ZH s_zh = null;
+        public static global::Common.XMLOperate.Setting_ZH s_zh = null;
         /// <summary>
         /// 上次发送时间
         /// </summary>
@@ -242,7 +241,7 @@ namespace PMS.BLL.otherSysInteface
         /// </summary>
         /// <param name="ParkID"></param>
         /// <returns></returns>
-        public static Common.XMLOperate.Setting_ZH GetSetting_ZH(string ParkID)
+        public static global::Common.XMLOperate.Setting_ZH GetSetting_ZH(string ParkID)
         {
             try
             {
@@ -252,7 +251,7 @@ namespace PMS.BLL.otherSysInteface
                 #endregion
 
                 //赋值给全局共享变量
-                s_zh = new Common.XMLOperate.Setting_ZH();
+                s_zh = new global::Common.XMLOperate.Setting_ZH();
 
                 if (ds.Tables[1].Rows.Count > 0)
                 {
@@ -266,6 +265,7 @@ namespace PMS.BLL.otherSysInteface
                     s_zh.invoice_url = ds.Tables[1].Rows[0]["invoice_url"].ToString();
                     s_zh.invoice_qr_url = ds.Tables[1].Rows[0]["invoice_qr_url"].ToString();
                     s_zh.invoice_key = ds.Tables[1].Rows[0]["invoice_key"].ToString();
+                    if (ds.Tables[1].Columns.Contains("SingaporeUrl")) { s_zh.SingaporeUrl = ds.Tables[1].Rows[0]["SingaporeUrl"].ToString(); s_zh.username = ds.Tables[1].Rows[0]["username"].ToString(); s_zh.password = ds.Tables[1].Rows[0]["password"].ToString(); s_zh.ImgPath = ds.Tables[1].Rows[0]["ImgPath"].ToString(); }
                 }
 
                 return s_zh;

@@ -39,7 +39,7 @@ namespace PMS.BLL.otherSysInteface
             }
             public void Callback_park_Spaces()
             {
-                SpaceInfoPost(spinfo, tmpCdInOutInfoTempModel.parkId);
+                SpaceInfoPost(spinfo, tmpCdInOutInfoTempModel?.parkId);
             }
         }
 
