@@ -28,33 +28,27 @@ namespace PMS.Common
         public static string userCode = "001";
 
         /// <summary>
-        /// 车场参数类别
-        /// </summary>
-        public enum ParkInfoType
-        {
-            /// <summary>
-            /// 自由离场（功能开关串第 128 位）
-            /// </summary>
-            freestay_exit
-        }
-
-        /// <summary>
-        /// 车场参数：开关类参数返回该车场的功能开关串 SysShow.sysType（车场编号为空或该车场无设置时取第一条）
-        /// </summary>
-        public static string GetParkInfo(ParkInfoType type, string parkId)
-        {
-            MySqlDAL.sysSetting.SysShowSqlHandle dal = new MySqlDAL.sysSetting.SysShowSqlHandle();
-            PMS.Model.sysSetting.SysShow model = string.IsNullOrEmpty(parkId) ? null : dal.GetModelByParkID(parkId);
-            if (model == null)
-            {
-                model = dal.GetModel();
-            }
-            return model == null ? "" : model.sysType;
-        }
-
-        /// <summary>
         /// 语言名称：LanguageType 为 "2" 时 "en"，否则 "zh-CN"
         /// </summary>
         public static string languageName;
+
+        /// <summary>
+        /// 车场信息项
+        /// </summary>
+        public enum ParkInfoType { freestay_exit, InterfaceChannelMode, CallCenterAddress }
+
+        /// <summary>
+        /// 车场信息：开关类（freestay_exit、InterfaceChannelMode）为该车场的功能开关串 SysShow.sysType（无该车场行时取首行），CallCenterAddress 为云端地址（Park.UploadUrl）
+        /// </summary>
+        public static string GetParkInfo(ParkInfoType type, string ParkID)
+        {
+            if (type != ParkInfoType.CallCenterAddress)
+            {
+                PMS.BLL.sysSetting.SysShowBusiness bll = new PMS.BLL.sysSetting.SysShowBusiness();
+                return ((string.IsNullOrEmpty(ParkID) ? null : bll.GetModelByParkID(ParkID)) ?? bll.GetModel())?.sysType ?? "";
+            }
+            DataRow[] rows = DtPark.Select(string.IsNullOrEmpty(ParkID) ? "" : "PMSID='" + ParkID.Replace("'", "''") + "'");
+            return rows.Length > 0 ? rows[0]["UploadUrl"].ToString() : "";
+        }
     }
 }

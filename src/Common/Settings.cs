@@ -24,5 +24,11 @@ namespace PMS.Common
         /// 本机（服务器）地址：记入结算记录的结算电脑
         /// </summary>
         public string PcAdr { get; set; } = "127.0.0.1";
+
+        /// <summary>
+        /// 银联对账单 FTP 用户名、密码
+        /// </summary>
+        public string FtpUser { get; set; } = "";
+        public string FtpPwd { get; set; } = "";
     }
 }

@@ -46,6 +46,7 @@ namespace PMS.Server
             MyVar.config = SettingsOperate.GetSettings();
             MyVar.languageName = MyVar.config.LanguageType == "2" ? "en" : "zh-CN";
             MyVar.DtPark = new ParkBusiness().GetList().Tables["Park"];
+            PMS.BLL.otherSysInteface.PushBase.sysType = new SysShowBusiness().GetModel()?.sysType ?? "";
             StartLED();
 
             HttpListener listener = new HttpListener();
