@@ -17,7 +17,7 @@ namespace PMS.BLL.otherSysInteface
         /// </summary>
         /// <param name="TmpCdInOutInfoTempModel"></param>
         /// <param name="VIPServer"></param>
-        public void Park_Enter(TmpCdInOutInfoTemp TmpCdInOutInfoTempModel, string VIPServer)
+        public void Park_Enter(Model.parkCharges.TmpCdInOutInfoTemp TmpCdInOutInfoTempModel, string VIPServer)
         {
             System.Threading.Tasks.Task.Run(() =>
             {
@@ -36,7 +36,7 @@ namespace PMS.BLL.otherSysInteface
         /// </summary>
         /// <param name="TmpCdInOutInfoTempModel"></param>
         /// <param name="VIPServer"></param>
-        public decimal Park_Leave_Split(TmpCdInOutInfoTemp TmpCdInOutInfoTempModel, string VIPServer)
+        public decimal Park_Leave_Split(Model.parkCharges.TmpCdInOutInfoTemp TmpCdInOutInfoTempModel, string VIPServer)
         {
             decimal pay = 0;
             string serverUrl = "";//服务器路径
@@ -65,7 +65,7 @@ namespace PMS.BLL.otherSysInteface
         /// <param name="TmpCdInOutInfoTempModel"></param>
         /// <param name="area1Model"></param>
         /// <param name="VIPServer"></param>
-        public decimal Park_Leave_Notify(TmpCdInOutInfoTemp TmpCdInOutInfoTempModel, AreaKd1 area1Model, string VIPServer)
+        public decimal Park_Leave_Notify(Model.parkCharges.TmpCdInOutInfoTemp TmpCdInOutInfoTempModel, AreaKd1 area1Model, string VIPServer)
         {
             decimal pay = 0;
             string serverUrl = "";//服务器路径
@@ -91,11 +91,11 @@ namespace PMS.BLL.otherSysInteface
                     //计算时长停车费用
                     if (area1Model != null)
                     {
-                        pay = Convert.ToDecimal(RateNew2.GetMoney(new RateNew2.RateInfo() { nml_rateId = area1Model.nml_rateId, restDay_rateId = area1Model.restDay_rateId, feteDay_rateId = area1Model.feteDay_rateId }, reduce_park_hour, enter_time, DateTime.Now));//计算费用
+                        pay = Convert.ToDecimal(RateNew2.GetMoney(new RateNew2.RateInfo() { nml_rateId = area1Model.nml_rateId, restDay_rateId = area1Model.restDay_rateId, feteDay_rateId = area1Model.feteDay_rateId }, reduce_park_hour, enter_time, DateTime.Now, true, area1Model.TimeOutPayType));//计算费用
                     }
                     else
                     {
-                        return RateNew2.GetMoney(new RateNew2.RateInfo() { nml_rateId = TmpCdInOutInfoTempModel.rateId.ToString(), restDay_rateId = TmpCdInOutInfoTempModel.rateId.ToString(), feteDay_rateId = TmpCdInOutInfoTempModel.rateId.ToString() }, reduce_park_hour, enter_time, DateTime.Now);//计算费用
+                        return RateNew2.GetMoney(new RateNew2.RateInfo() { nml_rateId = TmpCdInOutInfoTempModel.rateId.ToString(), restDay_rateId = TmpCdInOutInfoTempModel.rateId.ToString(), feteDay_rateId = TmpCdInOutInfoTempModel.rateId.ToString() }, reduce_park_hour, enter_time, DateTime.Now, true, 1);//计算费用
                     }
                 }
             }
@@ -108,7 +108,7 @@ namespace PMS.BLL.otherSysInteface
         /// <param name="TmpCdInOutInfoTempModel"></param>
         /// <param name="VIPServer"></param>
         /// <returns></returns>
-        public bool Park_Leave_notify_sub_pointProcess(TmpCdInOutInfoTemp TmpCdInOutInfoTempModel, string VIPServer)
+        public bool Park_Leave_notify_sub_pointProcess(Model.parkCharges.TmpCdInOutInfoTemp TmpCdInOutInfoTempModel, string VIPServer)
         {
             string serverUrl = "";//服务器路径
             string callbackUrl = "/apps/park/leave_notify_sub_point";  // 回调路径
