@@ -2890,6 +2890,58 @@ CREATE TABLE UnionPayAccount (
   KEY ix_UnionPayAccount_AccountDate (AccountDate)
 ) DEFAULT CHARSET=utf8mb4;
 
+-- 缴费机银行卡（ATM）缴费记录（serialNum 为缴费流水号，Deal_tag 1 成功 0 失败，printSlip 是否打印小票）
+CREATE TABLE receive_atm_info_tmp (
+  id int NOT NULL AUTO_INCREMENT,
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  cdKd varchar(50) NOT NULL DEFAULT '',
+  cdNum varchar(50) NOT NULL DEFAULT '',
+  dealMon decimal(10,2) NOT NULL DEFAULT 0,
+  dealTm datetime NULL,
+  serialNum varchar(100) NOT NULL DEFAULT '',
+  printSlip int NOT NULL DEFAULT 0,
+  CardPlan varchar(50) NOT NULL DEFAULT '',
+  CardBin varchar(50) NOT NULL DEFAULT '',
+  EntryMode varchar(50) NOT NULL DEFAULT '',
+  Deal_add_msg varchar(100) NOT NULL DEFAULT '',
+  Deal_tag int NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  KEY ix_receive_atm_info_tmp_serialNum (serialNum)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机一笔交易按面额的收币记录（devAdr 缴费机编号，dealTm 交易时间，denominationID 见 Denomination）
+CREATE TABLE receive_cash_info_tmp (
+  id int NOT NULL AUTO_INCREMENT,
+  uCode varchar(50) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  denominationID varchar(50) NOT NULL DEFAULT '',
+  count int NOT NULL DEFAULT 0,
+  dealTm datetime NOT NULL,
+  totalAmount decimal(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (id),
+  KEY ix_receive_cash_info_tmp_dev (devAdr, dealTm)
+) DEFAULT CHARSET=utf8mb4;
+
+-- 缴费机一笔交易按面额的找零记录（列同 receive_cash_info_tmp）
+CREATE TABLE send_cash_info_tmp LIKE receive_cash_info_tmp;
+
+-- STI 银行卡终端缴费记录（receiptNo 为缴费流水号，devAdr 为缴费机所在车道）
+CREATE TABLE STIPayInfo (
+  id int NOT NULL AUTO_INCREMENT,
+  cardNo varchar(50) NOT NULL DEFAULT '',
+  receiptNo varchar(100) NOT NULL DEFAULT '',
+  devAdr varchar(50) NOT NULL DEFAULT '',
+  terminalId varchar(50) NOT NULL DEFAULT '',
+  mid varchar(50) NOT NULL DEFAULT '',
+  amount decimal(10,2) NOT NULL DEFAULT 0,
+  addMsg1 varchar(100) NOT NULL DEFAULT '',
+  addMsg2 varchar(100) NOT NULL DEFAULT '',
+  addMsg3 varchar(100) NOT NULL DEFAULT '',
+  dealTm datetime NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_STIPayInfo_receiptNo (receiptNo)
+) DEFAULT CHARSET=utf8mb4;
+
 -- 种子数据：启动所需的车场（addr、UnSenseServer 为本机 ip:port，车场设置界面按 ':' 拆分读取），及超级管理员 001（密码 123456）
 INSERT INTO Park (name, addr, phone, PMSID, UnSenseServer) VALUES ('PMS', '127.0.0.1:9000', ':::', 'P0001', '127.0.0.1:9001');
 INSERT INTO Employments (uCode, uName, uPwd, isAdmin) VALUES ('001', '管理员', '123456', 1);

@@ -35,10 +35,10 @@ namespace PMS.Common
         /// <summary>
         /// 车场信息项
         /// </summary>
-        public enum ParkInfoType { freestay_exit, InterfaceChannelMode, CallCenterAddress }
+        public enum ParkInfoType { freestay_exit, InterfaceChannelMode, CallCenterAddress, ParkChoosePlate }
 
         /// <summary>
-        /// 车场信息：开关类（freestay_exit、InterfaceChannelMode）为该车场的功能开关串 SysShow.sysType（无该车场行时取首行），CallCenterAddress 为云端地址（Park.UploadUrl）
+        /// 车场信息：开关类（freestay_exit、InterfaceChannelMode、ParkChoosePlate）为该车场的功能开关串 SysShow.sysType（无该车场行时取首行），CallCenterAddress 为云端地址（Park.UploadUrl）
         /// </summary>
         public static string GetParkInfo(ParkInfoType type, string ParkID)
         {

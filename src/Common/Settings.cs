@@ -21,6 +21,11 @@ namespace PMS.Common
         public string LanguageType { get; set; } = "1";
 
         /// <summary>
+        /// 通道设备提示语言：1 中文，2 英文，3 西班牙文
+        /// </summary>
+        public int LanguageMSGType { get; set; } = 1;
+
+        /// <summary>
         /// 本机（服务器）地址：记入结算记录的结算电脑
         /// </summary>
         public string PcAdr { get; set; } = "127.0.0.1";

@@ -18,7 +18,7 @@ namespace PMS.BLL.Card
 
         public override DevActions.DeviceError Process(string parkId, out CardAdditionalAction addAction)
         {
-            DevActions.DeviceError err = DevActions.DeviceError.MSG_OK;
+            DevActions.DeviceError err = devError.MSG_OK;
             addAction = null;
             MySqlDAL.businessSetting.TmpCdBscInfoSqlHandle tmpBscInfo = new MySqlDAL.businessSetting.TmpCdBscInfoSqlHandle();
             //--获取当前设备类型

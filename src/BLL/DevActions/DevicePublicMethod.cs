@@ -51,7 +51,7 @@ namespace PMS.BLL.DevActions
             PMS.BLL.sysSetting.InitTktInfo initTktInfo = new PMS.BLL.sysSetting.InitTktInfo();
             DataSet list = initTktInfo.GetList();
             int num2 = int.Parse(list.Tables[0].Rows[0]["tckNum"].ToString());
-            initTktInfo.Update(num2 + 1);
+            initTktInfo.Update(num2 + 1, "", -1);
             ticketCode = num2.ToString();
             string s = Convert.ToString(num2, 16);
             for (int num3 = s.Length; num3 < 6; num3++)

@@ -101,7 +101,7 @@ namespace PMS.BLL.DevActions
                     nml_rateId = areaKd1Model.nml_rateId,
                     restDay_rateId = areaKd1Model.restDay_rateId,
                     feteDay_rateId = areaKd1Model.feteDay_rateId
-                }, stayTime, inTime2, DateTime.Now, IsInDb: true, areaKd1Model.TimeOutPayType));
+                }, stayTime, inTime2, DateTime.Now, isCalFreeTime: true, areaKd1Model.TimeOutPayType));
                 if (shouldPay <= 0m)
                 {
                     try

@@ -27,5 +27,7 @@ namespace IDAL.parkCharges
         bool UpdateLeftMonOfMonthly(PMS.Model.businessSetting.MonCdKdInfo monCdKdInfoModel, decimal shouldPay, string cdId, string orderId);
         void AddPayLastRecord(PMS.Model.parkCharges.AddMonToTmpDealTemp addMonToTmpDealModel);
         DataSet GetInvoiceModel(string userId);
+        bool SaveInvoiceModel(string userId, string userName, string address, string phone, string email, string invoiceNo, string serialNum, string remark);
+        bool SaveSTIModel(string cardNo, string receiptNo, string devAdr, string terminalId, string mid, decimal amount, string addMsg1, string addMsg2, string addMsg3);
     }
 }

@@ -67,6 +67,7 @@ namespace IDAL.parkCharges
         /// 更新一条记录（kind 2 为月租车记录，其他为临时车记录）
         /// </summary>
         bool Update(PMS.Model.parkCharges.TmpCdInOutInfoTemp model, int kind);
+        bool UpdateOne(PMS.Model.parkCharges.TmpCdInOutInfoTemp model);
         /// <summary>
         /// 更新记录的费率编号
         /// </summary>

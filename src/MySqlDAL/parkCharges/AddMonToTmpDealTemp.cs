@@ -107,6 +107,26 @@ namespace MySqlDAL.parkCharges
                 "@addMonLater", addMonToTmpDealModel.addMonLater ?? 0m, "@addMonReal", addMonToTmpDealModel.addMonReal, "@ptickets", addMonToTmpDealModel.ptickets,
                 "@payTm", PayTime(addMonToTmpDealModel), "@payDev", addMonToTmpDealModel.AddMsg1, "@ParkId", addMonToTmpDealModel.ParkId));
         }
+
+        /// <summary>
+        /// 保存一条电子发票申请记录 InvoiceRecord（serialNum 为缴费流水号）
+        /// </summary>
+        public bool SaveInvoiceModel(string userId, string userName, string address, string phone, string email, string invoiceNo, string serialNum, string remark)
+        {
+            string sql = "insert into InvoiceRecord(userId,userName,address,phone,email,invoiceNo,serialNum,remark,addTm) values (@userId,@userName,@address,@phone,@email,@invoiceNo,@serialNum,@remark,now())";
+            return DbHelperMySQL.ExecuteSql(sql, TmpCdDalHelper.P("@userId", userId, "@userName", userName, "@address", address, "@phone", phone,
+                "@email", email, "@invoiceNo", invoiceNo, "@serialNum", serialNum, "@remark", remark)) > 0;
+        }
+
+        /// <summary>
+        /// 保存一条 STI 银行卡终端缴费记录 STIPayInfo（receiptNo 为缴费流水号，devAdr 为缴费机所在车道）
+        /// </summary>
+        public bool SaveSTIModel(string cardNo, string receiptNo, string devAdr, string terminalId, string mid, decimal amount, string addMsg1, string addMsg2, string addMsg3)
+        {
+            string sql = "insert into STIPayInfo(cardNo,receiptNo,devAdr,terminalId,mid,amount,addMsg1,addMsg2,addMsg3,dealTm) values (@cardNo,@receiptNo,@devAdr,@terminalId,@mid,@amount,@addMsg1,@addMsg2,@addMsg3,now())";
+            return DbHelperMySQL.ExecuteSql(sql, TmpCdDalHelper.P("@cardNo", cardNo, "@receiptNo", receiptNo, "@devAdr", devAdr, "@terminalId", terminalId,
+                "@mid", mid, "@amount", amount, "@addMsg1", addMsg1, "@addMsg2", addMsg2, "@addMsg3", addMsg3)) > 0;
+        }
         #endregion
 
         #region 查询

@@ -217,6 +217,15 @@ namespace MySqlDAL.parkCharges
         }
 
         /// <summary>
+        /// 更新按卡号与入场时间找到的那一条临时车记录的全部列（同卡号同入场时间有多条时取最新一条）
+        /// </summary>
+        public bool UpdateOne(PMS.Model.parkCharges.TmpCdInOutInfoTemp model)
+        {
+            string sql = "update TmpCdInOutInfoTemp set " + TmpCdDalHelper.UpdateSet(TmpCdDalHelper.TmpTable) + " where cd_id=@cd_id and inTm=@inTm order by id desc limit 1";
+            return DbHelperMySQL.ExecuteSql(sql, TmpCdDalHelper.ModelParameters(model)) > 0;
+        }
+
+        /// <summary>
         /// 更新记录的费率编号
         /// </summary>
         public bool UpdateRateID(PMS.Model.parkCharges.TmpCdInOutInfoTemp model)

@@ -139,7 +139,7 @@ namespace PMS.BLL.Card
             DeviceError deviceError = devError.MSG_OK;
             //不同设备类型处理不同
             PMS.Model.hardwareSetting.DevConnDevInfo devInfo = new MySqlDAL.hardwareSetting.DevConnDevInfo().GetModel(requestDev);
-            int devAdr = devInfo.cdDevAdr;
+            var devAdr = devInfo.cdDevAdr;
             string devType = devInfo.devTag;
 
             if (monCdKdInfoModel.psbkSta == -1 || monCdKdInfoModel.psbkSta > 0)

@@ -87,7 +87,7 @@ namespace PMS.BLL.Card
                 {
                     var restDayInfo = new RestDayInfoSqlHandle();
                     string week = restDayInfo.GetList().Tables[0].Rows[0][DateTime.Now.DayOfWeek.ToString()].ToString();
-                    if (week == "Yes" || week == "是")
+                    if (week == "Yes" || week == "是" || week == "1")
                     {
                         deviceError = devError.MSG_Weekend;
                     }

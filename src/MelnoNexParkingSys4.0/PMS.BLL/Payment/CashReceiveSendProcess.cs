@@ -1,4 +1,4 @@
-using PMS.DAL.devInfo;
+using MySqlDAL.devInfo;
 using PMS.Model.Communication;
 using PMS.Model.devInfo;
 using System;

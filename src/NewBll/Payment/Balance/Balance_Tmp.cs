@@ -56,7 +56,7 @@ namespace PMS.BLL.Payment.Balance
         {
             //小票记录实体为空
             AddMonToTmpDealTemp tckBargainInfoDetailModel;
-            PayStation PSModel = model.pcInfo;
+            PMS.Model.hardwareSetting.PayStation PSModel = model.pcInfo;
             DateTime payTm, entryTime, deadLine;
             if (model.TimeTag == "1")
             {

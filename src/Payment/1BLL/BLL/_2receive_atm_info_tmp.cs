@@ -6,7 +6,7 @@ namespace PMS.BLL
     /// </summary>
     public class receive_atm_info_tmp
     {
-        private readonly PMS.DAL.receive_atm_info_tmp dal = new PMS.DAL.receive_atm_info_tmp();
+        private readonly MySqlDAL.receive_atm_info_tmp dal = new MySqlDAL.receive_atm_info_tmp();
         public receive_atm_info_tmp()
         { }
         #region  BasicMethod

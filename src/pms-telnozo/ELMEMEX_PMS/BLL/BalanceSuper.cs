@@ -3,20 +3,11 @@ using PMS.Model;
 using PMS.Model.parkCharges;
 using Common;
 using PMS.Common;
-using PMS.Model.basicSetting;
 using PMS.Model.Communication;
 using System.Diagnostics;
-using PMS.BLL.Image;
-using PMS.Model.AliInterface.Response;
 using PMS.BLL.businessSetting;
-using PMS.Model.AliInterface.ESB;
 using Newtonsoft.Json;
 using System.Web;
-using PMS.Model.AliInterface;
-using PMS.Model.AliInterface.Request;
-using PMS.BLL.videoDeal;
-using PMS.Model.ThirdService.Query;
-using PMS.BLL.Communication;
 
 namespace PMS.BLL.Payment.Balance
 {
@@ -24,9 +15,9 @@ namespace PMS.BLL.Payment.Balance
     {
         public AuditCash info { get; set; }
 
-        public static readonly PMS.MySqlDAL.hardwareSetting.PayStation payStationbll = new PMS.MySqlDAL.hardwareSetting.PayStation();
-        public static readonly PMS.MySqlDAL.businessSetting.MonCdBscInfoSqlHandle monCdBscInfo = new PMS.MySqlDAL.businessSetting.MonCdBscInfoSqlHandle();
-        public static readonly PMS.MySqlDAL.businessSetting.MonCdKdInfoSqlHandle monCdKdInfo = new PMS.MySqlDAL.businessSetting.MonCdKdInfoSqlHandle();
+        public static readonly MySqlDAL.hardwareSetting.PayStation payStationbll = new MySqlDAL.hardwareSetting.PayStation();
+        public static readonly MySqlDAL.businessSetting.MonCdBscInfoSqlHandle monCdBscInfo = new MySqlDAL.businessSetting.MonCdBscInfoSqlHandle();
+        public static readonly MySqlDAL.businessSetting.MonCdKdInfoSqlHandle monCdKdInfo = new MySqlDAL.businessSetting.MonCdKdInfoSqlHandle();
 
         /// <summary>
         /// 错误枚举

@@ -4,20 +4,11 @@ using PMS.Model;
 using PMS.Model.parkCharges;
 using Common;
 using PMS.Common;
-using PMS.Model.basicSetting;
 using PMS.Model.Communication;
 using System.Diagnostics;
-using PMS.BLL.Image;
-using PMS.Model.AliInterface.Response;
 using PMS.BLL.businessSetting;
-using PMS.Model.AliInterface.ESB;
 using Newtonsoft.Json;
 using System.Web;
-using PMS.Model.AliInterface;
-using PMS.Model.AliInterface.Request;
-using PMS.BLL.videoDeal;
-using PMS.Model.ThirdService.Query;
-using PMS.BLL.Communication;
 
 namespace PMS.BLL.Payment.Balance
 {
@@ -46,7 +37,7 @@ namespace PMS.BLL.Payment.Balance
         private PaymentError MonCardRecharge(AuditCash model)
         {
             PaymentError PayError = null;
-            PMS.MySqlDAL.businessSetting.MonCdBscInfoSqlHandle MonBscBLL = new PMS.MySqlDAL.businessSetting.MonCdBscInfoSqlHandle();
+            MySqlDAL.businessSetting.MonCdBscInfoSqlHandle MonBscBLL = new MySqlDAL.businessSetting.MonCdBscInfoSqlHandle();
             MonCdBscInfo MonModel = MonBscBLL.GetModel(model.TranContent, model.parkId);
             if (MonModel != null)
             {
@@ -68,9 +59,9 @@ namespace PMS.BLL.Payment.Balance
         /// </summary>
         private void AddMonRecharge(AuditCash model, MonCdBscInfo MonModel)
         {
-            PMS.MySqlDAL.parkCharges.MonCdAddMonInfoTempSqlHandle MonAddMonBLL = new PMS.MySqlDAL.parkCharges.MonCdAddMonInfoTempSqlHandle();
+            MySqlDAL.parkCharges.MonCdAddMonInfoTempSqlHandle MonAddMonBLL = new MySqlDAL.parkCharges.MonCdAddMonInfoTempSqlHandle();
             MonCdAddMonInfoTemp model_add = MonAddMonBLL.GetModel(model.TranContent, Convert.ToDateTime(model.TransactionTime));
-            PMS.MySqlDAL.parkCharges.MonCdAddMonInfoTempSqlHandle bll = new PMS.MySqlDAL.parkCharges.MonCdAddMonInfoTempSqlHandle();
+            MySqlDAL.parkCharges.MonCdAddMonInfoTempSqlHandle bll = new MySqlDAL.parkCharges.MonCdAddMonInfoTempSqlHandle();
             MonCdAddMonInfoTemp model_t = new MonCdAddMonInfoTemp();
             if (model_add == null)
             {

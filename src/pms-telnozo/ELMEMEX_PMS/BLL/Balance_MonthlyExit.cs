@@ -4,20 +4,11 @@ using PMS.Model;
 using PMS.Model.parkCharges;
 using Common;
 using PMS.Common;
-using PMS.Model.basicSetting;
 using PMS.Model.Communication;
 using System.Diagnostics;
-using PMS.BLL.Image;
-using PMS.Model.AliInterface.Response;
 using PMS.BLL.businessSetting;
-using PMS.Model.AliInterface.ESB;
 using Newtonsoft.Json;
 using System.Web;
-using PMS.Model.AliInterface;
-using PMS.Model.AliInterface.Request;
-using PMS.BLL.videoDeal;
-using PMS.Model.ThirdService.Query;
-using PMS.BLL.Communication;
 
 namespace PMS.BLL.Payment.Balance
 {
@@ -67,7 +58,7 @@ namespace PMS.BLL.Payment.Balance
             //是否本地回Passback链表
             if (monCdKdInfoModel.psbkSta == -1 || monCdKdInfoModel.psbkSta > 0)
             {
-                PMS.MySqlDAL.parkCharges.MonCdPassbackInOutInfoTemp MonCarSql = new MySqlDAL.parkCharges.MonCdPassbackInOutInfoTemp();
+                MySqlDAL.parkCharges.MonCdPassbackInOutInfoTemp MonCarSql = new MySqlDAL.parkCharges.MonCdPassbackInOutInfoTemp();
                 MonCdPassbackInOutInfoTemp modelPsbk = new MonCdPassbackInOutInfoTemp();
                 modelPsbk.cdId = model.TranContent;
                 modelPsbk.dealTm = Convert.ToDateTime(model.TransactionTime);
@@ -79,10 +70,10 @@ namespace PMS.BLL.Payment.Balance
             else
             {
                 //中心控制
-                PMS.MySqlDAL.businessSetting.MonCdBscInfoSqlHandle MonCarSql = new PMS.MySqlDAL.businessSetting.MonCdBscInfoSqlHandle();
+                MySqlDAL.businessSetting.MonCdBscInfoSqlHandle MonCarSql = new MySqlDAL.businessSetting.MonCdBscInfoSqlHandle();
                 MonCarSql.UpdateCdStatus(model.TranContent, "out", "out");
 
-                PMS.MySqlDAL.parkCharges.MonCdInOutInfoTemp MonCarInOutSql = new MySqlDAL.parkCharges.MonCdInOutInfoTemp();
+                MySqlDAL.parkCharges.MonCdInOutInfoTemp MonCarInOutSql = new MySqlDAL.parkCharges.MonCdInOutInfoTemp();
                 PMS.Model.parkCharges.MonCdInOutInfoTemp model_InOut = MonCarInOutSql.GetModelDesc(model.TranContent, model.parkId);
                 if (monCdKdInfoModel.psbkSta == 0)
                 {

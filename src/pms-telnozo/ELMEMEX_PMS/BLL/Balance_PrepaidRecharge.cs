@@ -4,20 +4,11 @@ using PMS.Model;
 using PMS.Model.parkCharges;
 using Common;
 using PMS.Common;
-using PMS.Model.basicSetting;
 using PMS.Model.Communication;
 using System.Diagnostics;
-using PMS.BLL.Image;
-using PMS.Model.AliInterface.Response;
 using PMS.BLL.businessSetting;
-using PMS.Model.AliInterface.ESB;
 using Newtonsoft.Json;
 using System.Web;
-using PMS.Model.AliInterface;
-using PMS.Model.AliInterface.Request;
-using PMS.BLL.videoDeal;
-using PMS.Model.ThirdService.Query;
-using PMS.BLL.Communication;
 
 namespace PMS.BLL.Payment.Balance
 {
@@ -46,15 +37,15 @@ namespace PMS.BLL.Payment.Balance
         private PaymentError PrepaidCardRecharge(AuditCash model)
         {
             PaymentError PayError = null;
-            PMS.MySqlDAL.businessSetting.AddMonCdBscInfoSqlHandle PreBscBLL = new PMS.MySqlDAL.businessSetting.AddMonCdBscInfoSqlHandle();
+            MySqlDAL.businessSetting.AddMonCdBscInfoSqlHandle PreBscBLL = new MySqlDAL.businessSetting.AddMonCdBscInfoSqlHandle();
             AddMonCdBscInfo PreModel = PreBscBLL.GetModel(model.TranContent);
             if (PreModel != null)
             {
-                PMS.MySqlDAL.businessSetting.AddMonCdKdInfoSqlHandle PreKindBLL = new PMS.MySqlDAL.businessSetting.AddMonCdKdInfoSqlHandle();
+                MySqlDAL.businessSetting.AddMonCdKdInfoSqlHandle PreKindBLL = new MySqlDAL.businessSetting.AddMonCdKdInfoSqlHandle();
                 AddMonCdKdInfo KdModel = PreKindBLL.GetModel(PreModel.cdKdId);
                 if (KdModel != null)
                 {
-                    PMS.MySqlDAL.businessSetting.AddMonCdAddMonInfoTempSqlHandle PreAddMonBLL = new PMS.MySqlDAL.businessSetting.AddMonCdAddMonInfoTempSqlHandle();
+                    MySqlDAL.businessSetting.AddMonCdAddMonInfoTempSqlHandle PreAddMonBLL = new MySqlDAL.businessSetting.AddMonCdAddMonInfoTempSqlHandle();
                     AddMonCdAddMonInfoTemp AddMonModel = new AddMonCdAddMonInfoTemp();
                     if (decimal.Parse(model.RealPay) < decimal.Parse(model.Charge) && decimal.Parse(model.RealPay) == decimal.Parse(model.oddChange))
                     {

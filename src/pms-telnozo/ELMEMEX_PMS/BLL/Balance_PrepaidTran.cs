@@ -4,20 +4,11 @@ using PMS.Model;
 using PMS.Model.parkCharges;
 using Common;
 using PMS.Common;
-using PMS.Model.basicSetting;
 using PMS.Model.Communication;
 using System.Diagnostics;
-using PMS.BLL.Image;
-using PMS.Model.AliInterface.Response;
 using PMS.BLL.businessSetting;
-using PMS.Model.AliInterface.ESB;
 using Newtonsoft.Json;
 using System.Web;
-using PMS.Model.AliInterface;
-using PMS.Model.AliInterface.Request;
-using PMS.BLL.videoDeal;
-using PMS.Model.ThirdService.Query;
-using PMS.BLL.Communication;
 
 namespace PMS.BLL.Payment.Balance
 {
@@ -47,14 +38,14 @@ namespace PMS.BLL.Payment.Balance
         private void PrepaidProcess(AuditCash model, ref PaymentError PayRes)
         {
             //判断卡(场内内卡
-            PMS.MySqlDAL.businessSetting.AddMonCdBscInfoSqlHandle preCdBscBll = new PMS.MySqlDAL.businessSetting.AddMonCdBscInfoSqlHandle();
+            MySqlDAL.businessSetting.AddMonCdBscInfoSqlHandle preCdBscBll = new MySqlDAL.businessSetting.AddMonCdBscInfoSqlHandle();
             AddMonCdBscInfo preCdBscModel = preCdBscBll.GetModel(model.TranContent);
             if (preCdBscModel == null)
             {
                 PayRes = Error.Charge_No_PreCard;
                 return;
             }
-            PMS.MySqlDAL.parkCharges.AddMonCdConsumeInfoPersonalTemp PreConsumeBLL = new PMS.MySqlDAL.parkCharges.AddMonCdConsumeInfoPersonalTemp();
+            MySqlDAL.parkCharges.AddMonCdConsumeInfoPersonalTemp PreConsumeBLL = new MySqlDAL.parkCharges.AddMonCdConsumeInfoPersonalTemp();
             AddMonCdConsumeInfoPersonalTemp PreConsumeModel = PreConsumeBLL.GetModel(model.TranContent);
             if (PreConsumeModel != null)
             {

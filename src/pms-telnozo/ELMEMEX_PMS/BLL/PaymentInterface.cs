@@ -3,14 +3,8 @@ using PMS.Model;
 using PMS.Model.parkCharges;
 using Common;
 using PMS.Common;
-using PMS.Model.basicSetting;
 using PMS.Model.Communication;
-using PMS.BLL.Image;
-using PMS.Model.AliInterface.Response;
 using PMS.BLL.businessSetting;
-using PMS.Model.AliInterface.ESB;
-using PMS.Model.AliInterface;
-using PMS.Model.AliInterface.Request;
 
 namespace PMS.BLL.Payment.Balance
 {

@@ -3,20 +3,11 @@ using PMS.Model;
 using PMS.Model.parkCharges;
 using Common;
 using PMS.Common;
-using PMS.Model.basicSetting;
 using PMS.Model.Communication;
 using System.Diagnostics;
-using PMS.BLL.Image;
-using PMS.Model.AliInterface.Response;
 using PMS.BLL.businessSetting;
-using PMS.Model.AliInterface.ESB;
 using Newtonsoft.Json;
 using System.Web;
-using PMS.Model.AliInterface;
-using PMS.Model.AliInterface.Request;
-using PMS.BLL.videoDeal;
-using PMS.Model.ThirdService.Query;
-using PMS.BLL.Communication;
 
 namespace PMS.BLL.Payment.Balance
 {
@@ -25,7 +16,7 @@ namespace PMS.BLL.Payment.Balance
     /// </summary>
     public class BalanceProcess
     {
-        static readonly PMS.MySqlDAL.parkCharges.MonCdInOutInfoTemp monCdInOutInfoTemp = new PMS.MySqlDAL.parkCharges.MonCdInOutInfoTemp();
+        static readonly MySqlDAL.parkCharges.MonCdInOutInfoTemp monCdInOutInfoTemp = new MySqlDAL.parkCharges.MonCdInOutInfoTemp();
         /// <summary>
         /// 根据TranType，返回对应的缴费类型的处理机制
         /// </summary>
