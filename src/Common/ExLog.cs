@@ -82,6 +82,22 @@ namespace Common
             WriteLog("CheckOut", msg);
         }
 
+        /// <summary>
+        /// 其它异常日志（通讯连接）
+        /// </summary>
+        public static void ExceptionLog_Other(string msg)
+        {
+            WriteLog("ExceptionOther", msg);
+        }
+
+        /// <summary>
+        /// ETC 扣费日志
+        /// </summary>
+        public static void ETCLog(string msg)
+        {
+            WriteLog("ETC", msg);
+        }
+
         private static void WriteLog(string kind, string msg)
         {
             try

@@ -35,5 +35,12 @@ namespace PMS.Common
         /// </summary>
         public string FtpUser { get; set; } = "";
         public string FtpPwd { get; set; } = "";
+
+        /// <summary>
+        /// 云平台心跳：注册码、公司编号；IsCloud 为空或 "0" 时心跳带车场编号，否则带公司编号
+        /// </summary>
+        public string RegisterCode { get; set; } = "";
+        public string CompanyID { get; set; } = "";
+        public string IsCloud { get; set; }
     }
 }

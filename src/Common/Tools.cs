@@ -25,5 +25,21 @@ namespace Common
             DateTime tm;
             return DateTime.TryParse(GetInfoFromJObject(obj, key), out tm) ? tm : DateTime.MinValue;
         }
+
+        /// <summary>
+        /// 两个车牌逐位相同的字符数
+        /// </summary>
+        public static int ComparePlateCount(string plate1, string plate2)
+        {
+            int n = 0;
+            for (int i = 0; i < Math.Min(plate1.Length, plate2.Length); i++)
+            {
+                if (plate1[i] == plate2[i])
+                {
+                    n++;
+                }
+            }
+            return n;
+        }
     }
 }

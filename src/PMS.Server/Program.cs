@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -30,6 +31,16 @@ namespace PMS.Server
 
         private static readonly object ledLock = new object();
 
+        /// <summary>
+        /// 云平台心跳间隔（毫秒）；每次心跳重连云平台（Park.addr）
+        /// </summary>
+        public const int CloudHeartbeatInterval = 30000;
+
+        /// <summary>
+        /// 云平台心跳定时器
+        /// </summary>
+        public static Timer CloudTimer;
+
         public static void Main(string[] args)
         {
             Start();
@@ -47,7 +58,15 @@ namespace PMS.Server
             MyVar.languageName = MyVar.config.LanguageType == "2" ? "en" : "zh-CN";
             MyVar.DtPark = new ParkBusiness().GetList().Tables["Park"];
             PMS.BLL.otherSysInteface.PushBase.sysType = new SysShowBusiness().GetModel()?.sysType ?? "";
+            MyVar.ClientAPIUrl = MyVar.DtPark.Rows.Count > 0 ? MyVar.DtPark.Rows[0]["ClientAPIUrl"].ToString() : "";
+            DataTable tkt = new InitTktInfo().GetList().Tables[0];
+            MyVar.imageAdr = tkt.Rows.Count > 0 ? tkt.Rows[0]["imageAdr"].ToString() : "";
+            string[] comm = ((new PcInfo().GetModel(MyVar.config.PcAdr, "")?.readCdDev ?? "") + ":").Split(':');
+            MyVar.ServerIP = comm[0] == "" ? "127.0.0.1" : comm[0];
+            MyVar.Port = comm[1];
             StartLED();
+            CloudTimer?.Dispose();
+            CloudTimer = new Timer(CloudHeartbeat, null, 0, CloudHeartbeatInterval);
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add(prefix ?? MyVar.config.ApiUrl);
@@ -98,6 +117,17 @@ namespace PMS.Server
             finally
             {
                 Monitor.Exit(ledLock);
+            }
+        }
+
+        /// <summary>
+        /// 云平台心跳：按配置的注册码、公司编号与 Park 首行的车场编号连接云平台并发送心跳（addr 为 127.0.0.1 时不连接）
+        /// </summary>
+        public static void CloudHeartbeat(object state)
+        {
+            if (MyVar.DtPark.Rows.Count > 0)
+            {
+                PMS.BLL.Payment.ProcessCommunication.ConnTCPCloud(MyVar.config.RegisterCode, MyVar.config.CompanyID, MyVar.DtPark.Rows[0]["PMSID"].ToString());
             }
         }
 

@@ -13,5 +13,6 @@ namespace IDAL.hardwareSetting
         DataSet GetListIP(string PCAdr);
         DataSet GetList();
         DataSet GetDevAdr(string devIP, string VideoCode, string pcAdr);
+        int AddCarParkConsumptionReq(string plateNo, string serialNum, string devAdr, decimal amount);
     }
 }

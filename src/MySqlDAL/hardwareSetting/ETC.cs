@@ -94,6 +94,15 @@ namespace MySqlDAL.hardwareSetting
             return DbHelperMySQL.Query(strSql.ToString(), parameters);
         }
 
+        /// <summary>
+        /// 记入ETC停车场消费请求（OBU扣款成功，isUpload=0 未上报）；返回影响行数
+        /// </summary>
+        public int AddCarParkConsumptionReq(string plateNo, string serialNum, string devAdr, decimal amount)
+        {
+            return DbHelperMySQL.ExecuteSql("insert into CarParkConsumptionReq(plateNo,serialNum,devAdr,amount,reqTm,isUpload) values (@plateNo,@serialNum,@devAdr,@amount,now(),0)",
+                new MySqlParameter("@plateNo", plateNo), new MySqlParameter("@serialNum", serialNum), new MySqlParameter("@devAdr", devAdr), new MySqlParameter("@amount", amount));
+        }
+
         private static MySqlParameter[] Copy(MySqlParameter[] parameters)
         {
             MySqlParameter[] copy = new MySqlParameter[parameters.Length];

@@ -1,6 +1,5 @@
 namespace PMS.BLL
 {
-    using MySqlDAL.parkCharges.tmp;
     using PMS.BLL.ConnectServer;
     using PMS.BLL.hardwareSetting;
     using PMS.BLL.Payment;
@@ -58,9 +57,9 @@ namespace PMS.BLL
 
         private bool ForwardToPlateServer(string message)
         {
-            PcInfo pcInfo = null;
+            PMS.Model.hardwareSetting.PcInfo pcInfo = null;
             string devId = GetValue(message, "DevId");
-            PcInfo info2 = GetPcInfo(devId, ref pcInfo);
+            PMS.Model.hardwareSetting.PcInfo info2 = GetPcInfo(devId, ref pcInfo);
             return ((info2 != null) && ConnectPlateServer.Instance.SendMsgToServer(message, info2.devCom, "10003"));
         }
 

@@ -641,7 +641,7 @@ namespace PMS.BLL.Payment
                                 }
                                 else
                                 {
-                                    result = SendOpenDoor_Remote(PCAdr, devAdr, DevPcModel.devCom, Reason, cloudOpId, "", tmpCdInOutInfoTempModel.payTag);
+                                    result = SendOpenDoor_Remote(PCAdr, devAdr, DevPcModel.devCom, Reason, cloudOpId, "", tmpCdInOutInfoTempModel?.payTag ?? 0);
                                 }
                             }
                             
@@ -906,7 +906,7 @@ namespace PMS.BLL.Payment
                     {
                         tmpCdInOutInfoTempModel.parkId = PMSID;
                         tmpCdInOutInfoTempModel.parkName = PMSName;
-                        PushBase.ZHpost(tmpCdInOutInfoTempModel, "out");
+                        PushBase.ZHpost(tmpCdInOutInfoTempModel, "out", PMSName);
                     }
                     catch (Exception ex)
                     {

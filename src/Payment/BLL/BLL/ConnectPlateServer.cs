@@ -36,6 +36,7 @@ namespace PMS.BLL
                 }
                 clientToServer_Plate = new TcpClient();
                 clientToServer_Plate.Connect(ServerIP, int.Parse(Port));
+                clientToServer_Plate.GetStream().BeginRead(this.bufferForServer, 0, 0x200, new AsyncCallback(this.ReceiveServerMsg), null);
                 return true;
             }
             catch (Exception exception2)
@@ -79,7 +80,7 @@ namespace PMS.BLL
                 {
                     try
                     {
-                        using (StreamWriter writer = new StreamWriter(clientToServer_Plate.GetStream(), Encoding.GetEncoding("GB2312")))
+                        using (StreamWriter writer = new StreamWriter(clientToServer_Plate.GetStream(), Encoding.GetEncoding("GB2312"), -1, true))
                         {
                             writer.Write(msg);
                             writer.Flush();
@@ -93,7 +94,7 @@ namespace PMS.BLL
                         flag = this.TryConnect(ServerIP, Port);
                         if (flag)
                         {
-                            using (StreamWriter writer2 = new StreamWriter(clientToServer_Plate.GetStream(), Encoding.GetEncoding("GB2312")))
+                            using (StreamWriter writer2 = new StreamWriter(clientToServer_Plate.GetStream(), Encoding.GetEncoding("GB2312"), -1, true))
                             {
                                 writer2.Write(msg);
                                 writer2.Flush();

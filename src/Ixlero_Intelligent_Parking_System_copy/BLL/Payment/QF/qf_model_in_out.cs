@@ -140,7 +140,7 @@ namespace PMS.BLL.Payment.QF
                         }
 
                         tmp.payPcAdr = pcId;
-                        PaymentProcess.SendOpenDoor(tmp);
+                        PaymentProcess.SendOpenDoor(tmp, true, "", tmp.parkId, "");
 
 
                         try
