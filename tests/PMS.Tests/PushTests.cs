@@ -232,7 +232,7 @@ namespace PMS.Tests
             LoopbackStand.Req spaces = web.Last("/posCarParking/add");
             Assert.Equal("A14 ?floorOne=15&floorMinusTwo=25 TK14", J("login_submit")["account_number"] + " " + spaces.Query + " " + spaces.Headers["Authorization"]);
 
-            // ZhaoHang: a signed SpaceInfo form (its free count is taken from the row's AreaKd1Id, see the README)
+            // ZhaoHang: a signed SpaceInfo form (the code takes the capacity from the whole-park row's AreaKd1Id, which is 0)
             new MySqlDAL.parkCharges.ParkingNumberManage().Add(0);
             PushBase.sysType = Flags(66);
             ZhaoHang.ZHpost_Spaces();
