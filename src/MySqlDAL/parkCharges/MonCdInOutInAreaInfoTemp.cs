@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
-using System.Text;
 using MySqlConnector;
 using static MySqlDAL.parkCharges.RecordsDalHelper;
 
@@ -12,9 +10,7 @@ namespace MySqlDAL.parkCharges
     /// </summary>
     public class MonCdInOutInAreaInfoTemp : IDAL.parkCharges.IMonCdInOutInAreaInfoTemp
     {
-        private const string Columns = "cdId,serialNum,inTm,outTm,inDevAdr,outDevAdr,inUserCode,outUserCode,inPic,outPic,inCarNo,outCarNo,leaveTm,dealTag,remarks,ParkID";
-
-        private const string UpdateColumns = "outTm,outDevAdr,outUserCode,outPic,outCarNo,leaveTm,dealTag,remarks";
+        private static readonly CardInOutRecordSql<PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp> records = new CardInOutRecordSql<PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp>("MonCdInOutInAreaInfoTemp");
 
         public MonCdInOutInAreaInfoTemp()
         { }
@@ -24,8 +20,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public bool Add(PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp model)
         {
-            string sql = "insert into MonCdInOutInAreaInfoTemp(" + Columns + ") values (@" + Columns.Replace(",", ",@") + ")";
-            return DbHelperMySQL.ExecuteSql(sql, Parameters(Columns, model)) > 0;
+            return records.Add(model);
         }
 
         /// <summary>
@@ -33,15 +28,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public bool Update(PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp model)
         {
-            StringBuilder strSql = new StringBuilder();
-            strSql.Append("update MonCdInOutInAreaInfoTemp set ");
-            string[] names = UpdateColumns.Split(',');
-            for (int i = 0; i < names.Length; i++)
-            {
-                strSql.Append((i > 0 ? "," : "") + names[i] + "=@" + names[i]);
-            }
-            strSql.Append(" where serialNum=@serialNum");
-            return DbHelperMySQL.ExecuteSql(strSql.ToString(), Parameters(UpdateColumns + ",serialNum", model)) > 0;
+            return records.Update(model);
         }
 
         /// <summary>
@@ -49,7 +36,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp GetModel(string cdId)
         {
-            return First("select * from MonCdInOutInAreaInfoTemp where cdId=@cdId and dealTag=0 order by inTm desc,id desc limit 1", P("@cdId", cdId ?? ""));
+            return records.GetModel(cdId);
         }
 
         /// <summary>
@@ -57,7 +44,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp GetModelTY(string cdId)
         {
-            return First("select * from MonCdInOutInAreaInfoTemp where (cdId=@cdId or inCarNo=@cdId) and dealTag=0 order by inTm desc,id desc limit 1", P("@cdId", cdId ?? ""));
+            return records.First("(cdId=@cdId or inCarNo=@cdId) and dealTag=0 order by inTm desc,id desc", P("@cdId", cdId ?? ""));
         }
 
         /// <summary>
@@ -65,7 +52,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp GetModelDescId(string cdId)
         {
-            return First("select * from MonCdInOutInAreaInfoTemp where cdId=@cdId order by id desc limit 1", P("@cdId", cdId ?? ""));
+            return records.First("cdId=@cdId order by id desc", P("@cdId", cdId ?? ""));
         }
 
         /// <summary>
@@ -73,7 +60,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp GetInAreaModelByInTm(string cdId, DateTime inTm)
         {
-            return First("select * from MonCdInOutInAreaInfoTemp where cdId=@cdId and inTm=@inTm order by id desc limit 1",
+            return records.First("cdId=@cdId and inTm=@inTm order by id desc",
                 new MySqlParameter("@cdId", cdId ?? ""), DateParameter("@inTm", inTm));
         }
 
@@ -86,73 +73,6 @@ namespace MySqlDAL.parkCharges
             DataSet ds = DbHelperMySQL.Query("select * from MonCdInOutInAreaInfoTemp where (inCarNo=@inCarNo or cdId=@inCarNo) and inTm>=@inTm order by inTm,id",
                 new MySqlParameter("@inCarNo", inCarNo ?? ""), DateParameter("@inTm", InTm));
             return Named(ds, "MonCdInOutInAreaInfoTemp").Tables[0];
-        }
-
-        private static MySqlParameter[] Parameters(string columns, PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp m)
-        {
-            Dictionary<string, object> values = new Dictionary<string, object> {
-                { "cdId", m.cdId },
-                { "serialNum", m.serialNum },
-                { "inTm", m.inTm },
-                { "outTm", m.outTm },
-                { "inDevAdr", m.inDevAdr },
-                { "outDevAdr", m.outDevAdr },
-                { "inUserCode", m.inUserCode },
-                { "outUserCode", m.outUserCode },
-                { "inPic", m.inPic },
-                { "outPic", m.outPic },
-                { "inCarNo", m.inCarNo },
-                { "outCarNo", m.outCarNo },
-                { "leaveTm", m.leaveTm },
-                { "dealTag", m.dealTag },
-                { "remarks", m.remarks },
-                { "ParkID", m.ParkID } };
-            List<MySqlParameter> list = new List<MySqlParameter>();
-            foreach (string name in columns.Split(','))
-            {
-                object value = values[name];
-                if (value is DateTime)
-                {
-                    list.Add(DateParameter("@" + name, (DateTime)value));
-                }
-                else
-                {
-                    list.Add(new MySqlParameter("@" + name, value ?? ""));
-                }
-            }
-            return list.ToArray();
-        }
-
-        private static PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp First(string sql, params MySqlParameter[] parameters)
-        {
-            DataRow row = FirstRow(sql, parameters);
-            return row == null ? null : DataRowToModel(row);
-        }
-
-        /// <summary>
-        /// 数据行转为模型
-        /// </summary>
-        public static PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp DataRowToModel(DataRow row)
-        {
-            PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp m = new PMS.Model.parkCharges.MonCdInOutInAreaInfoTemp();
-            m.id = ReadInt(row, "id");
-            m.cdId = ReadString(row, "cdId");
-            m.serialNum = ReadString(row, "serialNum");
-            m.inTm = ReadDate(row, "inTm");
-            m.outTm = ReadDate(row, "outTm");
-            m.inDevAdr = ReadString(row, "inDevAdr");
-            m.outDevAdr = ReadString(row, "outDevAdr");
-            m.inUserCode = ReadString(row, "inUserCode");
-            m.outUserCode = ReadString(row, "outUserCode");
-            m.inPic = ReadString(row, "inPic");
-            m.outPic = ReadString(row, "outPic");
-            m.inCarNo = ReadString(row, "inCarNo");
-            m.outCarNo = ReadString(row, "outCarNo");
-            m.leaveTm = ReadInt(row, "leaveTm");
-            m.dealTag = ReadInt(row, "dealTag");
-            m.remarks = ReadString(row, "remarks");
-            m.ParkID = ReadString(row, "ParkID");
-            return m;
         }
     }
 }
