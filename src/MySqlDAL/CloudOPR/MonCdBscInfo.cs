@@ -21,7 +21,7 @@ namespace MySqlDAL.CloudOPR
         /// </summary>
         public bool Exists(string cdId)
         {
-            return DbHelperMySQL.Exists("select count(1) from MonCdBscInfo where cdId=@cdId", TmpCdDalHelper.P("@cdId", cdId));
+            return DbHelperMySQL.Exists("select count(1) from MonCdBscInfo where cdId=@cdId", RecordsDalHelper.P("@cdId", cdId));
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace MySqlDAL.CloudOPR
             if (string.IsNullOrEmpty(model.orderId))
             {
                 object orderId = DbHelperMySQL.GetSingle("select orderId from MonCdBscInfo where cdId=@cdId and (@ParkID='' or ParkID=@ParkID) order by id limit 1",
-                    TmpCdDalHelper.P("@cdId", model.cdId, "@ParkID", model.ParkID));
+                    RecordsDalHelper.P("@cdId", model.cdId, "@ParkID", model.ParkID));
                 if (orderId == null)
                 {
                     return false;
@@ -75,7 +75,7 @@ namespace MySqlDAL.CloudOPR
             bool result = handle.Update(model);
             if (result)
             {
-                DbHelperMySQL.ExecuteSql("update MonCdBscInfo set DownTm=now() where orderId=@orderId", TmpCdDalHelper.P("@orderId", model.orderId));
+                DbHelperMySQL.ExecuteSql("update MonCdBscInfo set DownTm=now() where orderId=@orderId", RecordsDalHelper.P("@orderId", model.orderId));
             }
             return result;
         }
@@ -91,7 +91,7 @@ namespace MySqlDAL.CloudOPR
         private static void MarkDownloaded(PMS.Model.businessSetting.MonCdBscInfo model)
         {
             DbHelperMySQL.ExecuteSql("update MonCdBscInfo set DownTm=now() where cdId=@cdId and ParkID=@ParkID",
-                TmpCdDalHelper.P("@cdId", model.cdId, "@ParkID", model.ParkID));
+                RecordsDalHelper.P("@cdId", model.cdId, "@ParkID", model.ParkID));
         }
     }
 }

@@ -37,7 +37,7 @@ namespace MySqlDAL.CloudOPR
         /// </summary>
         public bool Exists(int id)
         {
-            return DbHelperMySQL.Exists("select count(1) from MonCdInOutInfoTemp where id=@id", TmpCdDalHelper.P("@id", id));
+            return DbHelperMySQL.Exists("select count(1) from MonCdInOutInfoTemp where id=@id", RecordsDalHelper.P("@id", id));
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace MySqlDAL.CloudOPR
         public bool UpdateByLeft(string serialNum, int Dealtag)
         {
             return DbHelperMySQL.ExecuteSql("update MonCdInOutInfoTemp set UpLoadTag=@dealTag where serialNum=@serialNum",
-                TmpCdDalHelper.P("@dealTag", Dealtag, "@serialNum", serialNum)) > 0;
+                RecordsDalHelper.P("@dealTag", Dealtag, "@serialNum", serialNum)) > 0;
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace MySqlDAL.CloudOPR
         public bool UpdatePicByLeft(string serialNum, int Dealtag)
         {
             return DbHelperMySQL.ExecuteSql("update MonCdInOutInfoTemp set UpPicTag=@dealTag where serialNum=@serialNum",
-                TmpCdDalHelper.P("@dealTag", Dealtag, "@serialNum", serialNum)) > 0;
+                RecordsDalHelper.P("@dealTag", Dealtag, "@serialNum", serialNum)) > 0;
         }
 
         /// <summary>
@@ -108,55 +108,55 @@ namespace MySqlDAL.CloudOPR
         /// </summary>
         public PMS.Model.parkCharges.MonCdInOutInfoTemp GetModel(int id)
         {
-            DataSet ds = DbHelperMySQL.Query("select * from MonCdInOutInfoTemp where id=@id", TmpCdDalHelper.P("@id", id));
+            DataSet ds = DbHelperMySQL.Query("select * from MonCdInOutInfoTemp where id=@id", RecordsDalHelper.P("@id", id));
             if (ds.Tables[0].Rows.Count == 0)
             {
                 return null;
             }
             DataRow row = ds.Tables[0].Rows[0];
             PMS.Model.parkCharges.MonCdInOutInfoTemp model = new PMS.Model.parkCharges.MonCdInOutInfoTemp();
-            model.id = TmpCdDalHelper.ReadInt(row, "id");
-            model.cdId = TmpCdDalHelper.ReadText(row, "cdId");
-            model.serialNum = TmpCdDalHelper.ReadText(row, "serialNum");
-            model.inTm = TmpCdDalHelper.ReadDate(row, "inTm");
-            model.outTm = TmpCdDalHelper.ReadDate(row, "outTm");
-            model.payTm = TmpCdDalHelper.ReadDate(row, "payTm");
-            model.deadline = TmpCdDalHelper.ReadDate(row, "deadline");
-            model.inDevAdr = TmpCdDalHelper.ReadText(row, "inDevAdr");
-            model.outDevAdr = TmpCdDalHelper.ReadText(row, "outDevAdr");
-            model.inUserCode = TmpCdDalHelper.ReadText(row, "inUserCode");
-            model.outUserCode = TmpCdDalHelper.ReadText(row, "outUserCode");
-            model.inPic = TmpCdDalHelper.ReadText(row, "inPic");
-            model.outPic = TmpCdDalHelper.ReadText(row, "outPic");
-            model.inCarNo = TmpCdDalHelper.ReadText(row, "inCarNo");
-            model.outCarNo = TmpCdDalHelper.ReadText(row, "outCarNo");
-            model.payPcAdr = TmpCdDalHelper.ReadText(row, "payPcAdr");
-            model.cashierCode = TmpCdDalHelper.ReadText(row, "cashierCode");
-            model.remarks = TmpCdDalHelper.ReadText(row, "remarks");
-            model.leaveTm = TmpCdDalHelper.ReadInt(row, "leaveTm");
-            model.payTag = TmpCdDalHelper.ReadInt(row, "payTag");
-            model.dealTag = TmpCdDalHelper.ReadInt(row, "dealTag");
-            model.offInsert = TmpCdDalHelper.ReadInt(row, "offInsert");
-            model.rateId = TmpCdDalHelper.ReadInt(row, "rateId");
-            model.is_offLine = TmpCdDalHelper.ReadInt(row, "is_offLine");
-            model.sysflag = TmpCdDalHelper.ReadInt(row, "sysflag");
-            model.shouldPay = TmpCdDalHelper.ReadDecimal(row, "shouldPay");
-            model.realPay = TmpCdDalHelper.ReadDecimal(row, "realPay");
-            model.ptickets = TmpCdDalHelper.ReadDecimal(row, "ptickets");
-            model.other = TmpCdDalHelper.ReadDecimal(row, "other");
-            model.offLineTckNum = TmpCdDalHelper.ReadText(row, "offLineTckNum");
-            model.phone = TmpCdDalHelper.ReadText(row, "phone");
-            model.Area2Id = TmpCdDalHelper.ReadText(row, "Area2Id");
-            model.parkName = TmpCdDalHelper.ReadText(row, "parkName");
-            model.ParkID = TmpCdDalHelper.ReadText(row, "ParkID");
+            model.id = RecordsDalHelper.ReadInt(row, "id");
+            model.cdId = RecordsDalHelper.ReadString(row, "cdId");
+            model.serialNum = RecordsDalHelper.ReadString(row, "serialNum");
+            model.inTm = RecordsDalHelper.ReadDate(row, "inTm");
+            model.outTm = RecordsDalHelper.ReadDate(row, "outTm");
+            model.payTm = RecordsDalHelper.ReadDate(row, "payTm");
+            model.deadline = RecordsDalHelper.ReadDate(row, "deadline");
+            model.inDevAdr = RecordsDalHelper.ReadString(row, "inDevAdr");
+            model.outDevAdr = RecordsDalHelper.ReadString(row, "outDevAdr");
+            model.inUserCode = RecordsDalHelper.ReadString(row, "inUserCode");
+            model.outUserCode = RecordsDalHelper.ReadString(row, "outUserCode");
+            model.inPic = RecordsDalHelper.ReadString(row, "inPic");
+            model.outPic = RecordsDalHelper.ReadString(row, "outPic");
+            model.inCarNo = RecordsDalHelper.ReadString(row, "inCarNo");
+            model.outCarNo = RecordsDalHelper.ReadString(row, "outCarNo");
+            model.payPcAdr = RecordsDalHelper.ReadString(row, "payPcAdr");
+            model.cashierCode = RecordsDalHelper.ReadString(row, "cashierCode");
+            model.remarks = RecordsDalHelper.ReadString(row, "remarks");
+            model.leaveTm = RecordsDalHelper.ReadInt(row, "leaveTm");
+            model.payTag = RecordsDalHelper.ReadInt(row, "payTag");
+            model.dealTag = RecordsDalHelper.ReadInt(row, "dealTag");
+            model.offInsert = RecordsDalHelper.ReadInt(row, "offInsert");
+            model.rateId = RecordsDalHelper.ReadInt(row, "rateId");
+            model.is_offLine = RecordsDalHelper.ReadInt(row, "is_offLine");
+            model.sysflag = RecordsDalHelper.ReadInt(row, "sysflag");
+            model.shouldPay = RecordsDalHelper.ReadDecimal(row, "shouldPay");
+            model.realPay = RecordsDalHelper.ReadDecimal(row, "realPay");
+            model.ptickets = RecordsDalHelper.ReadDecimal(row, "ptickets");
+            model.other = RecordsDalHelper.ReadDecimal(row, "other");
+            model.offLineTckNum = RecordsDalHelper.ReadString(row, "offLineTckNum");
+            model.phone = RecordsDalHelper.ReadString(row, "phone");
+            model.Area2Id = RecordsDalHelper.ReadString(row, "Area2Id");
+            model.parkName = RecordsDalHelper.ReadString(row, "parkName");
+            model.ParkID = RecordsDalHelper.ReadString(row, "ParkID");
             return model;
         }
 
         private static MySqlParameter[] ModelParameters(PMS.Model.parkCharges.MonCdInOutInfoTemp model)
         {
-            return TmpCdDalHelper.P("@id", model.id, "@cdId", model.cdId, "@serialNum", model.serialNum,
-                "@inTm", TmpCdDalHelper.DateValue(model.inTm), "@outTm", TmpCdDalHelper.DateValue(model.outTm),
-                "@payTm", TmpCdDalHelper.DateValue(model.payTm), "@deadline", TmpCdDalHelper.DateValue(model.deadline),
+            return RecordsDalHelper.P("@id", model.id, "@cdId", model.cdId, "@serialNum", model.serialNum,
+                "@inTm", RecordsDalHelper.DateValue(model.inTm), "@outTm", RecordsDalHelper.DateValue(model.outTm),
+                "@payTm", RecordsDalHelper.DateValue(model.payTm), "@deadline", RecordsDalHelper.DateValue(model.deadline),
                 "@inDevAdr", model.inDevAdr, "@outDevAdr", model.outDevAdr, "@inUserCode", model.inUserCode, "@outUserCode", model.outUserCode,
                 "@inPic", model.inPic, "@outPic", model.outPic, "@inCarNo", model.inCarNo, "@outCarNo", model.outCarNo,
                 "@payPcAdr", model.payPcAdr, "@cashierCode", model.cashierCode, "@remarks", model.remarks,

@@ -29,7 +29,7 @@ namespace MySqlDAL.CloudOPR
         /// </summary>
         public bool Exists(string MonKdID)
         {
-            return DbHelperMySQL.Exists("select count(1) from MonCdKdInfo where MonKdID=@MonKdID", TmpCdDalHelper.P("@MonKdID", MonKdID));
+            return DbHelperMySQL.Exists("select count(1) from MonCdKdInfo where MonKdID=@MonKdID", RecordsDalHelper.P("@MonKdID", MonKdID));
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace MySqlDAL.CloudOPR
         /// </summary>
         public bool Delete(string id)
         {
-            return DbHelperMySQL.ExecuteSql("delete from MonCdKdInfo where MonKdID=@id or cast(id as char)=@id", TmpCdDalHelper.P("@id", id ?? "")) > 0;
+            return DbHelperMySQL.ExecuteSql("delete from MonCdKdInfo where MonKdID=@id or cast(id as char)=@id", RecordsDalHelper.P("@id", id ?? "")) > 0;
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace MySqlDAL.CloudOPR
             int id = handle.Add(model);
             if (id > 0)
             {
-                DbHelperMySQL.ExecuteSql("update MonCdKdInfo set DownTm=now() where id=@id", TmpCdDalHelper.P("@id", id));
+                DbHelperMySQL.ExecuteSql("update MonCdKdInfo set DownTm=now() where id=@id", RecordsDalHelper.P("@id", id));
             }
             return id;
         }
@@ -60,7 +60,7 @@ namespace MySqlDAL.CloudOPR
         {
             if (model.id <= 0)
             {
-                object id = DbHelperMySQL.GetSingle("select id from MonCdKdInfo where MonKdID=@MonKdID order by id limit 1", TmpCdDalHelper.P("@MonKdID", model.MonKdID));
+                object id = DbHelperMySQL.GetSingle("select id from MonCdKdInfo where MonKdID=@MonKdID order by id limit 1", RecordsDalHelper.P("@MonKdID", model.MonKdID));
                 if (id == null)
                 {
                     return false;
@@ -70,7 +70,7 @@ namespace MySqlDAL.CloudOPR
             bool result = handle.Update(model);
             if (result)
             {
-                DbHelperMySQL.ExecuteSql("update MonCdKdInfo set DownTm=now() where id=@id", TmpCdDalHelper.P("@id", model.id));
+                DbHelperMySQL.ExecuteSql("update MonCdKdInfo set DownTm=now() where id=@id", RecordsDalHelper.P("@id", model.id));
             }
             return result;
         }
@@ -80,7 +80,7 @@ namespace MySqlDAL.CloudOPR
         /// </summary>
         public PMS.Model.businessSetting.MonCdKdInfo GetModel(int id)
         {
-            return First("select * from MonCdKdInfo where id=@id", TmpCdDalHelper.P("@id", id));
+            return First("select * from MonCdKdInfo where id=@id", RecordsDalHelper.P("@id", id));
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace MySqlDAL.CloudOPR
         /// </summary>
         public PMS.Model.businessSetting.MonCdKdInfo GetModelByMonKdID(string MonKdID)
         {
-            return First("select * from MonCdKdInfo where MonKdID=@MonKdID order by id limit 1", TmpCdDalHelper.P("@MonKdID", MonKdID));
+            return First("select * from MonCdKdInfo where MonKdID=@MonKdID order by id limit 1", RecordsDalHelper.P("@MonKdID", MonKdID));
         }
 
         /// <summary>

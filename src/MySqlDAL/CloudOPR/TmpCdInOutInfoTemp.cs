@@ -35,7 +35,7 @@ namespace MySqlDAL.CloudOPR
         public bool UpdateByLeft(string serialNum, int Dealtag)
         {
             return DbHelperMySQL.ExecuteSql("update TmpCdInOutInfoTemp set UpLoadTag=@dealTag where serialNum=@serialNum",
-                TmpCdDalHelper.P("@dealTag", Dealtag, "@serialNum", serialNum)) > 0;
+                RecordsDalHelper.P("@dealTag", Dealtag, "@serialNum", serialNum)) > 0;
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace MySqlDAL.CloudOPR
         {
             string table = TableName(tablename, PicTables);
             return DbHelperMySQL.ExecuteSql("update " + table + " set UpPicTag=@dealTag where serialNum=@serialNum",
-                TmpCdDalHelper.P("@dealTag", dealtag, "@serialNum", serialNum)) > 0;
+                RecordsDalHelper.P("@dealTag", dealtag, "@serialNum", serialNum)) > 0;
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace MySqlDAL.CloudOPR
             string table = TableName(tableName, DealTables, InOutTables);
             string value = Array.IndexOf(DealTables, table) >= 0 ? "1" : "dealTag";
             return DbHelperMySQL.ExecuteSql("update " + table + " set UpLoadTag=" + value + " where serialNum=@serialNum",
-                TmpCdDalHelper.P("@serialNum", serialNum)) > 0;
+                RecordsDalHelper.P("@serialNum", serialNum)) > 0;
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace MySqlDAL.CloudOPR
         {
             string table = TableName(tableName, DealTables, InOutTables);
             return DbHelperMySQL.ExecuteSql("update " + table + " set UpLoadTag=@pushType where serialNum=@serialNum",
-                TmpCdDalHelper.P("@pushType", pushType, "@serialNum", serialNum)) > 0;
+                RecordsDalHelper.P("@pushType", pushType, "@serialNum", serialNum)) > 0;
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using static MySqlDAL.parkCharges.TmpCdDalHelper;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
 
 namespace MySqlDAL.ThirdService
 {

@@ -1,5 +1,5 @@
 using System.Data;
-using static MySqlDAL.parkCharges.TmpCdDalHelper;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
 
 namespace MySqlDAL.ThirdService
 {

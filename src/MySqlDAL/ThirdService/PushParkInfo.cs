@@ -1,7 +1,7 @@
 using System.Data;
 using MySqlConnector;
-using static MySqlDAL.parkCharges.TmpCdDalHelper;
-using static MySqlDAL.ThirdService.PushDalHelper;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
+using static MySqlDAL.parkCharges.HisDal;
 
 namespace MySqlDAL.ThirdService
 {

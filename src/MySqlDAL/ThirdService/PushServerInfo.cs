@@ -1,5 +1,5 @@
-using static MySqlDAL.parkCharges.TmpCdDalHelper;
-using static MySqlDAL.ThirdService.PushDalHelper;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
+using static MySqlDAL.parkCharges.HisDal;
 
 namespace MySqlDAL.ThirdService
 {

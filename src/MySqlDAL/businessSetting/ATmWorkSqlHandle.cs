@@ -79,8 +79,8 @@ namespace MySqlDAL.businessSetting
                     new MySqlParameter("@bgnTm", MySqlDbType.DateTime),
                     new MySqlParameter("@endTm", MySqlDbType.DateTime)};
             parameters[0].Value = name ?? "";
-            parameters[1].Value = CardsDalHelper.DateValue(bgnTm);
-            parameters[2].Value = CardsDalHelper.DateValue(endTm);
+            parameters[1].Value = parkCharges.RecordsDalHelper.DateValue(bgnTm);
+            parameters[2].Value = parkCharges.RecordsDalHelper.DateValue(endTm);
             DataSet ds = DbHelperMySQL.Query("select " + Columns + " from ATmWork where name=@name and bgnTm=@bgnTm and endTm=@endTm order by id limit 1", parameters);
             if (ds.Tables[0].Rows.Count > 0)
             {
@@ -106,11 +106,11 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.ATmWork DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.ATmWork model = new PMS.Model.businessSetting.ATmWork();
-            model.id = CardsDalHelper.ReadInt(row, "id");
-            model.name = CardsDalHelper.ReadString(row, "name");
-            model.bgnTm = CardsDalHelper.ReadDate(row, "bgnTm");
-            model.endTm = CardsDalHelper.ReadDate(row, "endTm");
-            model.remark = CardsDalHelper.ReadString(row, "remark");
+            model.id = parkCharges.RecordsDalHelper.ReadInt(row, "id");
+            model.name = parkCharges.RecordsDalHelper.ReadString(row, "name");
+            model.bgnTm = parkCharges.RecordsDalHelper.ReadDate(row, "bgnTm");
+            model.endTm = parkCharges.RecordsDalHelper.ReadDate(row, "endTm");
+            model.remark = parkCharges.RecordsDalHelper.ReadString(row, "remark");
             return model;
         }
 
@@ -123,8 +123,8 @@ namespace MySqlDAL.businessSetting
                     new MySqlParameter("@remark", MySqlDbType.VarChar, 200),
                     new MySqlParameter("@id", MySqlDbType.Int32)};
             parameters[0].Value = model.name ?? "";
-            parameters[1].Value = CardsDalHelper.DateValue(model.bgnTm);
-            parameters[2].Value = CardsDalHelper.DateValue(model.endTm);
+            parameters[1].Value = parkCharges.RecordsDalHelper.DateValue(model.bgnTm);
+            parameters[2].Value = parkCharges.RecordsDalHelper.DateValue(model.endTm);
             parameters[3].Value = model.remark ?? "";
             parameters[4].Value = model.id;
             return parameters;

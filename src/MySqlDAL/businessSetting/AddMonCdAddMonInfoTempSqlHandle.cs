@@ -42,7 +42,7 @@ namespace MySqlDAL.businessSetting
             parameters[6].Value = model.statTag;
             parameters[7].Value = model.cashierCode ?? "";
             parameters[8].Value = model.payPcAdr ?? "";
-            parameters[9].Value = CardsDalHelper.DateValue(model.addTm);
+            parameters[9].Value = parkCharges.RecordsDalHelper.DateValue(model.addTm);
             object obj = DbHelperMySQL.GetSingle(strSql.ToString(), parameters);
             return obj == null ? 0 : Convert.ToInt32(obj);
         }

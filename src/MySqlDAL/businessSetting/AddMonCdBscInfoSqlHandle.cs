@@ -160,20 +160,20 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.AddMonCdBscInfo DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.AddMonCdBscInfo model = new PMS.Model.businessSetting.AddMonCdBscInfo();
-            model.cdId = CardsDalHelper.ReadString(row, "cdId");
-            model.cdKdId = CardsDalHelper.ReadInt(row, "cdKdId");
-            model.cdNum = CardsDalHelper.ReadString(row, "cdNum");
-            model.name = CardsDalHelper.ReadString(row, "name");
-            model.uIdCdNum = CardsDalHelper.ReadString(row, "uIdCdNum");
-            model.phone = CardsDalHelper.ReadString(row, "phone");
-            model.uAddr = CardsDalHelper.ReadString(row, "uAddr");
-            model.carNum = CardsDalHelper.ReadString(row, "carNum");
-            model.st_tm = CardsDalHelper.ReadDate(row, "st_tm");
-            model.ov_tm = CardsDalHelper.ReadDate(row, "ov_tm");
-            model.cdStatus = CardsDalHelper.ReadString(row, "cdStatus");
-            model.allAddMon = CardsDalHelper.ReadDecimal(row, "allAddMon");
-            model.allPayMon = CardsDalHelper.ReadDecimal(row, "allPayMon");
-            model.leftMon = CardsDalHelper.ReadDecimal(row, "leftMon");
+            model.cdId = parkCharges.RecordsDalHelper.ReadString(row, "cdId");
+            model.cdKdId = parkCharges.RecordsDalHelper.ReadInt(row, "cdKdId");
+            model.cdNum = parkCharges.RecordsDalHelper.ReadString(row, "cdNum");
+            model.name = parkCharges.RecordsDalHelper.ReadString(row, "name");
+            model.uIdCdNum = parkCharges.RecordsDalHelper.ReadString(row, "uIdCdNum");
+            model.phone = parkCharges.RecordsDalHelper.ReadString(row, "phone");
+            model.uAddr = parkCharges.RecordsDalHelper.ReadString(row, "uAddr");
+            model.carNum = parkCharges.RecordsDalHelper.ReadString(row, "carNum");
+            model.st_tm = parkCharges.RecordsDalHelper.ReadDate(row, "st_tm");
+            model.ov_tm = parkCharges.RecordsDalHelper.ReadDate(row, "ov_tm");
+            model.cdStatus = parkCharges.RecordsDalHelper.ReadString(row, "cdStatus");
+            model.allAddMon = parkCharges.RecordsDalHelper.ReadDecimal(row, "allAddMon");
+            model.allPayMon = parkCharges.RecordsDalHelper.ReadDecimal(row, "allPayMon");
+            model.leftMon = parkCharges.RecordsDalHelper.ReadDecimal(row, "leftMon");
             return model;
         }
 
@@ -202,8 +202,8 @@ namespace MySqlDAL.businessSetting
             parameters[5].Value = model.phone ?? "";
             parameters[6].Value = model.uAddr ?? "";
             parameters[7].Value = model.carNum ?? "";
-            parameters[8].Value = CardsDalHelper.DateValue(model.st_tm);
-            parameters[9].Value = CardsDalHelper.DateValue(model.ov_tm);
+            parameters[8].Value = parkCharges.RecordsDalHelper.DateValue(model.st_tm);
+            parameters[9].Value = parkCharges.RecordsDalHelper.DateValue(model.ov_tm);
             parameters[10].Value = string.IsNullOrEmpty(model.cdStatus) ? "out" : model.cdStatus;
             parameters[11].Value = model.allAddMon;
             parameters[12].Value = model.allPayMon;

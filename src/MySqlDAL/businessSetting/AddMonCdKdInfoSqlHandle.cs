@@ -150,13 +150,13 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.AddMonCdKdInfo DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.AddMonCdKdInfo model = new PMS.Model.businessSetting.AddMonCdKdInfo();
-            model.id = CardsDalHelper.ReadInt(row, "id");
-            model.name = CardsDalHelper.ReadString(row, "name");
-            model.psbkSta = CardsDalHelper.ReadInt(row, "psbkSta");
-            model.feteDaySta = CardsDalHelper.ReadInt(row, "feteDaySta");
-            model.restDaySta = CardsDalHelper.ReadInt(row, "restDaySta");
-            model.getDiscount = CardsDalHelper.ReadDecimal(row, "getDiscount");
-            model.minEntryAmount = CardsDalHelper.ReadDecimal(row, "minEntryAmount");
+            model.id = parkCharges.RecordsDalHelper.ReadInt(row, "id");
+            model.name = parkCharges.RecordsDalHelper.ReadString(row, "name");
+            model.psbkSta = parkCharges.RecordsDalHelper.ReadInt(row, "psbkSta");
+            model.feteDaySta = parkCharges.RecordsDalHelper.ReadInt(row, "feteDaySta");
+            model.restDaySta = parkCharges.RecordsDalHelper.ReadInt(row, "restDaySta");
+            model.getDiscount = parkCharges.RecordsDalHelper.ReadDecimal(row, "getDiscount");
+            model.minEntryAmount = parkCharges.RecordsDalHelper.ReadDecimal(row, "minEntryAmount");
             return model;
         }
 

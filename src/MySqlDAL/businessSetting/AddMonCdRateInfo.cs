@@ -159,11 +159,11 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.AddMonCdRateInfo DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.AddMonCdRateInfo model = new PMS.Model.businessSetting.AddMonCdRateInfo();
-            model.id = CardsDalHelper.ReadInt(row, "id");
-            model.AddMonKdID = CardsDalHelper.ReadInt(row, "AddMonKdID");
-            model.bgnTm = CardsDalHelper.ReadInt(row, "bgnTm");
-            model.endTm = CardsDalHelper.ReadInt(row, "endTm");
-            model.payMon = CardsDalHelper.ReadDecimal(row, "payMon");
+            model.id = parkCharges.RecordsDalHelper.ReadInt(row, "id");
+            model.AddMonKdID = parkCharges.RecordsDalHelper.ReadInt(row, "AddMonKdID");
+            model.bgnTm = parkCharges.RecordsDalHelper.ReadInt(row, "bgnTm");
+            model.endTm = parkCharges.RecordsDalHelper.ReadInt(row, "endTm");
+            model.payMon = parkCharges.RecordsDalHelper.ReadDecimal(row, "payMon");
             return model;
         }
 

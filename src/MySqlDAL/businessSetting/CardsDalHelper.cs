@@ -45,62 +45,11 @@ namespace MySqlDAL.businessSetting
         }
 
         /// <summary>
-        /// 日期参数值：DateTime.MinValue（未设置）写为 NULL；其余截到整秒（datetime 列不存毫秒，比较时须一致）
-        /// </summary>
-        public static object DateValue(DateTime value)
-        {
-            if (value == DateTime.MinValue)
-            {
-                return DBNull.Value;
-            }
-            return ToSecond(value);
-        }
-
-        /// <summary>
         /// 截到整秒
         /// </summary>
         public static DateTime ToSecond(DateTime value)
         {
             return new DateTime(value.Ticks - value.Ticks % TimeSpan.TicksPerSecond, value.Kind);
-        }
-
-        /// <summary>
-        /// 读日期列：NULL 或空读为 DateTime.MinValue
-        /// </summary>
-        public static DateTime ReadDate(DataRow row, string column)
-        {
-            if (row.Table.Columns.Contains(column) && row[column] != null && row[column].ToString() != "")
-            {
-                return DateTime.Parse(row[column].ToString());
-            }
-            return DateTime.MinValue;
-        }
-
-        public static int ReadInt(DataRow row, string column)
-        {
-            if (row.Table.Columns.Contains(column) && row[column] != null && row[column].ToString() != "")
-            {
-                return int.Parse(row[column].ToString());
-            }
-            return 0;
-        }
-
-        public static decimal ReadDecimal(DataRow row, string column)
-        {
-            if (row.Table.Columns.Contains(column) && row[column] != null && row[column].ToString() != "")
-            {
-                return decimal.Parse(row[column].ToString());
-            }
-            return 0m;
-        }
-
-        public static string ReadString(DataRow row, string column)
-        {
-            if (row.Table.Columns.Contains(column) && row[column] != null)
-            {
-                return row[column].ToString();
-            }
-            return "";
         }
 
         /// <summary>

@@ -181,21 +181,21 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.NumCdBscInfo DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.NumCdBscInfo model = new PMS.Model.businessSetting.NumCdBscInfo();
-            model.cdId = CardsDalHelper.ReadString(row, "cdId");
-            model.kd_id = CardsDalHelper.ReadInt(row, "kd_id");
-            model.cdCode = CardsDalHelper.ReadString(row, "cdCode");
-            model.name = CardsDalHelper.ReadString(row, "name");
-            model.uIdCdNum = CardsDalHelper.ReadString(row, "uIdCdNum");
-            model.phone = CardsDalHelper.ReadString(row, "phone");
-            model.uAddr = CardsDalHelper.ReadString(row, "uAddr");
-            model.carNum = CardsDalHelper.ReadString(row, "carNum");
-            model.st_tm = CardsDalHelper.ReadDate(row, "st_tm");
-            model.ov_tm = CardsDalHelper.ReadDate(row, "ov_tm");
-            model.lastDoTm = CardsDalHelper.ReadDate(row, "lastDoTm");
-            model.outStatus = CardsDalHelper.ReadString(row, "outStatus");
-            model.inStatus = CardsDalHelper.ReadString(row, "inStatus");
-            model.allAddMon = CardsDalHelper.ReadDecimal(row, "allAddMon");
-            model.allNum = CardsDalHelper.ReadInt(row, "allNum");
+            model.cdId = parkCharges.RecordsDalHelper.ReadString(row, "cdId");
+            model.kd_id = parkCharges.RecordsDalHelper.ReadInt(row, "kd_id");
+            model.cdCode = parkCharges.RecordsDalHelper.ReadString(row, "cdCode");
+            model.name = parkCharges.RecordsDalHelper.ReadString(row, "name");
+            model.uIdCdNum = parkCharges.RecordsDalHelper.ReadString(row, "uIdCdNum");
+            model.phone = parkCharges.RecordsDalHelper.ReadString(row, "phone");
+            model.uAddr = parkCharges.RecordsDalHelper.ReadString(row, "uAddr");
+            model.carNum = parkCharges.RecordsDalHelper.ReadString(row, "carNum");
+            model.st_tm = parkCharges.RecordsDalHelper.ReadDate(row, "st_tm");
+            model.ov_tm = parkCharges.RecordsDalHelper.ReadDate(row, "ov_tm");
+            model.lastDoTm = parkCharges.RecordsDalHelper.ReadDate(row, "lastDoTm");
+            model.outStatus = parkCharges.RecordsDalHelper.ReadString(row, "outStatus");
+            model.inStatus = parkCharges.RecordsDalHelper.ReadString(row, "inStatus");
+            model.allAddMon = parkCharges.RecordsDalHelper.ReadDecimal(row, "allAddMon");
+            model.allNum = parkCharges.RecordsDalHelper.ReadInt(row, "allNum");
             return model;
         }
 
@@ -225,9 +225,9 @@ namespace MySqlDAL.businessSetting
             parameters[5].Value = model.phone ?? "";
             parameters[6].Value = model.uAddr ?? "";
             parameters[7].Value = model.carNum ?? "";
-            parameters[8].Value = CardsDalHelper.DateValue(model.st_tm);
-            parameters[9].Value = CardsDalHelper.DateValue(model.ov_tm);
-            parameters[10].Value = CardsDalHelper.DateValue(model.lastDoTm);
+            parameters[8].Value = parkCharges.RecordsDalHelper.DateValue(model.st_tm);
+            parameters[9].Value = parkCharges.RecordsDalHelper.DateValue(model.ov_tm);
+            parameters[10].Value = parkCharges.RecordsDalHelper.DateValue(model.lastDoTm);
             parameters[11].Value = model.outStatus ?? "";
             parameters[12].Value = model.inStatus ?? "";
             parameters[13].Value = model.allAddMon;

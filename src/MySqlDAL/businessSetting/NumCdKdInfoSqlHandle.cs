@@ -143,13 +143,13 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.NumCdKdInfo DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.NumCdKdInfo model = new PMS.Model.businessSetting.NumCdKdInfo();
-            model.id = CardsDalHelper.ReadInt(row, "id");
-            model.name = CardsDalHelper.ReadString(row, "name");
-            model.psbkSta = CardsDalHelper.ReadInt(row, "psbkSta");
-            model.feteDaySta = CardsDalHelper.ReadInt(row, "feteDaySta");
-            model.restDaySta = CardsDalHelper.ReadInt(row, "restDaySta");
-            model.number = CardsDalHelper.ReadInt(row, "number");
-            model.shouldPay = CardsDalHelper.ReadDecimal(row, "shouldPay");
+            model.id = parkCharges.RecordsDalHelper.ReadInt(row, "id");
+            model.name = parkCharges.RecordsDalHelper.ReadString(row, "name");
+            model.psbkSta = parkCharges.RecordsDalHelper.ReadInt(row, "psbkSta");
+            model.feteDaySta = parkCharges.RecordsDalHelper.ReadInt(row, "feteDaySta");
+            model.restDaySta = parkCharges.RecordsDalHelper.ReadInt(row, "restDaySta");
+            model.number = parkCharges.RecordsDalHelper.ReadInt(row, "number");
+            model.shouldPay = parkCharges.RecordsDalHelper.ReadDecimal(row, "shouldPay");
             return model;
         }
 

@@ -191,10 +191,10 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.RoomBscInfo DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.RoomBscInfo model = new PMS.Model.businessSetting.RoomBscInfo();
-            model.id = CardsDalHelper.ReadInt(row, "id");
-            model.kd_id = CardsDalHelper.ReadInt(row, "kd_id");
-            model.roomName = CardsDalHelper.ReadString(row, "roomName");
-            model.roomStatus = CardsDalHelper.ReadString(row, "roomStatus");
+            model.id = parkCharges.RecordsDalHelper.ReadInt(row, "id");
+            model.kd_id = parkCharges.RecordsDalHelper.ReadInt(row, "kd_id");
+            model.roomName = parkCharges.RecordsDalHelper.ReadString(row, "roomName");
+            model.roomStatus = parkCharges.RecordsDalHelper.ReadString(row, "roomStatus");
             return model;
         }
 

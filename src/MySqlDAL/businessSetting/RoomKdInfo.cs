@@ -112,11 +112,11 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.RoomKdInfo DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.RoomKdInfo model = new PMS.Model.businessSetting.RoomKdInfo();
-            model.id = CardsDalHelper.ReadInt(row, "id");
-            model.name = CardsDalHelper.ReadString(row, "name");
-            model.devInfo = CardsDalHelper.ReadString(row, "devInfo");
-            model.price = CardsDalHelper.ReadDecimal(row, "price");
-            model.deposit = CardsDalHelper.ReadDecimal(row, "deposit");
+            model.id = parkCharges.RecordsDalHelper.ReadInt(row, "id");
+            model.name = parkCharges.RecordsDalHelper.ReadString(row, "name");
+            model.devInfo = parkCharges.RecordsDalHelper.ReadString(row, "devInfo");
+            model.price = parkCharges.RecordsDalHelper.ReadDecimal(row, "price");
+            model.deposit = parkCharges.RecordsDalHelper.ReadDecimal(row, "deposit");
             return model;
         }
 

@@ -107,16 +107,16 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.VIPCdBscInfo DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.VIPCdBscInfo model = new PMS.Model.businessSetting.VIPCdBscInfo();
-            model.cdId = CardsDalHelper.ReadString(row, "cdId");
-            model.cdCode = CardsDalHelper.ReadString(row, "cdCode");
-            model.kd_id = CardsDalHelper.ReadInt(row, "kd_id");
-            model.name = CardsDalHelper.ReadString(row, "name");
-            model.phone = CardsDalHelper.ReadString(row, "phone");
-            model.carNum = CardsDalHelper.ReadString(row, "carNum");
-            model.Integral = CardsDalHelper.ReadInt(row, "Integral");
-            model.st_tm = CardsDalHelper.ReadDate(row, "st_tm");
-            model.ov_tm = CardsDalHelper.ReadDate(row, "ov_tm");
-            model.cdStatus = CardsDalHelper.ReadString(row, "cdStatus");
+            model.cdId = parkCharges.RecordsDalHelper.ReadString(row, "cdId");
+            model.cdCode = parkCharges.RecordsDalHelper.ReadString(row, "cdCode");
+            model.kd_id = parkCharges.RecordsDalHelper.ReadInt(row, "kd_id");
+            model.name = parkCharges.RecordsDalHelper.ReadString(row, "name");
+            model.phone = parkCharges.RecordsDalHelper.ReadString(row, "phone");
+            model.carNum = parkCharges.RecordsDalHelper.ReadString(row, "carNum");
+            model.Integral = parkCharges.RecordsDalHelper.ReadInt(row, "Integral");
+            model.st_tm = parkCharges.RecordsDalHelper.ReadDate(row, "st_tm");
+            model.ov_tm = parkCharges.RecordsDalHelper.ReadDate(row, "ov_tm");
+            model.cdStatus = parkCharges.RecordsDalHelper.ReadString(row, "cdStatus");
             return model;
         }
 
@@ -140,8 +140,8 @@ namespace MySqlDAL.businessSetting
             parameters[4].Value = model.phone ?? "";
             parameters[5].Value = model.carNum ?? "";
             parameters[6].Value = model.Integral;
-            parameters[7].Value = CardsDalHelper.DateValue(model.st_tm);
-            parameters[8].Value = CardsDalHelper.DateValue(model.ov_tm);
+            parameters[7].Value = parkCharges.RecordsDalHelper.DateValue(model.st_tm);
+            parameters[8].Value = parkCharges.RecordsDalHelper.DateValue(model.ov_tm);
             parameters[9].Value = model.cdStatus ?? "";
             return parameters;
         }

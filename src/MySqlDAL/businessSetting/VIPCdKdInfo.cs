@@ -106,10 +106,10 @@ namespace MySqlDAL.businessSetting
         public PMS.Model.businessSetting.VIPCdKdInfo DataRowToModel(DataRow row)
         {
             PMS.Model.businessSetting.VIPCdKdInfo model = new PMS.Model.businessSetting.VIPCdKdInfo();
-            model.id = CardsDalHelper.ReadInt(row, "id");
-            model.name = CardsDalHelper.ReadString(row, "name");
-            model.Integral = CardsDalHelper.ReadInt(row, "Integral");
-            model.discount = CardsDalHelper.ReadDecimal(row, "discount");
+            model.id = parkCharges.RecordsDalHelper.ReadInt(row, "id");
+            model.name = parkCharges.RecordsDalHelper.ReadString(row, "name");
+            model.Integral = parkCharges.RecordsDalHelper.ReadInt(row, "Integral");
+            model.discount = parkCharges.RecordsDalHelper.ReadDecimal(row, "discount");
             return model;
         }
 

@@ -41,36 +41,36 @@ namespace MySqlDAL.parkCharges
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select * from AddMonCdConsumeInfoPersonalTemp where cdId=@key or serialNum=@key order by id desc limit 1");
-            DataSet ds = DbHelperMySQL.Query(strSql.ToString(), TmpCdDalHelper.P("@key", cdId_serialNum));
+            DataSet ds = DbHelperMySQL.Query(strSql.ToString(), RecordsDalHelper.P("@key", cdId_serialNum));
             if (ds.Tables[0].Rows.Count == 0)
             {
                 return null;
             }
             DataRow row = ds.Tables[0].Rows[0];
             PMS.Model.parkCharges.AddMonCdConsumeInfoPersonalTemp model = new PMS.Model.parkCharges.AddMonCdConsumeInfoPersonalTemp();
-            model.id = TmpCdDalHelper.ReadInt(row, "id");
-            model.cdId = TmpCdDalHelper.ReadText(row, "cdId");
-            model.serialNum = TmpCdDalHelper.ReadText(row, "serialNum");
-            model.inTm = TmpCdDalHelper.ReadDate(row, "inTm");
-            model.outTm = TmpCdDalHelper.ReadDate(row, "outTm");
-            model.inDevAdr = TmpCdDalHelper.ReadText(row, "inDevAdr");
-            model.outDevAdr = TmpCdDalHelper.ReadText(row, "outDevAdr");
-            model.inUserCode = TmpCdDalHelper.ReadText(row, "inUserCode");
-            model.outUserCode = TmpCdDalHelper.ReadText(row, "outUserCode");
-            model.dealTag = TmpCdDalHelper.ReadInt(row, "dealTag");
-            model.isPerson = TmpCdDalHelper.ReadInt(row, "isPerson");
-            model.leaveTm = TmpCdDalHelper.ReadInt(row, "leaveTm");
-            model.payMon = TmpCdDalHelper.ReadDecimal(row, "payMon");
-            model.realPay = TmpCdDalHelper.ReadDecimal(row, "realPay");
-            model.oddChange = TmpCdDalHelper.ReadDecimal(row, "oddChange");
-            model.payPcAdr = TmpCdDalHelper.ReadText(row, "payPcAdr");
+            model.id = RecordsDalHelper.ReadInt(row, "id");
+            model.cdId = RecordsDalHelper.ReadString(row, "cdId");
+            model.serialNum = RecordsDalHelper.ReadString(row, "serialNum");
+            model.inTm = RecordsDalHelper.ReadDate(row, "inTm");
+            model.outTm = RecordsDalHelper.ReadDate(row, "outTm");
+            model.inDevAdr = RecordsDalHelper.ReadString(row, "inDevAdr");
+            model.outDevAdr = RecordsDalHelper.ReadString(row, "outDevAdr");
+            model.inUserCode = RecordsDalHelper.ReadString(row, "inUserCode");
+            model.outUserCode = RecordsDalHelper.ReadString(row, "outUserCode");
+            model.dealTag = RecordsDalHelper.ReadInt(row, "dealTag");
+            model.isPerson = RecordsDalHelper.ReadInt(row, "isPerson");
+            model.leaveTm = RecordsDalHelper.ReadInt(row, "leaveTm");
+            model.payMon = RecordsDalHelper.ReadDecimal(row, "payMon");
+            model.realPay = RecordsDalHelper.ReadDecimal(row, "realPay");
+            model.oddChange = RecordsDalHelper.ReadDecimal(row, "oddChange");
+            model.payPcAdr = RecordsDalHelper.ReadString(row, "payPcAdr");
             return model;
         }
 
         private static MySqlParameter[] ModelParameters(PMS.Model.parkCharges.AddMonCdConsumeInfoPersonalTemp model)
         {
-            return TmpCdDalHelper.P("@id", model.id, "@cdId", model.cdId, "@serialNum", model.serialNum,
-                "@inTm", TmpCdDalHelper.DateValue(model.inTm), "@outTm", TmpCdDalHelper.DateValue(model.outTm),
+            return RecordsDalHelper.P("@id", model.id, "@cdId", model.cdId, "@serialNum", model.serialNum,
+                "@inTm", RecordsDalHelper.DateValue(model.inTm), "@outTm", RecordsDalHelper.DateValue(model.outTm),
                 "@inDevAdr", model.inDevAdr, "@outDevAdr", model.outDevAdr, "@inUserCode", model.inUserCode, "@outUserCode", model.outUserCode,
                 "@dealTag", model.dealTag, "@isPerson", model.isPerson, "@leaveTm", model.leaveTm, "@payMon", model.payMon,
                 "@realPay", model.realPay, "@oddChange", model.oddChange, "@payPcAdr", model.payPcAdr);

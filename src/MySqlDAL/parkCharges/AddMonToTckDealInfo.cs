@@ -21,12 +21,12 @@ namespace MySqlDAL.parkCharges
             strSql.Append("AddMsg,AddMsg1,AddMsg2,AddMsg3,AddMsg4,AddMsg5,Remark,StatTag,payTm,ParkId)");
             strSql.Append(" values (@serialNum,@cd_id,@addMonLater,@addMonReal,@AddMonChange,@ptickets,@addMonUserCode,@addMonTm,");
             strSql.Append("@AddMsg,@AddMsg1,@AddMsg2,@AddMsg3,@AddMsg4,@AddMsg5,@Remark,@StatTag,@payTm,@ParkId)");
-            return DbHelperMySQL.ExecuteSql(strSql.ToString(), TmpCdDalHelper.P("@serialNum", model.serialNum, "@cd_id", model.cd_id,
+            return DbHelperMySQL.ExecuteSql(strSql.ToString(), RecordsDalHelper.P("@serialNum", model.serialNum, "@cd_id", model.cd_id,
                 "@addMonLater", model.addMonLater, "@addMonReal", model.addMonReal, "@AddMonChange", model.AddMonChange, "@ptickets", model.ptickets,
-                "@addMonUserCode", model.addMonUserCode, "@addMonTm", model.addMonTm, "@AddMsg", TmpCdDalHelper.DateValue(model.AddMsg),
+                "@addMonUserCode", model.addMonUserCode, "@addMonTm", model.addMonTm, "@AddMsg", RecordsDalHelper.DateValue(model.AddMsg),
                 "@AddMsg1", model.AddMsg1, "@AddMsg2", model.AddMsg2, "@AddMsg3", model.AddMsg3, "@AddMsg4", model.AddMsg4, "@AddMsg5", model.AddMsg5,
                 "@Remark", model.Remark, "@StatTag", model.StatTag,
-                "@payTm", TmpCdDalHelper.DateValue(model.payTm == DateTime.MinValue ? DateTime.Now : model.payTm), "@ParkId", model.ParkId)) > 0;
+                "@payTm", RecordsDalHelper.DateValue(model.payTm == DateTime.MinValue ? DateTime.Now : model.payTm), "@ParkId", model.ParkId)) > 0;
         }
     }
 }

@@ -61,7 +61,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public bool Delete(int id)
         {
-            return DbHelperMySQL.ExecuteSql("delete from AddMonToTmpDealTemp where id=@id", TmpCdDalHelper.P("@id", id)) > 0;
+            return DbHelperMySQL.ExecuteSql("delete from AddMonToTmpDealTemp where id=@id", RecordsDalHelper.P("@id", id)) > 0;
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public bool DeleteMonToTmpDealHis(int id)
         {
-            return DbHelperMySQL.ExecuteSql("delete from AddMonToTmpDealHis where id=@id", TmpCdDalHelper.P("@id", id)) > 0;
+            return DbHelperMySQL.ExecuteSql("delete from AddMonToTmpDealHis where id=@id", RecordsDalHelper.P("@id", id)) > 0;
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace MySqlDAL.parkCharges
         public bool DeleteByCdid(string cdid, string PSID)
         {
             return DbHelperMySQL.ExecuteSql("delete from AddMonToTmpDealTemp where cd_id=@cd_id and Remark='-1' and (@PSID='' or AddMsg1=@PSID)",
-                TmpCdDalHelper.P("@cd_id", cdid, "@PSID", PSID)) > 0;
+                RecordsDalHelper.P("@cd_id", cdid, "@PSID", PSID)) > 0;
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace MySqlDAL.parkCharges
             strSql.Append(" where (case when @orderId<>'' then orderId=@orderId else cdId=@cdId end)");
             strSql.Append(" and LeftMon>=@shouldPay and (@kd_id=0 or kd_id=@kd_id)");
             int kdId = monCdKdInfoModel == null ? 0 : monCdKdInfoModel.id;
-            return DbHelperMySQL.ExecuteSql(strSql.ToString(), TmpCdDalHelper.P("@shouldPay", shouldPay, "@orderId", orderId, "@cdId", cdId, "@kd_id", kdId)) > 0;
+            return DbHelperMySQL.ExecuteSql(strSql.ToString(), RecordsDalHelper.P("@shouldPay", shouldPay, "@orderId", orderId, "@cdId", cdId, "@kd_id", kdId)) > 0;
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace MySqlDAL.parkCharges
             StringBuilder strSql = new StringBuilder();
             strSql.Append("insert into PayLastRecord(serialNum,cd_id,addMonLater,addMonReal,ptickets,payTm,payDev,ParkId,sendTag,addTm)");
             strSql.Append(" values (@serialNum,@cd_id,@addMonLater,@addMonReal,@ptickets,@payTm,@payDev,@ParkId,0,now())");
-            DbHelperMySQL.ExecuteSql(strSql.ToString(), TmpCdDalHelper.P("@serialNum", addMonToTmpDealModel.serialNum, "@cd_id", addMonToTmpDealModel.cd_id,
+            DbHelperMySQL.ExecuteSql(strSql.ToString(), RecordsDalHelper.P("@serialNum", addMonToTmpDealModel.serialNum, "@cd_id", addMonToTmpDealModel.cd_id,
                 "@addMonLater", addMonToTmpDealModel.addMonLater ?? 0m, "@addMonReal", addMonToTmpDealModel.addMonReal, "@ptickets", addMonToTmpDealModel.ptickets,
                 "@payTm", PayTime(addMonToTmpDealModel), "@payDev", addMonToTmpDealModel.AddMsg1, "@ParkId", addMonToTmpDealModel.ParkId));
         }
@@ -114,7 +114,7 @@ namespace MySqlDAL.parkCharges
         public bool SaveInvoiceModel(string userId, string userName, string address, string phone, string email, string invoiceNo, string serialNum, string remark)
         {
             string sql = "insert into InvoiceRecord(userId,userName,address,phone,email,invoiceNo,serialNum,remark,addTm) values (@userId,@userName,@address,@phone,@email,@invoiceNo,@serialNum,@remark,now())";
-            return DbHelperMySQL.ExecuteSql(sql, TmpCdDalHelper.P("@userId", userId, "@userName", userName, "@address", address, "@phone", phone,
+            return DbHelperMySQL.ExecuteSql(sql, RecordsDalHelper.P("@userId", userId, "@userName", userName, "@address", address, "@phone", phone,
                 "@email", email, "@invoiceNo", invoiceNo, "@serialNum", serialNum, "@remark", remark)) > 0;
         }
 
@@ -124,7 +124,7 @@ namespace MySqlDAL.parkCharges
         public bool SaveSTIModel(string cardNo, string receiptNo, string devAdr, string terminalId, string mid, decimal amount, string addMsg1, string addMsg2, string addMsg3)
         {
             string sql = "insert into STIPayInfo(cardNo,receiptNo,devAdr,terminalId,mid,amount,addMsg1,addMsg2,addMsg3,dealTm) values (@cardNo,@receiptNo,@devAdr,@terminalId,@mid,@amount,@addMsg1,@addMsg2,@addMsg3,now())";
-            return DbHelperMySQL.ExecuteSql(sql, TmpCdDalHelper.P("@cardNo", cardNo, "@receiptNo", receiptNo, "@devAdr", devAdr, "@terminalId", terminalId,
+            return DbHelperMySQL.ExecuteSql(sql, RecordsDalHelper.P("@cardNo", cardNo, "@receiptNo", receiptNo, "@devAdr", devAdr, "@terminalId", terminalId,
                 "@mid", mid, "@amount", amount, "@addMsg1", addMsg1, "@addMsg2", addMsg2, "@addMsg3", addMsg3)) > 0;
         }
         #endregion
@@ -135,7 +135,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public PMS.Model.parkCharges.AddMonToTmpDealTemp GetModelBySerialNum(string SerialNum)
         {
-            return FirstModel("select * from AddMonToTmpDealTemp where serialNum=@serialNum order by id desc limit 1", TmpCdDalHelper.P("@serialNum", SerialNum));
+            return FirstModel("select * from AddMonToTmpDealTemp where serialNum=@serialNum order by id desc limit 1", RecordsDalHelper.P("@serialNum", SerialNum));
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public PMS.Model.parkCharges.AddMonToTmpDealTemp GetModelByCd_id(string cd_id)
         {
-            return FirstModel("select * from AddMonToTmpDealTemp where cd_id=@cd_id order by id desc limit 1", TmpCdDalHelper.P("@cd_id", cd_id));
+            return FirstModel("select * from AddMonToTmpDealTemp where cd_id=@cd_id order by id desc limit 1", RecordsDalHelper.P("@cd_id", cd_id));
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace MySqlDAL.parkCharges
         public PMS.Model.parkCharges.AddMonToTmpDealTemp GetModelByCode(string code, int state)
         {
             return FirstModel("select * from AddMonToTmpDealTemp where (cd_id=@code or serialNum=@code) and StatTag=@state order by id desc limit 1",
-                TmpCdDalHelper.P("@code", code, "@state", state));
+                RecordsDalHelper.P("@code", code, "@state", state));
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace MySqlDAL.parkCharges
             int id;
             if (int.TryParse(SerialNum, out id))
             {
-                PMS.Model.parkCharges.AddMonToTmpDealTemp model = FirstModel("select * from AddMonToTmpDealTemp where id=@id", TmpCdDalHelper.P("@id", id));
+                PMS.Model.parkCharges.AddMonToTmpDealTemp model = FirstModel("select * from AddMonToTmpDealTemp where id=@id", RecordsDalHelper.P("@id", id));
                 if (model != null)
                 {
                     return model;
@@ -178,7 +178,7 @@ namespace MySqlDAL.parkCharges
         public PMS.Model.parkCharges.AddMonToTmpDealTemp GetModel_NoPay(string SerialNum, string cd_id)
         {
             return FirstModel("select * from AddMonToTmpDealTemp where (@serialNum='' or serialNum=@serialNum) and cd_id=@cd_id and Remark='-1' order by id desc limit 1",
-                TmpCdDalHelper.P("@serialNum", SerialNum, "@cd_id", cd_id));
+                RecordsDalHelper.P("@serialNum", SerialNum, "@cd_id", cd_id));
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace MySqlDAL.parkCharges
             strSql.Append("ifnull(a.cd_id,'') as cd_id,ifnull(a.addMonReal,0) as addMonReal,a.payTm");
             strSql.Append(" from InvoiceRecord i left join AddMonToTmpDealTemp a on a.id=(select max(id) from AddMonToTmpDealTemp where serialNum=i.serialNum)");
             strSql.Append(" where i.userId=@userId order by i.addTm desc,i.id desc");
-            DataSet ds = DbHelperMySQL.Query(strSql.ToString(), TmpCdDalHelper.P("@userId", userId));
+            DataSet ds = DbHelperMySQL.Query(strSql.ToString(), RecordsDalHelper.P("@userId", userId));
             ds.Tables[0].TableName = "InvoiceRecord";
             return ds;
         }
@@ -386,22 +386,22 @@ namespace MySqlDAL.parkCharges
         {
             if (model.payTm != DateTime.MinValue)
             {
-                return (DateTime)TmpCdDalHelper.DateValue(model.payTm);
+                return (DateTime)RecordsDalHelper.DateValue(model.payTm);
             }
             DateTime tm;
             if (!string.IsNullOrEmpty(model.AddMsg3) && DateTime.TryParse(model.AddMsg3, out tm))
             {
                 return tm;
             }
-            return (DateTime)TmpCdDalHelper.DateValue(DateTime.Now);
+            return (DateTime)RecordsDalHelper.DateValue(DateTime.Now);
         }
 
         private static MySqlParameter[] ModelParameters(PMS.Model.parkCharges.AddMonToTmpDealTemp model)
         {
-            return TmpCdDalHelper.P("@id", model.id, "@serialNum", model.serialNum, "@cd_id", model.cd_id,
+            return RecordsDalHelper.P("@id", model.id, "@serialNum", model.serialNum, "@cd_id", model.cd_id,
                 "@addMonLater", model.addMonLater.HasValue ? (object)model.addMonLater.Value : DBNull.Value,
                 "@addMonReal", model.addMonReal, "@AddMonChange", model.AddMonChange, "@ptickets", model.ptickets,
-                "@addMonUserCode", model.addMonUserCode, "@addMonTm", model.addMonTm, "@AddMsg", TmpCdDalHelper.DateValue(model.AddMsg),
+                "@addMonUserCode", model.addMonUserCode, "@addMonTm", model.addMonTm, "@AddMsg", RecordsDalHelper.DateValue(model.AddMsg),
                 "@AddMsg1", model.AddMsg1, "@AddMsg2", model.AddMsg2, "@AddMsg3", model.AddMsg3, "@AddMsg4", model.AddMsg4, "@AddMsg5", model.AddMsg5,
                 "@Remark", model.Remark, "@StatTag", model.StatTag, "@rateId", model.rateId, "@receiveTckTag", model.receiveTckTag,
                 "@offLineTckNum", model.offLineTckNum, "@InvoiceNo", model.InvoiceNo, "@payTm", PayTime(model), "@ParkId", model.ParkId);
@@ -423,29 +423,29 @@ namespace MySqlDAL.parkCharges
         private static PMS.Model.parkCharges.AddMonToTmpDealTemp DataRowToModel(DataRow row)
         {
             PMS.Model.parkCharges.AddMonToTmpDealTemp model = new PMS.Model.parkCharges.AddMonToTmpDealTemp();
-            model.id = TmpCdDalHelper.ReadInt(row, "id");
-            model.serialNum = TmpCdDalHelper.ReadText(row, "serialNum");
-            model.cd_id = TmpCdDalHelper.ReadText(row, "cd_id");
+            model.id = RecordsDalHelper.ReadInt(row, "id");
+            model.serialNum = RecordsDalHelper.ReadString(row, "serialNum");
+            model.cd_id = RecordsDalHelper.ReadString(row, "cd_id");
             model.addMonLater = TmpCdDalHelper.ReadNullableDecimal(row, "addMonLater");
-            model.addMonReal = TmpCdDalHelper.ReadDecimal(row, "addMonReal");
-            model.AddMonChange = TmpCdDalHelper.ReadDecimal(row, "AddMonChange");
-            model.ptickets = TmpCdDalHelper.ReadDecimal(row, "ptickets");
-            model.addMonUserCode = TmpCdDalHelper.ReadText(row, "addMonUserCode");
-            model.addMonTm = TmpCdDalHelper.ReadInt(row, "addMonTm");
-            model.AddMsg = TmpCdDalHelper.ReadDate(row, "AddMsg");
-            model.AddMsg1 = TmpCdDalHelper.ReadText(row, "AddMsg1");
-            model.AddMsg2 = TmpCdDalHelper.ReadText(row, "AddMsg2");
-            model.AddMsg3 = TmpCdDalHelper.ReadText(row, "AddMsg3");
-            model.AddMsg4 = TmpCdDalHelper.ReadText(row, "AddMsg4");
-            model.AddMsg5 = TmpCdDalHelper.ReadText(row, "AddMsg5");
-            model.Remark = TmpCdDalHelper.ReadText(row, "Remark");
-            model.StatTag = TmpCdDalHelper.ReadInt(row, "StatTag");
-            model.rateId = TmpCdDalHelper.ReadInt(row, "rateId");
-            model.receiveTckTag = TmpCdDalHelper.ReadText(row, "receiveTckTag");
-            model.offLineTckNum = TmpCdDalHelper.ReadText(row, "offLineTckNum");
-            model.InvoiceNo = TmpCdDalHelper.ReadText(row, "InvoiceNo");
-            model.payTm = TmpCdDalHelper.ReadDate(row, "payTm");
-            model.ParkId = TmpCdDalHelper.ReadText(row, "ParkId");
+            model.addMonReal = RecordsDalHelper.ReadDecimal(row, "addMonReal");
+            model.AddMonChange = RecordsDalHelper.ReadDecimal(row, "AddMonChange");
+            model.ptickets = RecordsDalHelper.ReadDecimal(row, "ptickets");
+            model.addMonUserCode = RecordsDalHelper.ReadString(row, "addMonUserCode");
+            model.addMonTm = RecordsDalHelper.ReadInt(row, "addMonTm");
+            model.AddMsg = RecordsDalHelper.ReadDate(row, "AddMsg");
+            model.AddMsg1 = RecordsDalHelper.ReadString(row, "AddMsg1");
+            model.AddMsg2 = RecordsDalHelper.ReadString(row, "AddMsg2");
+            model.AddMsg3 = RecordsDalHelper.ReadString(row, "AddMsg3");
+            model.AddMsg4 = RecordsDalHelper.ReadString(row, "AddMsg4");
+            model.AddMsg5 = RecordsDalHelper.ReadString(row, "AddMsg5");
+            model.Remark = RecordsDalHelper.ReadString(row, "Remark");
+            model.StatTag = RecordsDalHelper.ReadInt(row, "StatTag");
+            model.rateId = RecordsDalHelper.ReadInt(row, "rateId");
+            model.receiveTckTag = RecordsDalHelper.ReadString(row, "receiveTckTag");
+            model.offLineTckNum = RecordsDalHelper.ReadString(row, "offLineTckNum");
+            model.InvoiceNo = RecordsDalHelper.ReadString(row, "InvoiceNo");
+            model.payTm = RecordsDalHelper.ReadDate(row, "payTm");
+            model.ParkId = RecordsDalHelper.ReadString(row, "ParkId");
             return model;
         }
     }

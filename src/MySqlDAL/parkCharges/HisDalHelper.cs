@@ -8,7 +8,7 @@ using MySqlConnector;
 namespace MySqlDAL.parkCharges
 {
     /// <summary>
-    /// 历史、交班、日结、授权等数据访问类共用：实体与行互转、按实体增改、记录归档、区间收费统计
+    /// 历史、交班、日结、授权、推送等数据访问类共用：实体与行互转、按实体增改、记录归档、区间收费统计
     /// </summary>
     internal static class HisDal
     {
@@ -20,7 +20,7 @@ namespace MySqlDAL.parkCharges
             T model = new T();
             foreach (PropertyInfo p in typeof(T).GetProperties())
             {
-                if (row.Table.Columns.Contains(p.Name) && row[p.Name] != DBNull.Value)
+                if (p.CanWrite && row.Table.Columns.Contains(p.Name) && row[p.Name] != DBNull.Value)
                 {
                     p.SetValue(model, Convert.ChangeType(row[p.Name], Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType));
                 }

@@ -18,7 +18,7 @@ namespace MySqlDAL.parkCharges
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select StartTm,EndTm from T_Trade_CouponInfo_LTFreeInfo where CarNo=@CarNo");
             strSql.Append(" and StartTm is not null and EndTm is not null order by EndTm desc,id desc limit 1");
-            DataSet ds = DbHelperMySQL.Query(strSql.ToString(), TmpCdDalHelper.P("@CarNo", plate));
+            DataSet ds = DbHelperMySQL.Query(strSql.ToString(), RecordsDalHelper.P("@CarNo", plate));
             if (ds.Tables[0].Rows.Count == 0)
             {
                 return null;
@@ -26,8 +26,8 @@ namespace MySqlDAL.parkCharges
             DataRow row = ds.Tables[0].Rows[0];
             return new PMS.Model.parkCharges.T_Trade_CouponInfo_LTFreeInfo
             {
-                StartTm = TmpCdDalHelper.ReadDate(row, "StartTm").ToString("yyyy-MM-dd HH:mm:ss"),
-                EndTm = TmpCdDalHelper.ReadDate(row, "EndTm").ToString("yyyy-MM-dd HH:mm:ss")
+                StartTm = RecordsDalHelper.ReadDate(row, "StartTm").ToString("yyyy-MM-dd HH:mm:ss"),
+                EndTm = RecordsDalHelper.ReadDate(row, "EndTm").ToString("yyyy-MM-dd HH:mm:ss")
             };
         }
 
@@ -38,25 +38,25 @@ namespace MySqlDAL.parkCharges
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select * from T_Trade_CouponInfo where serialNum=@serialNum and UseState=0 order by c_time,id");
-            DataSet ds = DbHelperMySQL.Query(strSql.ToString(), TmpCdDalHelper.P("@serialNum", serialNum));
+            DataSet ds = DbHelperMySQL.Query(strSql.ToString(), RecordsDalHelper.P("@serialNum", serialNum));
             Dictionary<string, PMS.Model.parkCharges.T_Trade_CouponInfo> dic = new Dictionary<string, PMS.Model.parkCharges.T_Trade_CouponInfo>();
             foreach (DataRow row in ds.Tables[0].Rows)
             {
                 PMS.Model.parkCharges.T_Trade_CouponInfo model = new PMS.Model.parkCharges.T_Trade_CouponInfo
                 {
-                    id = TmpCdDalHelper.ReadInt(row, "id"),
-                    serialNum = TmpCdDalHelper.ReadText(row, "serialNum"),
-                    DiscountType = TmpCdDalHelper.ReadInt(row, "DiscountType"),
-                    coupon_discount = TmpCdDalHelper.ReadDecimal(row, "coupon_discount"),
-                    coupon_amount = TmpCdDalHelper.ReadDecimal(row, "coupon_amount"),
-                    coupon_time = TmpCdDalHelper.ReadInt(row, "coupon_time"),
-                    coupon_rateId = TmpCdDalHelper.ReadText(row, "coupon_rateId"),
-                    CanUseTmForFree = TmpCdDalHelper.ReadInt(row, "CanUseTmForFree"),
-                    DisTimeType = TmpCdDalHelper.ReadInt(row, "DisTimeType"),
-                    c_time = TmpCdDalHelper.ReadDate(row, "c_time"),
-                    actual_coupon_amount = TmpCdDalHelper.ReadDecimal(row, "actual_coupon_amount"),
-                    actual_coupon_discount = TmpCdDalHelper.ReadDecimal(row, "actual_coupon_discount"),
-                    actual_coupon_time = TmpCdDalHelper.ReadInt(row, "actual_coupon_time")
+                    id = RecordsDalHelper.ReadInt(row, "id"),
+                    serialNum = RecordsDalHelper.ReadString(row, "serialNum"),
+                    DiscountType = RecordsDalHelper.ReadInt(row, "DiscountType"),
+                    coupon_discount = RecordsDalHelper.ReadDecimal(row, "coupon_discount"),
+                    coupon_amount = RecordsDalHelper.ReadDecimal(row, "coupon_amount"),
+                    coupon_time = RecordsDalHelper.ReadInt(row, "coupon_time"),
+                    coupon_rateId = RecordsDalHelper.ReadString(row, "coupon_rateId"),
+                    CanUseTmForFree = RecordsDalHelper.ReadInt(row, "CanUseTmForFree"),
+                    DisTimeType = RecordsDalHelper.ReadInt(row, "DisTimeType"),
+                    c_time = RecordsDalHelper.ReadDate(row, "c_time"),
+                    actual_coupon_amount = RecordsDalHelper.ReadDecimal(row, "actual_coupon_amount"),
+                    actual_coupon_discount = RecordsDalHelper.ReadDecimal(row, "actual_coupon_discount"),
+                    actual_coupon_time = RecordsDalHelper.ReadInt(row, "actual_coupon_time")
                 };
                 dic.Add(model.id.ToString(), model);
             }
@@ -70,7 +70,7 @@ namespace MySqlDAL.parkCharges
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("update T_Trade_CouponInfo set actual_coupon_amount=@amount,actual_coupon_discount=@discount,actual_coupon_time=@time where id=@id");
-            return DbHelperMySQL.ExecuteSql(strSql.ToString(), TmpCdDalHelper.P("@amount", model.actual_coupon_amount,
+            return DbHelperMySQL.ExecuteSql(strSql.ToString(), RecordsDalHelper.P("@amount", model.actual_coupon_amount,
                 "@discount", model.actual_coupon_discount, "@time", model.actual_coupon_time, "@id", model.id)) > 0;
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using MySqlConnector;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
 
 namespace MySqlDAL.parkCharges
 {
@@ -121,23 +122,23 @@ namespace MySqlDAL.parkCharges
         {
             PMS.Model.parkCharges.TmpCdInOutInfoTemp model = new PMS.Model.parkCharges.TmpCdInOutInfoTemp();
             model.id = ReadInt(row, "id");
-            model.cd_id = ReadText(row, "cd_id");
-            model.serialNum = ReadText(row, "serialNum");
+            model.cd_id = ReadString(row, "cd_id");
+            model.serialNum = ReadString(row, "serialNum");
             model.inTm = ReadDate(row, "inTm");
             model.outTm = ReadDate(row, "outTm");
             model.payTm = ReadDate(row, "payTm");
             model.deadline = ReadDate(row, "deadline");
-            model.inDevAdr = ReadText(row, "inDevAdr");
-            model.outDevAdr = ReadText(row, "outDevAdr");
-            model.inUserCode = ReadText(row, "inUserCode");
-            model.outUserCode = ReadText(row, "outUserCode");
-            model.inPic = ReadText(row, "inPic");
-            model.outPic = ReadText(row, "outPic");
-            model.inCarNo = ReadText(row, "inCarNo");
-            model.outCarNo = ReadText(row, "outCarNo");
-            model.payPcAdr = ReadText(row, "payPcAdr");
-            model.cashierCode = ReadText(row, "cashierCode");
-            model.remarks = ReadText(row, "remarks");
+            model.inDevAdr = ReadString(row, "inDevAdr");
+            model.outDevAdr = ReadString(row, "outDevAdr");
+            model.inUserCode = ReadString(row, "inUserCode");
+            model.outUserCode = ReadString(row, "outUserCode");
+            model.inPic = ReadString(row, "inPic");
+            model.outPic = ReadString(row, "outPic");
+            model.inCarNo = ReadString(row, "inCarNo");
+            model.outCarNo = ReadString(row, "outCarNo");
+            model.payPcAdr = ReadString(row, "payPcAdr");
+            model.cashierCode = ReadString(row, "cashierCode");
+            model.remarks = ReadString(row, "remarks");
             model.leaveTm = ReadInt(row, "leaveTm");
             model.payTag = ReadInt(row, "payTag");
             model.dealTag = ReadInt(row, "dealTag");
@@ -149,11 +150,11 @@ namespace MySqlDAL.parkCharges
             model.realPay = ReadDecimal(row, "realPay");
             model.ptickets = ReadDecimal(row, "ptickets");
             model.other = ReadDecimal(row, "other");
-            model.offLineTckNum = ReadText(row, "offLineTckNum");
-            model.phone = ReadText(row, "phone");
-            model.Area2Id = ReadText(row, "Area2Id");
-            model.parkName = ReadText(row, "parkName");
-            model.parkId = ReadText(row, "parkId");
+            model.offLineTckNum = ReadString(row, "offLineTckNum");
+            model.phone = ReadString(row, "phone");
+            model.Area2Id = ReadString(row, "Area2Id");
+            model.parkName = ReadString(row, "parkName");
+            model.parkId = ReadString(row, "parkId");
             return model;
         }
 
@@ -168,67 +169,6 @@ namespace MySqlDAL.parkCharges
                 return null;
             }
             return ToModel(ds.Tables[0].Rows[0]);
-        }
-
-        /// <summary>
-        /// 按 名称、值、名称、值… 生成参数（null 写为空串）
-        /// </summary>
-        public static MySqlParameter[] P(params object[] nameValues)
-        {
-            List<MySqlParameter> list = new List<MySqlParameter>();
-            for (int i = 0; i + 1 < nameValues.Length; i += 2)
-            {
-                list.Add(new MySqlParameter(nameValues[i].ToString(), nameValues[i + 1] ?? ""));
-            }
-            return list.ToArray();
-        }
-
-        /// <summary>
-        /// 日期参数值：DateTime.MinValue（未设置）写为 NULL，其余截到整秒
-        /// </summary>
-        public static object DateValue(DateTime value)
-        {
-            if (value == DateTime.MinValue)
-            {
-                return DBNull.Value;
-            }
-            return new DateTime(value.Ticks - value.Ticks % TimeSpan.TicksPerSecond);
-        }
-
-        public static string ReadText(DataRow row, string column)
-        {
-            if (row.Table.Columns.Contains(column) && row[column] != DBNull.Value)
-            {
-                return row[column].ToString();
-            }
-            return "";
-        }
-
-        public static DateTime ReadDate(DataRow row, string column)
-        {
-            if (row.Table.Columns.Contains(column) && row[column] != DBNull.Value && row[column].ToString() != "")
-            {
-                return Convert.ToDateTime(row[column]);
-            }
-            return DateTime.MinValue;
-        }
-
-        public static int ReadInt(DataRow row, string column)
-        {
-            if (row.Table.Columns.Contains(column) && row[column] != DBNull.Value && row[column].ToString() != "")
-            {
-                return Convert.ToInt32(row[column]);
-            }
-            return 0;
-        }
-
-        public static decimal ReadDecimal(DataRow row, string column)
-        {
-            if (row.Table.Columns.Contains(column) && row[column] != DBNull.Value && row[column].ToString() != "")
-            {
-                return Convert.ToDecimal(row[column]);
-            }
-            return 0m;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace MySqlDAL.parkCharges
             StringBuilder strSql = new StringBuilder();
             strSql.Append(TmpCdDalHelper.SelectFrom(TmpCdDalHelper.TmpTable));
             strSql.Append(" where cd_id=@cd_id and dealTag=0 order by inTm desc,id desc limit 1");
-            return TmpCdDalHelper.FirstModel(strSql.ToString(), TmpCdDalHelper.P("@cd_id", code));
+            return TmpCdDalHelper.FirstModel(strSql.ToString(), RecordsDalHelper.P("@cd_id", code));
         }
 
         /// <summary>
@@ -49,8 +49,8 @@ namespace MySqlDAL.parkCharges
             strSql.Append(TmpCdDalHelper.SelectFrom(TmpCdDalHelper.TmpTable));
             strSql.Append(" where cd_id=@cd_id and inTm between @bgnTm and @endTm");
             strSql.Append(" order by dealTag,abs(timestampdiff(second,inTm,@inTm)),id desc limit 1");
-            DateTime at = (DateTime)TmpCdDalHelper.DateValue(inTm == DateTime.MinValue ? DateTime.Now : inTm);
-            return TmpCdDalHelper.FirstModel(strSql.ToString(), TmpCdDalHelper.P("@cd_id", cardId, "@inTm", at,
+            DateTime at = (DateTime)RecordsDalHelper.DateValue(inTm == DateTime.MinValue ? DateTime.Now : inTm);
+            return TmpCdDalHelper.FirstModel(strSql.ToString(), RecordsDalHelper.P("@cd_id", cardId, "@inTm", at,
                 "@bgnTm", at.AddSeconds(-InTmToleranceSeconds), "@endTm", at.AddSeconds(InTmToleranceSeconds)));
         }
 
@@ -69,7 +69,7 @@ namespace MySqlDAL.parkCharges
             {
                 strSql.Append(" where inDevAdr=@devAdr order by inTm desc,id desc limit 1");
             }
-            return TmpCdDalHelper.FirstModel(strSql.ToString(), TmpCdDalHelper.P("@devAdr", devAdr));
+            return TmpCdDalHelper.FirstModel(strSql.ToString(), RecordsDalHelper.P("@devAdr", devAdr));
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace MySqlDAL.parkCharges
             StringBuilder strSql = new StringBuilder();
             strSql.Append(TmpCdDalHelper.SelectFrom(TmpCdDalHelper.TmpTable));
             strSql.Append(" where cd_id=@cd_id order by inTm desc,id desc limit 1");
-            return TmpCdDalHelper.FirstModel(strSql.ToString(), TmpCdDalHelper.P("@cd_id", code));
+            return TmpCdDalHelper.FirstModel(strSql.ToString(), RecordsDalHelper.P("@cd_id", code));
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace MySqlDAL.parkCharges
             StringBuilder strSql = new StringBuilder();
             strSql.Append(TmpCdDalHelper.SelectFrom(TmpCdDalHelper.TmpTable));
             strSql.Append(" where cd_id=@cd_id and dealTag=1 order by outTm desc,id desc limit 1");
-            return TmpCdDalHelper.FirstModel(strSql.ToString(), TmpCdDalHelper.P("@cd_id", code));
+            return TmpCdDalHelper.FirstModel(strSql.ToString(), RecordsDalHelper.P("@cd_id", code));
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace MySqlDAL.parkCharges
                 TmpCdDalHelper.SelectFrom(TmpCdDalHelper.MonTable) + " where serialNum=@serialNum order by id desc limit 1" };
             foreach (string sql in queries)
             {
-                PMS.Model.parkCharges.TmpCdInOutInfoTemp model = TmpCdDalHelper.FirstModel(sql, TmpCdDalHelper.P("@serialNum", serialNum));
+                PMS.Model.parkCharges.TmpCdInOutInfoTemp model = TmpCdDalHelper.FirstModel(sql, RecordsDalHelper.P("@serialNum", serialNum));
                 if (model != null)
                 {
                     return model;
@@ -126,7 +126,7 @@ namespace MySqlDAL.parkCharges
             strSql.Append(" where " + TmpCdDalHelper.CardColumn(table) + "=@cd_id and dealTag=0");
             strSql.Append(" and (@parkId='' or " + TmpCdDalHelper.ParkColumn(table) + "=@parkId)");
             strSql.Append(" order by id desc limit 1");
-            return TmpCdDalHelper.FirstModel(strSql.ToString(), TmpCdDalHelper.P("@cd_id", cdId, "@parkId", parkId));
+            return TmpCdDalHelper.FirstModel(strSql.ToString(), RecordsDalHelper.P("@cd_id", cdId, "@parkId", parkId));
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace MySqlDAL.parkCharges
             StringBuilder strSql = new StringBuilder();
             strSql.Append(TmpCdDalHelper.SelectFrom(TmpCdDalHelper.TmpTable));
             strSql.Append(" where (inCarNo=@plate or cd_id=@plate) and dealTag=0 order by inTm desc,id desc limit 1");
-            return TmpCdDalHelper.FirstModel(strSql.ToString(), TmpCdDalHelper.P("@plate", plate));
+            return TmpCdDalHelper.FirstModel(strSql.ToString(), RecordsDalHelper.P("@plate", plate));
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace MySqlDAL.parkCharges
             StringBuilder strSql = new StringBuilder();
             strSql.Append(TmpCdDalHelper.SelectFrom(TmpCdDalHelper.TmpInAreaTable));
             strSql.Append(" where cd_id=@cd_id and dealTag=0 order by inTm desc,id desc limit 1");
-            return TmpCdDalHelper.FirstModel(strSql.ToString(), TmpCdDalHelper.P("@cd_id", cdId));
+            return TmpCdDalHelper.FirstModel(strSql.ToString(), RecordsDalHelper.P("@cd_id", cdId));
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public bool Exists(string code)
         {
-            return DbHelperMySQL.Exists("select count(1) from TmpCdInOutInfoTemp where cd_id=@cd_id", TmpCdDalHelper.P("@cd_id", code));
+            return DbHelperMySQL.Exists("select count(1) from TmpCdInOutInfoTemp where cd_id=@cd_id", RecordsDalHelper.P("@cd_id", code));
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace MySqlDAL.parkCharges
             strSql.Append("+(select count(1) from AddMonToTmpDealTemp where cd_id=@cdId and offLineTckNum=@code)");
             strSql.Append("+(select count(1) from TmpCdInOutInfoTemp where cd_id=@cdId and offLineTckNum=@code)");
             strSql.Append("+(select count(1) from DiscountInfo where DiscountNumber=@code and isUsed=1 and Plate=@cdId)");
-            return DbHelperMySQL.Exists(strSql.ToString(), TmpCdDalHelper.P("@cdId", cdId, "@code", couponCode));
+            return DbHelperMySQL.Exists(strSql.ToString(), RecordsDalHelper.P("@cdId", cdId, "@code", couponCode));
         }
         #endregion
 
@@ -231,7 +231,7 @@ namespace MySqlDAL.parkCharges
         public bool UpdateRateID(PMS.Model.parkCharges.TmpCdInOutInfoTemp model)
         {
             string sql = "update TmpCdInOutInfoTemp set rateId=@rateId where " + KeyWhere(TmpCdDalHelper.TmpTable, model);
-            return DbHelperMySQL.ExecuteSql(sql, TmpCdDalHelper.P("@rateId", model.rateId, "@id", model.id, "@cd_id", model.cd_id, "@serialNum", model.serialNum)) > 0;
+            return DbHelperMySQL.ExecuteSql(sql, RecordsDalHelper.P("@rateId", model.rateId, "@id", model.id, "@cd_id", model.cd_id, "@serialNum", model.serialNum)) > 0;
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace MySqlDAL.parkCharges
                 strSql.Append("update " + table + " set outDevAdr='',outCarNo='',outPic=''");
                 strSql.Append(" where dealTag=0 and outDevAdr<>''");
                 strSql.Append(" and (outDevAdr=@areaId or outDevAdr in (select devAdr from DevConnDevInfo where ParkingAreaID=@areaId))");
-                sqlList.Add(new KeyValuePair<string, MySqlParameter[]>(strSql.ToString(), TmpCdDalHelper.P("@areaId", areaId)));
+                sqlList.Add(new KeyValuePair<string, MySqlParameter[]>(strSql.ToString(), RecordsDalHelper.P("@areaId", areaId)));
             }
             return DbHelperMySQL.ExecuteSqlTran(sqlList) > 0;
         }
@@ -262,7 +262,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public bool GetCarParkConsumptionReqNoUpload(string plate)
         {
-            return DbHelperMySQL.Exists("select count(1) from CarParkConsumptionReq where plateNo=@plateNo and isUpload=0", TmpCdDalHelper.P("@plateNo", plate));
+            return DbHelperMySQL.Exists("select count(1) from CarParkConsumptionReq where plateNo=@plateNo and isUpload=0", RecordsDalHelper.P("@plateNo", plate));
         }
 
         /// <summary>
@@ -273,13 +273,13 @@ namespace MySqlDAL.parkCharges
         {
             string table = TableOf(tag);
             DataSet ds = DbHelperMySQL.Query("select " + TmpCdDalHelper.CardColumn(table) + " as cd_id from " + table + " where serialNum=@serialNum",
-                TmpCdDalHelper.P("@serialNum", serialNum));
+                RecordsDalHelper.P("@serialNum", serialNum));
             if (ds.Tables[0].Rows.Count == 0)
             {
                 return false;
             }
             List<KeyValuePair<string, MySqlParameter[]>> sqlList = new List<KeyValuePair<string, MySqlParameter[]>>();
-            sqlList.Add(new KeyValuePair<string, MySqlParameter[]>("delete from " + table + " where serialNum=@serialNum", TmpCdDalHelper.P("@serialNum", serialNum)));
+            sqlList.Add(new KeyValuePair<string, MySqlParameter[]>("delete from " + table + " where serialNum=@serialNum", RecordsDalHelper.P("@serialNum", serialNum)));
             List<string> cards = new List<string>();
             foreach (DataRow row in ds.Tables[0].Rows)
             {
@@ -289,10 +289,10 @@ namespace MySqlDAL.parkCharges
                     continue;
                 }
                 cards.Add(cdId);
-                sqlList.Add(new KeyValuePair<string, MySqlParameter[]>("update AllCdInfo set inStatus='out',lastDoTm=now() where cdId=@cdId", TmpCdDalHelper.P("@cdId", cdId)));
+                sqlList.Add(new KeyValuePair<string, MySqlParameter[]>("update AllCdInfo set inStatus='out',lastDoTm=now() where cdId=@cdId", RecordsDalHelper.P("@cdId", cdId)));
                 if (table == TmpCdDalHelper.MonTable)
                 {
-                    sqlList.Add(new KeyValuePair<string, MySqlParameter[]>("update MonCdBscInfo set inStatus='out',lastDoTm=now() where cdId=@cdId", TmpCdDalHelper.P("@cdId", cdId)));
+                    sqlList.Add(new KeyValuePair<string, MySqlParameter[]>("update MonCdBscInfo set inStatus='out',lastDoTm=now() where cdId=@cdId", RecordsDalHelper.P("@cdId", cdId)));
                 }
             }
             return DbHelperMySQL.ExecuteSqlTran(sqlList) > 0;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using MySqlConnector;
-using static MySqlDAL.parkCharges.TmpCdDalHelper;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
 
 namespace MySqlDAL.parkCharges
 {

@@ -140,9 +140,9 @@ namespace MySqlDAL.reports
             DataRow r = dt.Rows[0];
             return new DayTckInfo
             {
-                id = TmpCdDalHelper.ReadInt(r, "id"), DayEndID = TmpCdDalHelper.ReadInt(r, "DayEndID"), bgnTm = TmpCdDalHelper.ReadDate(r, "bgnTm"), endTm = TmpCdDalHelper.ReadDate(r, "endTm"),
-                tmpCarNum = TmpCdDalHelper.ReadInt(r, "tmpCarNum"), tckNum = TmpCdDalHelper.ReadInt(r, "tckNum"), shouldPay = TmpCdDalHelper.ReadDecimal(r, "shouldPay"),
-                realPay = TmpCdDalHelper.ReadDecimal(r, "realPay"), couponMon = TmpCdDalHelper.ReadDecimal(r, "couponMon"), addTm = TmpCdDalHelper.ReadDate(r, "addTm")
+                id = RecordsDalHelper.ReadInt(r, "id"), DayEndID = RecordsDalHelper.ReadInt(r, "DayEndID"), bgnTm = RecordsDalHelper.ReadDate(r, "bgnTm"), endTm = RecordsDalHelper.ReadDate(r, "endTm"),
+                tmpCarNum = RecordsDalHelper.ReadInt(r, "tmpCarNum"), tckNum = RecordsDalHelper.ReadInt(r, "tckNum"), shouldPay = RecordsDalHelper.ReadDecimal(r, "shouldPay"),
+                realPay = RecordsDalHelper.ReadDecimal(r, "realPay"), couponMon = RecordsDalHelper.ReadDecimal(r, "couponMon"), addTm = RecordsDalHelper.ReadDate(r, "addTm")
             };
         }
 
@@ -150,8 +150,8 @@ namespace MySqlDAL.reports
         public bool AddCityTmp(DayTckInfo model)
         {
             return DbHelperMySQL.ExecuteSql("insert into DayTckInfo(DayEndID,bgnTm,endTm,tmpCarNum,tckNum,shouldPay,realPay,couponMon,addTm) values(@a,@b,@c,@d,@e,@f,@g,@h,ifnull(@i,now()))",
-                TmpCdDalHelper.P("@a", model.DayEndID, "@b", TmpCdDalHelper.DateValue(model.bgnTm), "@c", TmpCdDalHelper.DateValue(model.endTm), "@d", model.tmpCarNum, "@e", model.tckNum,
-                "@f", model.shouldPay, "@g", model.realPay, "@h", model.couponMon, "@i", TmpCdDalHelper.DateValue(model.addTm))) > 0;
+                RecordsDalHelper.P("@a", model.DayEndID, "@b", RecordsDalHelper.DateValue(model.bgnTm), "@c", RecordsDalHelper.DateValue(model.endTm), "@d", model.tmpCarNum, "@e", model.tckNum,
+                "@f", model.shouldPay, "@g", model.realPay, "@h", model.couponMon, "@i", RecordsDalHelper.DateValue(model.addTm))) > 0;
         }
 
         /// <summary>月租车进出明细（在线与历史；uCode 进出操作员，CdKdName 月租种类名称）</summary>
@@ -190,7 +190,7 @@ namespace MySqlDAL.reports
             string ids = string.Join(",", dt.Rows.Cast<DataRow>().Select(r => r[0].ToString()));
             string cols = DbHelperMySQL.GetSingle("select group_concat(column_name order by ordinal_position) from information_schema.columns where table_schema=database() and table_name='TmpCdInOutInfoTemp' and column_name<>'id'").ToString();
             return DbHelperMySQL.ExecuteSqlTran(new List<KeyValuePair<string, MySqlParameter[]>> {
-                new KeyValuePair<string, MySqlParameter[]>($"insert into TmpCdInOutInfoHis({cols},statDate,statCode) select {cols},now(),@c from TmpCdInOutInfoTemp where id in({ids})", TmpCdDalHelper.P("@c", PayUcode)),
+                new KeyValuePair<string, MySqlParameter[]>($"insert into TmpCdInOutInfoHis({cols},statDate,statCode) select {cols},now(),@c from TmpCdInOutInfoTemp where id in({ids})", RecordsDalHelper.P("@c", PayUcode)),
                 new KeyValuePair<string, MySqlParameter[]>("delete from TmpCdInOutInfoTemp where id in(" + ids + ")", null) }) > 0;
         }
 
@@ -287,7 +287,7 @@ namespace MySqlDAL.reports
         public bool updateTmpCdInOutInforTempAcountTag(string PayAccount, decimal PayMon, string SerialNum)
         {
             return DbHelperMySQL.ExecuteSql("update TmpCdInOutInfoTemp set cashierCode=@a,realPay=@m where serialNum=@s;update TmpCdInOutInfoHis set cashierCode=@a,realPay=@m where serialNum=@s",
-                TmpCdDalHelper.P("@a", PayAccount, "@m", PayMon, "@s", SerialNum)) > 0;
+                RecordsDalHelper.P("@a", PayAccount, "@m", PayMon, "@s", SerialNum)) > 0;
         }
 
         /// <summary>ETC 缴费按日合计（checkoutType 为该通道的缴费方式 Remark）</summary>
@@ -384,7 +384,7 @@ namespace MySqlDAL.reports
             return new ReportSql("select *" + ReportSql.IO(null, sfx)).Tm("tm", s, e).Eq("cd", cd).End("order by tm").D();
         }
 
-        private static MySqlParameter[] Day(string dater) => TmpCdDalHelper.P("@d", Convert.ToDateTime(dater).Date);
+        private static MySqlParameter[] Day(string dater) => RecordsDalHelper.P("@d", Convert.ToDateTime(dater).Date);
 
         private static int EntranceExit(string dater)
         {
@@ -394,7 +394,7 @@ namespace MySqlDAL.reports
 
         private static int Addmon(string dater, string fmt, string sqlFmt)
         {
-            MySqlParameter[] p() => TmpCdDalHelper.P("@d", Convert.ToDateTime(dater).ToString(fmt), "@f", sqlFmt);
+            MySqlParameter[] p() => RecordsDalHelper.P("@d", Convert.ToDateTime(dater).ToString(fmt), "@f", sqlFmt);
             DbHelperMySQL.ExecuteSql("delete from AddmonReport where dater=@d", p());
             return DbHelperMySQL.ExecuteSql("insert into AddmonReport(dater,kd_id,num,shouldPay,realPay) select @d,ifnull((select kd_id from MonCdBscInfo where cdId=a.cdId limit 1),0) kd,count(*),sum(a.shouldPay),sum(a.realPay)"
                 + " from MonCdAddMonInfoTemp a where date_format(a.doTm,@f)=@d group by kd", p());
