@@ -360,7 +360,7 @@ namespace MySqlDAL.businessSetting
             DataSet ds = Named(DbHelperMySQL.Query(strSql.ToString(), P("@carType", carType)), "MonCdBscInfo");
             if (!string.IsNullOrEmpty(path))
             {
-                WriteCsv(ds.Tables[0], path);
+                nowParkMsg.NowSql.WriteCsv(ds.Tables[0], path);
             }
             return ds;
         }
@@ -966,41 +966,6 @@ namespace MySqlDAL.businessSetting
                 }
             }
             return rows;
-        }
-
-        private static void WriteCsv(DataTable dt, string path)
-        {
-            StringBuilder csv = new StringBuilder();
-            List<string> cells = new List<string>();
-            foreach (DataColumn column in dt.Columns)
-            {
-                cells.Add(CsvCell(column.ColumnName));
-            }
-            csv.AppendLine(string.Join(",", cells));
-            foreach (DataRow row in dt.Rows)
-            {
-                cells.Clear();
-                foreach (DataColumn column in dt.Columns)
-                {
-                    cells.Add(CsvCell(row[column] is DateTime ? ((DateTime)row[column]).ToString("yyyy-MM-dd HH:mm:ss") : row[column].ToString()));
-                }
-                csv.AppendLine(string.Join(",", cells));
-            }
-            string dir = Path.GetDirectoryName(Path.GetFullPath(path));
-            if (!string.IsNullOrEmpty(dir))
-            {
-                Directory.CreateDirectory(dir);
-            }
-            File.WriteAllText(path, csv.ToString(), new UTF8Encoding(true));
-        }
-
-        private static string CsvCell(string value)
-        {
-            if (value.IndexOfAny(new char[] { ',', '"', '\n', '\r' }) >= 0)
-            {
-                return "\"" + value.Replace("\"", "\"\"") + "\"";
-            }
-            return value;
         }
 
         private static void Like(StringBuilder strSql, List<MySqlParameter> parameters, string column, string value)

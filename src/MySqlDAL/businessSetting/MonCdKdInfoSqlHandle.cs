@@ -238,7 +238,7 @@ namespace MySqlDAL.businessSetting
         /// </summary>
         public DataSet GetList(string LanguageType)
         {
-            bool en = IsEnglish(LanguageType);
+            bool en = CardsDalHelper.IsEnglish(LanguageType);
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select id," + KdDisplayColumns(en) + " from MonCdKdInfo k order by id");
             DataSet ds = DbHelperMySQL.Query(strSql.ToString());
@@ -251,7 +251,7 @@ namespace MySqlDAL.businessSetting
         /// </summary>
         public DataSet GetList(string userName, string cardNum, string LanguageType)
         {
-            bool en = IsEnglish(LanguageType);
+            bool en = CardsDalHelper.IsEnglish(LanguageType);
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select c.orderId,");
             strSql.Append(en ? "c.cdId as CardNo,c.carNum as PlateNo,c.name as UserName,k.name as CardType,c.st_tm as StartTime,c.ov_tm as EndTime"
@@ -628,12 +628,6 @@ namespace MySqlDAL.businessSetting
                 return "k.name as Name,k.shouldPay as Amount,k.months as Months,if(k.psbkSta=0,'No','Yes') as AntiPassback,k.PaytmType as PayType,k.Spaces as Spaces";
             }
             return "k.name as 名称,k.shouldPay as 金额,k.months as 月数,if(k.psbkSta=0,'否','是') as 防潜回,k.PaytmType as 缴费方式,k.Spaces as 车位数";
-        }
-
-        private static bool IsEnglish(string LanguageType)
-        {
-            string lang = (LanguageType ?? "").Trim().ToLower();
-            return lang == "en" || lang.StartsWith("en-") || lang == "2";
         }
 
         internal static string PageLimit(int pageSize, int page)

@@ -71,7 +71,7 @@ namespace MySqlDAL.businessSetting
         public DataSet GetList(string LanguageType)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("select " + SelectColumns(IsEnglish(LanguageType)) + " from RestDayInfo order by id");
+            strSql.Append("select " + SelectColumns(CardsDalHelper.IsEnglish(LanguageType)) + " from RestDayInfo order by id");
             DataSet ds = DbHelperMySQL.Query(strSql.ToString());
             ds.Tables[0].TableName = "RestDayInfo";
             return ds;
@@ -83,7 +83,7 @@ namespace MySqlDAL.businessSetting
         public DataSet GetListByParkID(string LanguageType, string ParkID)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("select " + SelectColumns(IsEnglish(LanguageType)) + " from RestDayInfo");
+            strSql.Append("select " + SelectColumns(CardsDalHelper.IsEnglish(LanguageType)) + " from RestDayInfo");
             strSql.Append(" where @ParkID='' or ParkID=@ParkID order by id");
             MySqlParameter[] parameters = {
                     new MySqlParameter("@ParkID", MySqlDbType.VarChar, 50)};
@@ -91,12 +91,6 @@ namespace MySqlDAL.businessSetting
             DataSet ds = DbHelperMySQL.Query(strSql.ToString(), parameters);
             ds.Tables[0].TableName = "RestDayInfo";
             return ds;
-        }
-
-        private static bool IsEnglish(string LanguageType)
-        {
-            string lang = (LanguageType ?? "").Trim().ToLower();
-            return lang == "en" || lang.StartsWith("en-") || lang == "2";
         }
 
         private static string SelectColumns(bool english)

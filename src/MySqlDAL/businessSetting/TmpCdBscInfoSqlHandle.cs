@@ -123,7 +123,7 @@ namespace MySqlDAL.businessSetting
         /// </summary>
         public DataSet GetList(string LanguageType)
         {
-            bool en = IsEnglish(LanguageType);
+            bool en = CardsDalHelper.IsEnglish(LanguageType);
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select b.id,b.cdId,b.cdCode,b.kd_id,ifnull(k.name,'') as kdName,b.cdStatus,");
             strSql.Append("case b.cdStatus when 'in' then @inText when 'out' then @outText else @noneText end as cdStatusName,");
@@ -254,12 +254,6 @@ namespace MySqlDAL.businessSetting
             parameters[6].Value = model.cashierCode ?? "";
             parameters[7].Value = model.addTm.HasValue ? (object)model.addTm.Value : DBNull.Value;
             return parameters;
-        }
-
-        private static bool IsEnglish(string LanguageType)
-        {
-            string lang = (LanguageType ?? "").Trim().ToLower();
-            return lang == "2" || lang == "en" || lang.StartsWith("en-");
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace MySqlDAL.logs
         public DataTable GetCdUsedLog(string uName, DateTime tmBgn, DateTime tmEnd, string LanguageType, int dealTag)
         {
             DataTable dt = QueryCdUsedLog(uName, tmBgn, tmEnd, dealTag);
-            string[] captions = IsEnglish(LanguageType)
+            string[] captions = businessSetting.CardsDalHelper.IsEnglish(LanguageType)
                 ? new[] { "No.", "Operator Code", "Operator", "Card No.", "Operation Type", "Operation Time" }
                 : new[] { "序号", "操作员编号", "操作员", "卡号", "操作类型", "操作时间" };
             for (int i = 0; i < captions.Length; i++)
@@ -172,7 +172,7 @@ namespace MySqlDAL.logs
         /// </summary>
         public DataTable GetUpOrDownInfoTemp(DateTime tmBgn, DateTime tmEnd, string language)
         {
-            bool en = IsEnglish(language);
+            bool en = businessSetting.CardsDalHelper.IsEnglish(language);
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select id,devAdr,devName,upOrDown,case upOrDown when 1 then @upText else @downText end as upOrDownName,dealTm,remark");
             strSql.Append(" from UpOrDownInfoTemp where dealTm between @tmBgn and @tmEnd order by dealTm,id");
@@ -225,10 +225,5 @@ namespace MySqlDAL.logs
             return (s ?? "").Replace("\t", " ").Replace("\r", " ").Replace("\n", " ");
         }
 
-        private static bool IsEnglish(string LanguageType)
-        {
-            string lang = (LanguageType ?? "").Trim().ToLower();
-            return lang == "2" || lang == "en" || lang.StartsWith("en-");
-        }
     }
 }
