@@ -5,6 +5,7 @@ using System.IO;
 using System.Text;
 using MySqlConnector;
 using Newtonsoft.Json.Linq;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
 
 namespace MySqlDAL.businessSetting
 {
@@ -383,27 +384,27 @@ namespace MySqlDAL.businessSetting
                 return null;
             }
             PMS.Model.businessSetting.MonCdBscInfo model = DataRowToModelNew(row);
-            model.cdCode = Text(row, "cdCode");
-            model.name = Text(row, "name");
-            model.phone = Text(row, "phone");
-            model.uAddr = Text(row, "uAddr");
-            model.uIdCdNum = Text(row, "uIdCdNum");
-            model.MonKdID = Text(row, "MonKdID");
-            model.devTag = Int(row, "devTag");
+            model.cdCode = ReadString(row, "cdCode");
+            model.name = ReadString(row, "name");
+            model.phone = ReadString(row, "phone");
+            model.uAddr = ReadString(row, "uAddr");
+            model.uIdCdNum = ReadString(row, "uIdCdNum");
+            model.MonKdID = ReadString(row, "MonKdID");
+            model.devTag = ParseInt(row, "devTag");
             model.lastDoTm = Date(row, "lastDoTm");
-            model.carType = Text(row, "carType");
-            model.carColor = Text(row, "carColor");
-            model.addMsg1 = Text(row, "addMsg1");
-            model.addMsg2 = Text(row, "addMsg2");
-            model.cdTag = Int(row, "cdTag");
-            model.inStatus = Text(row, "inStatus");
-            model.Spaces = Int(row, "Spaces");
+            model.carType = ReadString(row, "carType");
+            model.carColor = ReadString(row, "carColor");
+            model.addMsg1 = ReadString(row, "addMsg1");
+            model.addMsg2 = ReadString(row, "addMsg2");
+            model.cdTag = ParseInt(row, "cdTag");
+            model.inStatus = ReadString(row, "inStatus");
+            model.Spaces = ParseInt(row, "Spaces");
             float allAddMon;
-            float.TryParse(Text(row, "allAddMon"), out allAddMon);
+            float.TryParse(ReadString(row, "allAddMon"), out allAddMon);
             model.allAddMon = allAddMon;
-            model.addMonUserCode = Text(row, "addMonUserCode");
-            model.LeftMon = Dec(row, "LeftMon");
-            model.AlarmMon = Dec(row, "AlarmMon");
+            model.addMonUserCode = ReadString(row, "addMonUserCode");
+            model.LeftMon = ParseDecimal(row, "LeftMon");
+            model.AlarmMon = ParseDecimal(row, "AlarmMon");
             return model;
         }
 
@@ -412,19 +413,19 @@ namespace MySqlDAL.businessSetting
         /// </summary>
         public PMS.Model.businessSetting.MonCdBscInfo DataRowToModelNew(DataRow row)
         {
-            if (row == null || Text(row, "cdId") == "")
+            if (row == null || ReadString(row, "cdId") == "")
             {
                 return null;
             }
             PMS.Model.businessSetting.MonCdBscInfo model = new PMS.Model.businessSetting.MonCdBscInfo();
-            model.cdId = Text(row, "cdId");
-            model.carNum = Text(row, "carNum");
+            model.cdId = ReadString(row, "cdId");
+            model.carNum = ReadString(row, "carNum");
             model.st_tm = Date(row, "st_tm");
             model.ov_tm = Date(row, "ov_tm");
-            model.isOpen = Int(row, "isOpen");
-            model.kd_id = Int(row, "kd_id");
-            model.ParkID = Text(row, "ParkID");
-            model.orderId = Text(row, "orderId");
+            model.isOpen = ParseInt(row, "isOpen");
+            model.kd_id = ParseInt(row, "kd_id");
+            model.ParkID = ReadString(row, "ParkID");
+            model.orderId = ReadString(row, "orderId");
             return model;
         }
         #endregion
@@ -1039,27 +1040,6 @@ namespace MySqlDAL.businessSetting
         {
             JToken token = obj == null ? null : obj[key];
             return token == null || token.Type == JTokenType.Null ? "" : token.ToString();
-        }
-
-        private static string Text(DataRow row, string column)
-        {
-            if (!row.Table.Columns.Contains(column) || row[column] == DBNull.Value)
-            {
-                return "";
-            }
-            return row[column].ToString();
-        }
-
-        private static int Int(DataRow row, string column)
-        {
-            int value;
-            return int.TryParse(Text(row, column), out value) ? value : 0;
-        }
-
-        private static decimal Dec(DataRow row, string column)
-        {
-            decimal value;
-            return decimal.TryParse(Text(row, column), out value) ? value : 0;
         }
 
         private static DateTime Date(DataRow row, string column)

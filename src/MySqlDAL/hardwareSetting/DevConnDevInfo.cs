@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using MySqlConnector;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
 
 namespace MySqlDAL.hardwareSetting
 {
@@ -202,34 +203,34 @@ namespace MySqlDAL.hardwareSetting
                 return null;
             }
             PMS.Model.hardwareSetting.DevConnDevInfo model = new PMS.Model.hardwareSetting.DevConnDevInfo();
-            model.id = GetInt(row, "id");
-            model.devAdr = GetString(row, "devAdr");
-            model.devName = GetString(row, "devName");
-            model.devTag = GetString(row, "devTag");
-            model.devWay = GetString(row, "devWay");
-            model.devwayId = GetInt(row, "devwayId");
-            model.devStatus = GetInt(row, "devStatus");
-            model.Status = GetInt(row, "Status");
-            model.AreaId = GetInt(row, "AreaId");
-            model.areaKd1_id = GetInt(row, "areaKd1_id");
-            model.areaName = GetString(row, "areaName");
-            model.ParkingAreaID = GetString(row, "ParkingAreaID");
-            model.ParkID = GetString(row, "ParkID");
-            model.tckDevAdr = GetString(row, "tckDevAdr");
-            model.cdDevAdr = GetString(row, "cdDevAdr");
-            model.ServerPC = GetString(row, "ServerPC");
-            model.ClientPC = GetString(row, "ClientPC");
-            model.DevIP = GetString(row, "DevIP");
-            model.AlarmIP = GetString(row, "AlarmIP");
-            model.BackUpCameraIP = GetString(row, "BackUpCameraIP");
-            model.ETCIP = GetString(row, "ETCIP");
-            model.callIp = GetString(row, "callIp");
-            model.InternetModuleID = GetString(row, "InternetModuleID");
-            model.HealthCode_Id = GetString(row, "HealthCode_Id");
-            model.cameraType = GetString(row, "cameraType");
-            model.cameraUserName = GetString(row, "cameraUserName");
-            model.cameraPassword = GetString(row, "cameraPassword");
-            model.CameraSerialno = GetString(row, "CameraSerialno");
+            model.id = ParseInt(row, "id");
+            model.devAdr = ReadString(row, "devAdr");
+            model.devName = ReadString(row, "devName");
+            model.devTag = ReadString(row, "devTag");
+            model.devWay = ReadString(row, "devWay");
+            model.devwayId = ParseInt(row, "devwayId");
+            model.devStatus = ParseInt(row, "devStatus");
+            model.Status = ParseInt(row, "Status");
+            model.AreaId = ParseInt(row, "AreaId");
+            model.areaKd1_id = ParseInt(row, "areaKd1_id");
+            model.areaName = ReadString(row, "areaName");
+            model.ParkingAreaID = ReadString(row, "ParkingAreaID");
+            model.ParkID = ReadString(row, "ParkID");
+            model.tckDevAdr = ReadString(row, "tckDevAdr");
+            model.cdDevAdr = ReadString(row, "cdDevAdr");
+            model.ServerPC = ReadString(row, "ServerPC");
+            model.ClientPC = ReadString(row, "ClientPC");
+            model.DevIP = ReadString(row, "DevIP");
+            model.AlarmIP = ReadString(row, "AlarmIP");
+            model.BackUpCameraIP = ReadString(row, "BackUpCameraIP");
+            model.ETCIP = ReadString(row, "ETCIP");
+            model.callIp = ReadString(row, "callIp");
+            model.InternetModuleID = ReadString(row, "InternetModuleID");
+            model.HealthCode_Id = ReadString(row, "HealthCode_Id");
+            model.cameraType = ReadString(row, "cameraType");
+            model.cameraUserName = ReadString(row, "cameraUserName");
+            model.cameraPassword = ReadString(row, "cameraPassword");
+            model.CameraSerialno = ReadString(row, "CameraSerialno");
             return model;
         }
         #endregion  BasicMethod
@@ -452,14 +453,14 @@ namespace MySqlDAL.hardwareSetting
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     DataRow row = ds.Tables[0].Rows[0];
-                    model.areaKd1_id = GetInt(row, "id");
+                    model.areaKd1_id = ParseInt(row, "id");
                     if (string.IsNullOrEmpty(model.areaName))
                     {
-                        model.areaName = GetString(row, "name");
+                        model.areaName = ReadString(row, "name");
                     }
                     if (string.IsNullOrEmpty(model.ParkID))
                     {
-                        model.ParkID = GetString(row, "ParkID");
+                        model.ParkID = ReadString(row, "ParkID");
                     }
                 }
             }
@@ -527,25 +528,6 @@ namespace MySqlDAL.hardwareSetting
             {
                 global::Common.WebDataCache.RemoveCache(key);
             }
-        }
-
-        private static string GetString(DataRow row, string col)
-        {
-            if (!row.Table.Columns.Contains(col) || row[col] == DBNull.Value)
-            {
-                return "";
-            }
-            return row[col].ToString();
-        }
-
-        private static int GetInt(DataRow row, string col)
-        {
-            int value;
-            if (!row.Table.Columns.Contains(col) || row[col] == DBNull.Value || !int.TryParse(row[col].ToString(), out value))
-            {
-                return 0;
-            }
-            return value;
         }
         #endregion
     }

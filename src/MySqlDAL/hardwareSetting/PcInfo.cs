@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using MySqlConnector;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
 
 namespace MySqlDAL.hardwareSetting
 {
@@ -87,20 +88,20 @@ namespace MySqlDAL.hardwareSetting
                 return null;
             }
             PMS.Model.hardwareSetting.PcInfo model = new PMS.Model.hardwareSetting.PcInfo();
-            model.id = GetInt(row, "id");
-            model.pcAdr = GetString(row, "pcAdr");
-            model.pcName = GetString(row, "pcName");
-            model.LEDCom = GetString(row, "LEDCom");
-            model.devCom = GetString(row, "devCom");
-            model.readCdCom = GetString(row, "readCdCom");
-            model.readCdDev = GetString(row, "readCdDev");
-            model.videoModel = GetInt(row, "videoModel");
-            model.ReadCitizenCom = GetString(row, "ReadCitizenCom");
-            model.ReadICCom = GetString(row, "ReadICCom");
-            model.hasTckIn = GetInt(row, "hasTckIn");
-            model.tckInOffline = GetInt(row, "tckInOffline");
-            model.ParkID = GetString(row, "ParkID");
-            model.DevType = GetString(row, "DevType");
+            model.id = ParseInt(row, "id");
+            model.pcAdr = ReadString(row, "pcAdr");
+            model.pcName = ReadString(row, "pcName");
+            model.LEDCom = ReadString(row, "LEDCom");
+            model.devCom = ReadString(row, "devCom");
+            model.readCdCom = ReadString(row, "readCdCom");
+            model.readCdDev = ReadString(row, "readCdDev");
+            model.videoModel = ParseInt(row, "videoModel");
+            model.ReadCitizenCom = ReadString(row, "ReadCitizenCom");
+            model.ReadICCom = ReadString(row, "ReadICCom");
+            model.hasTckIn = ParseInt(row, "hasTckIn");
+            model.tckInOffline = ParseInt(row, "tckInOffline");
+            model.ParkID = ReadString(row, "ParkID");
+            model.DevType = ReadString(row, "DevType");
             return model;
         }
         #endregion  BasicMethod
@@ -222,23 +223,5 @@ namespace MySqlDAL.hardwareSetting
                 new MySqlParameter("@DevType", model.DevType ?? "")};
         }
 
-        private static string GetString(DataRow row, string col)
-        {
-            if (!row.Table.Columns.Contains(col) || row[col] == DBNull.Value)
-            {
-                return "";
-            }
-            return row[col].ToString();
-        }
-
-        private static int GetInt(DataRow row, string col)
-        {
-            int value;
-            if (!row.Table.Columns.Contains(col) || row[col] == DBNull.Value || !int.TryParse(row[col].ToString(), out value))
-            {
-                return 0;
-            }
-            return value;
-        }
     }
 }

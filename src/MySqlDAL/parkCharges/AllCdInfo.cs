@@ -5,6 +5,7 @@ using System.Text;
 using MySqlConnector;
 using Newtonsoft.Json.Linq;
 using MySqlDAL.reports;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
 
 namespace MySqlDAL.parkCharges
 {
@@ -243,25 +244,25 @@ namespace MySqlDAL.parkCharges
             {
                 return null;
             }
-            model.cdId = Text(row, "cdId");
-            model.cdKdTag = Int(row, "cdKdTag");
-            model.kd_id = Int(row, "kd_id");
-            model.name = Text(row, "name");
-            model.carNum = Text(row, "carNum");
-            model.ParkID = Text(row, "ParkID");
-            model.isOpen = Int(row, "isOpen");
-            model.isDown = Text(row, "isDown");
-            model.inStatus = Text(row, "inStatus");
-            model.ParkingAreaID = Text(row, "ParkingAreaID");
-            model.RoomNo = Text(row, "RoomNo");
-            model.isCheck = Int(row, "isCheck");
-            model.ETCStatus = Text(row, "ETCStatus");
+            model.cdId = ReadString(row, "cdId");
+            model.cdKdTag = ParseInt(row, "cdKdTag");
+            model.kd_id = ParseInt(row, "kd_id");
+            model.name = ReadString(row, "name");
+            model.carNum = ReadString(row, "carNum");
+            model.ParkID = ReadString(row, "ParkID");
+            model.isOpen = ParseInt(row, "isOpen");
+            model.isDown = ReadString(row, "isDown");
+            model.inStatus = ReadString(row, "inStatus");
+            model.ParkingAreaID = ReadString(row, "ParkingAreaID");
+            model.RoomNo = ReadString(row, "RoomNo");
+            model.isCheck = ParseInt(row, "isCheck");
+            model.ETCStatus = ReadString(row, "ETCStatus");
             DateTime tm;
-            if (DateTime.TryParse(Text(row, "ETCTm"), out tm))
+            if (DateTime.TryParse(ReadString(row, "ETCTm"), out tm))
             {
                 model.ETCTm = tm;
             }
-            if (DateTime.TryParse(Text(row, "lastDoTm"), out tm))
+            if (DateTime.TryParse(ReadString(row, "lastDoTm"), out tm))
             {
                 model.lastDoTm = tm;
             }
@@ -461,19 +462,5 @@ namespace MySqlDAL.parkCharges
             return parameters;
         }
 
-        private static string Text(DataRow row, string column)
-        {
-            if (!row.Table.Columns.Contains(column) || row[column] == DBNull.Value)
-            {
-                return "";
-            }
-            return row[column].ToString();
-        }
-
-        private static int Int(DataRow row, string column)
-        {
-            int value;
-            return int.TryParse(Text(row, column), out value) ? value : 0;
-        }
     }
 }

@@ -94,6 +94,24 @@ namespace MySqlDAL.parkCharges
         }
 
         /// <summary>
+        /// 读整数列：无此列、NULL、空或不是整数时为 0
+        /// </summary>
+        public static int ParseInt(DataRow row, string column)
+        {
+            int value;
+            return int.TryParse(ReadString(row, column), out value) ? value : 0;
+        }
+
+        /// <summary>
+        /// 读小数列：无此列、NULL、空或不是数字时为 0
+        /// </summary>
+        public static decimal ParseDecimal(DataRow row, string column)
+        {
+            decimal value;
+            return decimal.TryParse(ReadString(row, column), out value) ? value : 0;
+        }
+
+        /// <summary>
         /// 查询的第一行（没有时为 null）
         /// </summary>
         public static DataRow FirstRow(string sql, params MySqlParameter[] parameters)

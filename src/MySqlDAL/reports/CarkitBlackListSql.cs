@@ -4,6 +4,7 @@ using System.Data;
 using System.Text;
 using MySqlConnector;
 using PMS.Model.Park_Carkit;
+using static MySqlDAL.parkCharges.RecordsDalHelper;
 
 namespace MySqlDAL.reports
 {
@@ -121,36 +122,27 @@ namespace MySqlDAL.reports
         public static T_PAK_CarkitBlackList DataRowToModel(DataRow row)
         {
             T_PAK_CarkitBlackList model = new T_PAK_CarkitBlackList();
-            model.BlackID = Text(row, "BlackID");
-            model.CarkitNo = Text(row, "CarkitNo");
-            model.ParkinglotID = Text(row, "ParkinglotID");
-            model.ParkingAreaID = Text(row, "ParkingAreaID");
-            model.OpreateUser = Text(row, "OpreateUser");
+            model.BlackID = ReadString(row, "BlackID");
+            model.CarkitNo = ReadString(row, "CarkitNo");
+            model.ParkinglotID = ReadString(row, "ParkinglotID");
+            model.ParkingAreaID = ReadString(row, "ParkingAreaID");
+            model.OpreateUser = ReadString(row, "OpreateUser");
             DateTime mTime;
-            if (DateTime.TryParse(Text(row, "MTime"), out mTime))
+            if (DateTime.TryParse(ReadString(row, "MTime"), out mTime))
             {
                 model.MTime = mTime;
             }
-            model.Remark = Text(row, "Remark");
+            model.Remark = ReadString(row, "Remark");
             int status;
-            model.Status = int.TryParse(Text(row, "Status"), out status) ? status : 1;
-            model.Extend1 = Text(row, "Extend1");
-            model.Extend2 = Text(row, "Extend2");
-            model.Extend3 = Text(row, "Extend3");
-            model.begin_Time = Text(row, "begin_Time");
-            model.end_Time = Text(row, "end_Time");
-            model.SpecialClass = Text(row, "SpecialClass");
-            model.record_id = Text(row, "record_id");
+            model.Status = int.TryParse(ReadString(row, "Status"), out status) ? status : 1;
+            model.Extend1 = ReadString(row, "Extend1");
+            model.Extend2 = ReadString(row, "Extend2");
+            model.Extend3 = ReadString(row, "Extend3");
+            model.begin_Time = ReadString(row, "begin_Time");
+            model.end_Time = ReadString(row, "end_Time");
+            model.SpecialClass = ReadString(row, "SpecialClass");
+            model.record_id = ReadString(row, "record_id");
             return model;
-        }
-
-        private static string Text(DataRow row, string column)
-        {
-            if (!row.Table.Columns.Contains(column) || row[column] == null || row[column] == DBNull.Value)
-            {
-                return "";
-            }
-            return row[column].ToString();
         }
 
         private static MySqlParameter[] PlateParameters(string plate, string ParkID)
