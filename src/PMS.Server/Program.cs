@@ -83,14 +83,14 @@ namespace PMS.Server
         }
 
         /// <summary>
-        /// LEDSpaces（sysType 第 8 位）为 1 时：显示一次欢迎屏，并定时刷新车位引导屏的空车位数（再次启动时按当时的标志重来）
+        /// LEDSpaces（启动时读入的功能开关串 sysType 第 8 位）为 1 时：显示一次欢迎屏，并定时刷新车位引导屏的空车位数（再次启动时按当时的标志重来）
         /// </summary>
         private static void StartLED()
         {
             LEDTimer?.Dispose();
             LEDTimer = null;
-            PMS.Model.sysSetting.SysShow show = new SysShowBusiness().GetModel();
-            if (show == null || show.sysType == null || show.sysType.Length <= 8 || show.sysType[8] != '1')
+            string sysType = PMS.BLL.otherSysInteface.PushBase.sysType;
+            if (sysType.Length <= 8 || sysType[8] != '1')
             {
                 return;
             }
