@@ -1,6 +1,4 @@
-using System;
 using System.Data;
-using MySqlConnector;
 
 namespace MySqlDAL.parkCharges
 {
@@ -21,7 +19,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public int GetMaxId()
         {
-            return Convert.ToInt32(DbHelperMySQL.GetSingle("select ifnull(max(id),0)+1 from " + Table));
+            return devInfo.DevInfoTable.GetMaxId(Table, "id");
         }
 
         /// <summary>
@@ -29,7 +27,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public bool Exists(int id)
         {
-            return DbHelperMySQL.Exists("select count(1) from " + Table + " where id=@id", new MySqlParameter("@id", id));
+            return devInfo.DevInfoTable.Exists(Table, "id", id);
         }
 
         /// <summary>
@@ -45,7 +43,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public void Delete(int id)
         {
-            DbHelperMySQL.ExecuteSql("delete from " + Table + " where id=@id", new MySqlParameter("@id", id));
+            devInfo.DevInfoTable.Delete(Table, "id", id);
         }
 
         /// <summary>
@@ -61,8 +59,7 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public DataSet GetList(int Top, string strWhere, string filedOrder)
         {
-            string sql = "select * from " + Table + RecordsDalHelper.Where(strWhere) + " order by " + (string.IsNullOrWhiteSpace(filedOrder) ? "id" : filedOrder) + (Top > 0 ? " limit " + Top : "");
-            return RecordsDalHelper.Named(DbHelperMySQL.Query(sql), Table);
+            return RecordsDalHelper.Named(devInfo.DevInfoTable.GetList(Table, "id", Top, strWhere, filedOrder), Table);
         }
     }
 }
