@@ -2951,3 +2951,5 @@ INSERT INTO SysShow (sysType, chgeUserInfo, ParkID) VALUES (CONCAT(REPEAT('0', 1
 INSERT INTO EmploymentPowInfo (uCode, sysMsg, hardwareMsg, businessMsg, areaMsg, userMsg, nowConsumeMsg, hisConsumeMsg, doLogMsg, dayCash, dataMng, special) VALUES ('001', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111', '1111111111');
 -- 种子行：票号计数的唯一一行（GetTicketCode/ParkInfo/DiscountPro 读写 Rows[0]，无此行时取票号会失败）
 INSERT INTO InitTktInfo (code, tckNum, imageAdr, isStat, discountNum, currencySymbol) VALUES ('', 1, '', 0, 1, '');
+-- 种子行：车场 P0001 的休息日设置（星期一至星期日全为0，RestID 如 RestDayInfoSqlHandle.Add 生成；储值卡、收费读 Rows[0]，车场设置界面显示并编辑此行）
+INSERT INTO RestDayInfo (RestID, ParkID) VALUES (replace(uuid(), '-', ''), 'P0001');

@@ -211,21 +211,12 @@ namespace PMS.Tests
         [Fact]
         public void PayByCard_ChargesTheCardStay_AndRefusesAnUnknownLane()
         {
-            // PayByCard reads the first RestDayInfo row unguarded (Pay.GetTmSum): make sure there is one
-            X($"insert into RestDayInfo(RestID,ParkID) values ('{K}','{K}')");
-            try
-            {
-                DateTime entry = DateTime.Now.AddMinutes(-150);
-                entry = entry.AddTicks(-(entry.Ticks % TimeSpan.TicksPerSecond));
-                Assert.Null(new Pay().PayByCard(K + "C", Station, entry, Lane, out _, out decimal amount, out string serial, out _, ""));
-                Assert.Equal(10m, amount);
-                Assert.Equal("10.00", Q($"select addMonLater from AddMonToTmpDealTemp where serialNum='{serial}' and cd_id='{K}C'").ToString());
-                Assert.Equal("13012", new Pay().PayByCard(K + "C", Station, entry, K + "NONE", out _, out amount, out serial, out _, "").ErrorCode);
-            }
-            finally
-            {
-                X($"delete from RestDayInfo where RestID='{K}'");
-            }
+            DateTime entry = DateTime.Now.AddMinutes(-150);
+            entry = entry.AddTicks(-(entry.Ticks % TimeSpan.TicksPerSecond));
+            Assert.Null(new Pay().PayByCard(K + "C", Station, entry, Lane, out _, out decimal amount, out string serial, out _, ""));
+            Assert.Equal(10m, amount);
+            Assert.Equal("10.00", Q($"select addMonLater from AddMonToTmpDealTemp where serialNum='{serial}' and cd_id='{K}C'").ToString());
+            Assert.Equal("13012", new Pay().PayByCard(K + "C", Station, entry, K + "NONE", out _, out amount, out serial, out _, "").ErrorCode);
         }
 
         [Fact]

@@ -260,7 +260,7 @@ namespace PMS.Tests
             Assert.False(op.SysOptimizeData("NoSuchTable", 5));
         }
 
-        // Full init: checks only its own rows and the seed rows (SysInit keeps those; nothing re-seeded)
+        // Full init: leaves rows only in the tables db/pms.sql seeds, and numbering restarts (e-mail settings edit row 1)
         [Fact]
         public void InitTools_EmptyMonthlyCardsKindsAndSystem_KeepParksAndSeed()
         {
@@ -268,6 +268,8 @@ namespace PMS.Tests
             Sql("insert into MonCdKdInfo(name) values (@k);insert into MonCdBscInfo(orderId,cdId) values (@k,@k);insert into ForceOpenBanister(serialNum,dealTm) values (@k,now());"
                 + "insert into Employments(uCode,uName) values (@k,@k);insert into Park(name,PMSID) values (@k,@k)", "@k", k);
             Func<string, string> init = m => server.PostJson("api/DataBasePro/" + m, new JObject())["statusCode"].ToString();
+            Action<string> mail = subject => server.PostJson("api/ConfigurationInfoPro/UpdateConfig", new JObject { { "tag", "Email" }, { "addmsg6", "1" }, { "MailSubject", subject } });
+            mail(k + "0");
 
             Assert.Equal("200", init("BtnInitMonthlyBsc_Click"));
             Assert.Equal((0, 1), (N("MonCdBscInfo", k, "cdId"), N("MonCdKdInfo", k, "name")));
@@ -276,6 +278,13 @@ namespace PMS.Tests
 
             Assert.Equal("200", init("BtnInit_Click"));
             Assert.Equal((0, 0, 1), (N(FB, k), N("Employments", k, "uCode"), N("Park", k, "PMSID")));
+            var tables = DbHelperMySQL.Query("select table_name from information_schema.tables where table_schema=database() and table_type='BASE TABLE'").Tables[0].Rows.Cast<DataRow>();
+            Assert.Equal(new[] { "EmploymentPowInfo", "Employments", "InitTktInfo", "Park", "RestDayInfo", "SysShow" },
+                tables.Select(r => r[0].ToString()).Where(t => Sql("select count(*) from `" + t + "`").ToString() != "0").OrderBy(t => t, StringComparer.Ordinal));
+            mail(k + "1");
+            mail(k + "2");
+            var saved = server.PostJson("api/ConfigurationInfoPro/GetEmailinfoModel", new JObject());
+            Assert.Equal(k + "2", (string)JArray.Parse(saved["statusMsg"].ToString())[0]["MailSubject"]);
             Assert.Equal((1, 1, 1, 1), (N("Park", "P0001", "PMSID"), N("SysShow", "P0001", "ParkID"), N("EmploymentPowInfo", "001", "uCode"), N("InitTktInfo", "1", "tckNum")));
             var login = server.PostJson("api/Login/LoginPro", new JObject { { "username", "001" }, { "password", "123456" } });
             Assert.Equal(("200", "管理员"), (login["statusCode"].ToString(), login["AdminName"].ToString()));

@@ -172,6 +172,16 @@ namespace PMS.Tests
         }
 
         [Fact]
+        public void PrepaidCard_ThatChecksRestDays_EntersOnTheSeededRestDayRow()
+        {
+            string card = K + "VD";
+            int kind = Id($"insert into AddMonCdKdInfo(name,restDaySta) values('{K}',0)");
+            X($"insert into AddMonCdBscInfo(cdId,cdKdId,st_tm,ov_tm,cdStatus,leftMon) values('{card}',{kind},now()-interval 1 day,now()+interval 30 day,'out',50)");
+            Assert.Equal("P0001|0", Row("ParkID,Monday+Tuesday+Wednesday+Thursday+Friday+Saturday+Sunday", "RestDayInfo order by id limit 1"));
+            InLanguage(1, () => Assert.Equal("0 成功", Swipe(card, In)));
+        }
+
+        [Fact]
         public void TicketCode_TakesTheCounter_AndIsParsedBackToThisPark()
         {
             string counterSql = "select tckNum from InitTktInfo order by id limit 1", before = S(counterSql), code = "";

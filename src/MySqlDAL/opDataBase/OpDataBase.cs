@@ -22,8 +22,8 @@ namespace MySqlDAL.opDataBase
         private const string His = "TmpCdInOutInfoHis.inTm,TmpCdInOutInAreaInfoHis.inTm,MonCdInOutInfoHis.inTm,MonCdInOutInAreaInfoHis.inTm,NumCdInOutInfoHis.inTm,CitizenInOutInfoHis.inTm,"
             + "VIPCdInOutInfoHis.inTm,AddMonCdConsumeInfoPersonalHis.inTm,MonCdPassbackInOutInfoHis.dealTm,NumCdPassbackInOutInfoHis.dealTm,AddMonToTmpDealHis.payTm,CouponBargainInfoHis.DealTime,DayStatInfo.statTm,"
             + "DayTckInfo.addTm,add_mon_to_cash_out_dev_info_his.dealTm,add_mon_to_coin_dev_info_his.dealTm,clear_cash_in_dev_info_his.dealTm,clear_cash_out_dev_info_his.dealTm,clear_coin_dev_info_his.dealTm";
-        /// <summary>系统初始化时保留的表：车场、系统显示、小票计数、菜单与功能权限（管理员 001 另保留）</summary>
-        private static readonly string[] Keep = { "park", "sysshow", "inittktinfo", "webpower", "webpower_role", "webfunctionpower", "webpower_cashier", "webpower_role_cashier", "employments", "employmentpowinfo" };
+        /// <summary>系统初始化时保留的表（即 db/pms.sql 的种子表）：车场、系统显示、小票计数、休息日（管理员 001 另保留）</summary>
+        private static readonly string[] Keep = { "park", "sysshow", "inittktinfo", "restdayinfo", "employments", "employmentpowinfo" };
 
         /// <summary>清除该时间段的进出场记录（在线表，按入场时间）</summary>
         public bool ClearEntryBusinessData(DateTime tmBgn, DateTime tmEnd) => Clear(Entry, tmBgn, tmEnd);
@@ -35,7 +35,7 @@ namespace MySqlDAL.opDataBase
         public bool ClearHisBusinessData(DateTime tmBgn, DateTime tmEnd) => Clear(His, tmBgn, tmEnd);
 
         /// <summary>
-        /// condition "0000" 系统初始化：清空除车场、系统显示、小票计数、菜单权限外的全部表，只留（缺时补回）管理员 001，姓名按语言；
+        /// condition "0000" 系统初始化：清空（编号重新从1开始）除车场、系统显示、小票计数、休息日外的全部表，只留（缺时补回）管理员 001，姓名按语言；
         /// "1" 清空月租卡（含一卡多车、卡设备、总卡表中的月租卡）；"2" 清空月租种类及其时段、区域规则。其余为 false
         /// </summary>
         public bool SysInit(string condition, string LanguageType)
@@ -44,7 +44,7 @@ namespace MySqlDAL.opDataBase
             if (condition == "0000")
             {
                 DataTable dt = DbHelperMySQL.Query("select table_name from information_schema.tables where table_schema=database() and table_type='BASE TABLE'").Tables[0];
-                sql.AddRange(dt.Rows.Cast<DataRow>().Select(r => r[0].ToString()).Where(t => !Keep.Contains(t.ToLower())).Select(t => "delete from `" + t + "`"));
+                sql.AddRange(dt.Rows.Cast<DataRow>().Select(r => r[0].ToString()).Where(t => !Keep.Contains(t.ToLower())).Select(t => "truncate table `" + t + "`"));
                 sql.Add("delete from Employments where uCode<>'001'");
                 sql.Add("delete from EmploymentPowInfo where uCode<>'001'");
                 sql.Add("insert into Employments(uCode,uName,uPwd,isAdmin) values('001',@n,'123456',1) on duplicate key update uName=@n");
