@@ -168,8 +168,12 @@ namespace MySqlDAL.parkCharges
         /// </summary>
         public PMS.Model.parkCharges.TmpCdInOutInfoTemp GetModelBySerialNumAsTmp(string serialNum)
         {
-            DataRow row = FirstRow("select * from MonCdInOutInfoTemp where serialNum=@serialNum order by id desc limit 1", P("@serialNum", serialNum ?? ""));
-            return row == null ? null : DataRowToTmpModel(row);
+            PMS.Model.parkCharges.TmpCdInOutInfoTemp model = TmpCdDalHelper.FirstModel("select *,cdId as cd_id from MonCdInOutInfoTemp where serialNum=@serialNum order by id desc limit 1", P("@serialNum", serialNum ?? ""));
+            if (model != null)
+            {
+                model.id = 0; // 月租表的编号不是临时车表的编号
+            }
+            return model;
         }
 
         /// <summary>
@@ -324,48 +328,6 @@ namespace MySqlDAL.parkCharges
             m.Area2Id = ReadString(row, "Area2Id");
             m.parkName = ReadString(row, "parkName");
             m.ParkID = ReadString(row, "ParkID");
-            return m;
-        }
-
-        /// <summary>
-        /// 数据行转为临时车进出模型（cdId→cd_id，ParkID→parkId）
-        /// </summary>
-        private static PMS.Model.parkCharges.TmpCdInOutInfoTemp DataRowToTmpModel(DataRow row)
-        {
-            PMS.Model.parkCharges.TmpCdInOutInfoTemp m = new PMS.Model.parkCharges.TmpCdInOutInfoTemp();
-            m.cd_id = ReadString(row, "cdId");
-            m.serialNum = ReadString(row, "serialNum");
-            m.inTm = ReadDate(row, "inTm");
-            m.outTm = ReadDate(row, "outTm");
-            m.payTm = ReadDate(row, "payTm");
-            m.deadline = ReadDate(row, "deadline");
-            m.inDevAdr = ReadString(row, "inDevAdr");
-            m.outDevAdr = ReadString(row, "outDevAdr");
-            m.inUserCode = ReadString(row, "inUserCode");
-            m.outUserCode = ReadString(row, "outUserCode");
-            m.inPic = ReadString(row, "inPic");
-            m.outPic = ReadString(row, "outPic");
-            m.inCarNo = ReadString(row, "inCarNo");
-            m.outCarNo = ReadString(row, "outCarNo");
-            m.payPcAdr = ReadString(row, "payPcAdr");
-            m.cashierCode = ReadString(row, "cashierCode");
-            m.remarks = ReadString(row, "remarks");
-            m.leaveTm = ReadInt(row, "leaveTm");
-            m.payTag = ReadInt(row, "payTag");
-            m.dealTag = ReadInt(row, "dealTag");
-            m.offInsert = ReadInt(row, "offInsert");
-            m.rateId = ReadInt(row, "rateId");
-            m.is_offLine = ReadInt(row, "is_offLine");
-            m.sysflag = ReadInt(row, "sysflag");
-            m.shouldPay = ReadDecimal(row, "shouldPay");
-            m.realPay = ReadDecimal(row, "realPay");
-            m.ptickets = ReadDecimal(row, "ptickets");
-            m.other = ReadDecimal(row, "other");
-            m.offLineTckNum = ReadString(row, "offLineTckNum");
-            m.phone = ReadString(row, "phone");
-            m.Area2Id = ReadString(row, "Area2Id");
-            m.parkName = ReadString(row, "parkName");
-            m.parkId = ReadString(row, "ParkID");
             return m;
         }
         #endregion
