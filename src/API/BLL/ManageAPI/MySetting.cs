@@ -161,7 +161,7 @@ namespace BLL.ManageAPI
             string Strtype = string.Empty;
             for (int n = 0; n < newArray.Length; n++)
             {
-                Strtype += newArray[n];
+                Strtype += string.IsNullOrEmpty(newArray[n]) ? "0" : newArray[n].Substring(0, 1);
             }
             model.sysType = Strtype;
 
