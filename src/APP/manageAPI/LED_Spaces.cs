@@ -87,7 +87,7 @@ namespace BLL.ManageAPI
                 if (string.IsNullOrEmpty(Id))
                 {
                     ControlCard model = GetModelInput_ControlCard(obj);
-                    if (cardBusiness.Add(model))//添加设备
+                    if (model != null && cardBusiness.Add(model))//添加设备
                     {
                         return ReturnSuccess();
                     }
@@ -96,7 +96,7 @@ namespace BLL.ManageAPI
                 {
                     ControlCard model = GetModelInput_ControlCard(obj);
                    
-                    if (cardBusiness.Update(model))//更新设备
+                    if (model != null && cardBusiness.Update(model))//更新设备
                     {
                         return ReturnSuccess();
                     }
@@ -114,9 +114,13 @@ namespace BLL.ManageAPI
                 NetPort = GetIntFromJson(obj, "NetPort"),
                 SerialBaud = GetStringFromJson(obj, "LEDTitle")
             };
-            Double screemHeight = Convert.ToDouble(GetStringFromJson(obj, "ScreemHeight"));
+            Double screemHeight;
+            if (!Double.TryParse(GetStringFromJson(obj, "ScreemHeight"), out screemHeight))
+                return null;
             model.ScreemHeight = Convert.ToInt32(screemHeight);
-            Double screemWidth = Convert.ToDouble(GetStringFromJson(obj, "ScreemWidth"));
+            Double screemWidth;
+            if (!Double.TryParse(GetStringFromJson(obj, "ScreemWidth"), out screemWidth))
+                return null;
             model.ScreemWidth = Convert.ToInt32(screemWidth);
             model.IpAddress = GetStringFromJson(obj, "IpAddress");
             if (!string.IsNullOrEmpty(GetStringFromJson(obj, "Id")))
