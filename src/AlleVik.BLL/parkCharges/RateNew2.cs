@@ -168,8 +168,9 @@ namespace PMS.BLL.parkCharges
                 }
                 if (WeekendTime > 0)
                 {
-                    string feteWeekRateFlag = RateInfoModel.restDay_rateId.Substring(0, 1);
-                    string feteWeekRateID = RateInfoModel.restDay_rateId.Substring(1, RateInfoModel.restDay_rateId.Length - 1);
+                    string restRateId = string.IsNullOrEmpty(RateInfoModel.restDay_rateId) ? RateInfoModel.feteDay_rateId : RateInfoModel.restDay_rateId;
+                    string feteWeekRateFlag = restRateId.Substring(0, 1);
+                    string feteWeekRateID = restRateId.Substring(1, restRateId.Length - 1);
                     mon2 = CountingNew(OverTm.AddMinutes(-WeekendTime), feteWeekRateFlag, feteWeekRateID, ref mon2, ref OverTm, isCalFreeTime, out freeTime, false, ref maxMon, ref fstMaxMon, TimeOutPayType);
                 }
             }
@@ -182,8 +183,9 @@ namespace PMS.BLL.parkCharges
                 }
                 if (WeekendTime > 0)
                 {
-                    string feteWeekRateFlag = RateInfoModel.restDay_rateId.Substring(0, 1);
-                    string feteWeekRateID = RateInfoModel.restDay_rateId.Substring(1, RateInfoModel.restDay_rateId.Length - 1);
+                    string feteRateId = (rows != null && rows.Length > 0 && !string.IsNullOrEmpty(RateInfoModel.feteDay_rateId)) ? RateInfoModel.feteDay_rateId : (string.IsNullOrEmpty(RateInfoModel.restDay_rateId) ? RateInfoModel.nml_rateId : RateInfoModel.restDay_rateId);
+                    string feteWeekRateFlag = feteRateId.Substring(0, 1);
+                    string feteWeekRateID = feteRateId.Substring(1, feteRateId.Length - 1);
                     mon2 = CountingNew(OverTm.AddMinutes(-WeekendTime), feteWeekRateFlag, feteWeekRateID, ref mon2, ref OverTm, isCalFreeTime, out freeTime, IsTwoTimeSpan, ref maxMon, ref fstMaxMon, TimeOutPayType);
                     isCalFreeTime = false;
                     if (Daytime + WeekendTime <= freeTime)
@@ -1350,7 +1352,7 @@ namespace PMS.BLL.parkCharges
                     {
                         GetMorePeriodMon(ref mon, ref parkTm, rate2Model, ref leaveTm, parkDay, rate1Model, OraFreeTime, IsTwoTimeSpan);
                     }
-                    if (mon > firstDayMon)
+                    if (firstDayMon > 0 && mon > firstDayMon)
                     {
                         mon = firstDayMon;
                     }
@@ -1455,6 +1457,7 @@ namespace PMS.BLL.parkCharges
             catch (Exception ex)
             {
                 ExLog.WriteTxt(ex.ToString());
+                throw;
             }
         }
 
