@@ -19,14 +19,12 @@ namespace BLL.ManageAPI
         #region 自助设备
         readonly PayStationBussiness paystationB = new PayStationBussiness();
 
-        PMS.Model.hardwareSetting.PayStation model = new PMS.Model.hardwareSetting.PayStation();
-
         readonly DevSettingBusiness devSettingBusiness = new DevSettingBusiness();
         #endregion
 
         public JObject Update(JObject objReq)
         {
-            model = GetModel(objReq);
+            PMS.Model.hardwareSetting.PayStation model = GetModel(objReq);
             if (model == null)
             {
                 ExLog.ExceptionLog("获取自助设备Model失败");
@@ -48,6 +46,7 @@ namespace BLL.ManageAPI
 
         private PMS.Model.hardwareSetting.PayStation GetModel(JObject dr)
         {
+            PMS.Model.hardwareSetting.PayStation model;
             try
             {
                 model = new PMS.Model.hardwareSetting.PayStation
