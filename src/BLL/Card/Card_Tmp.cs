@@ -103,7 +103,8 @@ namespace PMS.BLL.Card
                             : Convert.ToInt32((DateTime.Now - inOrOutTime).TotalMinutes);
                     }
 
-                    if (tcm == null)
+                    bool isNewRecord = tcm == null;
+                    if (isNewRecord)
                     {
                         tcm = new PMS.Model.parkCharges.TmpCdInOutInfoTemp();
                         tcm.cd_id = cardNo;
@@ -126,7 +127,10 @@ namespace PMS.BLL.Card
                     tcm.outCarNo = "";
                     //--被呼出时默认的操作员
                     tcm.outUserCode = "001";
-                    temp.Update(tcm);
+                    if (isNewRecord)
+                        temp.Add(tcm);
+                    else
+                        temp.Update(tcm);
                 }
                 catch (Exception erra)
                 {
