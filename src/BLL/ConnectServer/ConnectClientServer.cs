@@ -88,14 +88,22 @@ namespace PMS.BLL.ConnectServer
                             status = TryConnect(ServerIP, Port);
                             if (status)
                             {
-                                using (var writer = new System.IO.StreamWriter(clientToServer.GetStream(),
-                                           Encoding.GetEncoding("GB2312")))
+                                try
                                 {
-                                    writer.Write(msg);
-                                    writer.Flush();
-                                }
+                                    using (var writer = new System.IO.StreamWriter(clientToServer.GetStream(),
+                                               Encoding.GetEncoding("GB2312")))
+                                    {
+                                        writer.Write(msg);
+                                        writer.Flush();
+                                    }
 
-                                status = true;
+                                    status = true;
+                                }
+                                catch (Exception ex)
+                                {
+                                    ExLog.ExceptionLog_Other(ex.ToString());
+                                    status = false;
+                                }
                             }
                         }
                     }
