@@ -109,6 +109,9 @@ namespace PMS.BLL.ConnectServer
                 {
                     ProcessCommunication.SendMsgToCloud(msg);
                     Thread.Sleep(1);
+                }
+                if (Length > 0)
+                {
                     clientToServer.GetStream().BeginRead(bufferForServer, 0, 512, ReceiveServerMsg, null);
                 }
             }
