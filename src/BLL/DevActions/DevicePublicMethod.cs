@@ -176,7 +176,7 @@ namespace PMS.BLL.DevActions
             DevConnDevInfoM = devConnDevInfo.GetModel(devAdr);
             if (DevConnDevInfoM != null)
             {
-                parentAreaId = DevConnDevInfoM.AreaId;
+                parentAreaId = ((DevConnDevInfoM.AreaId == 0) ? Convert.ToInt32(DevConnDevInfoM.devwayId) : DevConnDevInfoM.AreaId);
             }
             AreaKd2 model = area2.GetModel(parentAreaId);
             area1Model = area1.GetModel(model.areaKd1_id);
