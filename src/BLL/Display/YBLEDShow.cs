@@ -444,8 +444,8 @@ namespace PMS.BLL.hardwareSetting
                         {
                             if (LEDType == 2)
                             {
-                                tempOrder = GetSpaces(TempDevAdr);
-                                if (tempOrder != null)
+                                string[] spaces = GetSpaces(TempDevAdr);
+                                if (spaces != null)
                                 {
                                     _startTime = DateTime.Now;
                                     YBLED.SoundText = string.Empty;
