@@ -42,9 +42,13 @@ namespace BLL.ManageAPI
             AreaKd1 areaKd1Model = GetModel(objReq);
             AreaKd2 areaKd2Model;
             ParkingSpace areaKd3Model = GetModel3(objReq);
+            if (areaKd1Model == null || areaKd3Model == null)
+                return ReturnFail("Opreate Failed！");
             if (areaKd1Model.Status == 1)
             {
                 areaKd2Model = GetModel2(objReq);
+                if (areaKd2Model == null)
+                    return ReturnFail("Opreate Failed！");
             }
             else
             {
@@ -187,6 +191,7 @@ namespace BLL.ManageAPI
             catch (Exception ErrorMsg)
             {
                 Common.ExLog.ExceptionLog(ErrorMsg.ToString());
+                return null;
             }
             return areaKd1Model;
         }
@@ -223,6 +228,7 @@ namespace BLL.ManageAPI
             catch (Exception ErrorMsg)
             {
                 Common.ExLog.ExceptionLog(ErrorMsg.ToString());
+                return null;
             }
             return areaKd2Model;
         }
@@ -260,6 +266,7 @@ namespace BLL.ManageAPI
             catch (Exception ErrorMsg)
             {
                 Common.ExLog.ExceptionLog(ErrorMsg.ToString());
+                return null;
             }
             return ParkingSpaceModel;
         }
