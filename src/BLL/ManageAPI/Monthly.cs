@@ -195,6 +195,10 @@ namespace BLL.ManageAPI
             if (mb != null)
             {
                 mb = GetMonCdBscInfoModel(objReq);
+                if (mb == null)
+                {
+                    return ReturnFail("修改失败！");
+                }
                 mb.orderId = Id;
                 bool mbResult = false;
                 if (string.IsNullOrEmpty(SeachType))
@@ -234,7 +238,8 @@ namespace BLL.ManageAPI
             MonCdBscInfo monCdBscInfoModel = GetMonCdBscInfoModel(objReq);
             if (monCdBscInfoModel != null)
             {
-                monCdAddMonInfoModel.PresentPay = (float)(monCdBscInfoModel.ov_tm - monCdBscInfoModel.st_tm).TotalDays;
+                if (monCdAddMonInfoModel != null)
+                    monCdAddMonInfoModel.PresentPay = (float)(monCdBscInfoModel.ov_tm - monCdBscInfoModel.st_tm).TotalDays;
 
                 string SeachType = GetStringFromJson(objReq, "SeachType");
                 int result = -1;
@@ -687,6 +692,7 @@ namespace BLL.ManageAPI
             dt.Columns.Add("MUser", typeof(string));
             dt.Columns.Add("Settle_tag", typeof(string));
             dt.Columns.Add("limit", typeof(string));
+            Random randKey = new Random();
             foreach (JObject dr in jsonArray)
             {
                 DataRow dr1 = dt.NewRow();
@@ -694,12 +700,16 @@ namespace BLL.ManageAPI
                 string RuleId_db = dr["RuleId"]?.ToString();
                 if (string.IsNullOrEmpty(RuleId_db))
                 {
-                    Random randKey = new Random();
-                    int pre = randKey.Next(1, 101);
-                    dr1["RuleId"] = "RU" + DateTime.UtcNow.Millisecond.ToString("X") + pre.ToString();
+                    string newRuleId;
+                    do
+                    {
+                        int pre = randKey.Next(1, 101);
+                        newRuleId = "RU" + DateTime.UtcNow.Millisecond.ToString("X") + pre.ToString();
+                    } while (dt.Select("RuleId = '" + newRuleId + "'").Length > 0);
+                    dr1["RuleId"] = newRuleId;
 
                     //同步修改JSON中的RuleId
-                    if (!string.IsNullOrEmpty(dr["limit"].ToString()))
+                    if (!string.IsNullOrEmpty(dr["limit"]?.ToString()))
                     {
                         JObject joLimit = JObject.Parse(dr["limit"]?.ToString());
                         joLimit["RuleId"] = dr1["RuleId"].ToString();
