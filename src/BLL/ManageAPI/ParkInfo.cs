@@ -84,15 +84,16 @@ namespace BLL.ManageAPI
 
                     obj.Add("txtbParkName", parkName);
                     obj.Add("txtbParkAddr", arrayAddr[0]);
-                    obj.Add("txtbMiddleServerPort", arrayAddr[1]);
+                    obj.Add("txtbMiddleServerPort", arrayAddr.Length > 1 ? arrayAddr[1] : "");
                     obj.Add("txtPMSID", pmsId);
                     obj.Add("txtscanurl", spay);
                     obj.Add("txtbCloudUploadServerUrl", uploadurl);
                     if (tb.Columns.Contains("UnSenseServer"))
                     {
                         UnSenseServer = tb.Rows[0]["UnSenseServer"].ToString();
-                        obj.Add("txtUnSenseIP", UnSenseServer.Split(':')[0]);
-                        obj.Add("txtUnSensePort", UnSenseServer.Split(':')[1]);
+                        string[] unSenseParts = UnSenseServer.Split(':');
+                        obj.Add("txtUnSenseIP", unSenseParts[0]);
+                        obj.Add("txtUnSensePort", unSenseParts.Length > 1 ? unSenseParts[1] : "");
                     }
                     if (tb.Columns.Contains("VIPServer"))
                     {
@@ -100,7 +101,7 @@ namespace BLL.ManageAPI
                         if (!string.IsNullOrEmpty(VIPServer))
                         {
                             obj.Add("txtVIPServer", VIPServer.Split(':')[0]);
-                            obj.Add("txtVIPPort", VIPServer.Split(':')[1]);
+                            obj.Add("txtVIPPort", VIPServer.Contains(":") ? VIPServer.Split(':')[1] : "");
                         }
                     }
                     obj.Add("txtWechatChangeUrl", WxChangeUrl);
