@@ -75,12 +75,12 @@ namespace PMS.BLL.Payment
             DataSet ds = pp.GetList(rateId);
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                if ((Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]) <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]))
-                    && inTime >= Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"])
-                    && inTime <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"])
-                    || (Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]) >= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"])
-                    && ((inTime >= DateTime.Parse("00:00:00") && inTime <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]))
-                    || (inTime <= DateTime.Parse("23:59:59") && inTime >= Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"])))))
+                if ((Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]).TimeOfDay <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]).TimeOfDay)
+                    && inTime.TimeOfDay >= Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]).TimeOfDay
+                    && inTime.TimeOfDay <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]).TimeOfDay
+                    || (Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]).TimeOfDay >= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]).TimeOfDay
+                    && ((inTime.TimeOfDay >= DateTime.Parse("00:00:00").TimeOfDay && inTime.TimeOfDay <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]).TimeOfDay)
+                    || (inTime.TimeOfDay <= DateTime.Parse("23:59:59").TimeOfDay && inTime.TimeOfDay >= Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]).TimeOfDay))))
                 {
                     if (ds.Tables[0].Rows[i]["freeTime"].ToString() != "")
                         return Convert.ToInt16(ds.Tables[0].Rows[i]["freeTime"]);
@@ -111,7 +111,7 @@ namespace PMS.BLL.Payment
                 TimeSpan beginTime = DateTime.Parse("00:00:00").TimeOfDay;
                 TimeSpan endTime = DateTime.Parse("23:59:59").TimeOfDay;
 
-                if (time1 <= time2 && time3 >= time1 && inTime <= overTm || (time1 >= time2 && ((time3 >= beginTime && time3 <= time2) || (time3 <= endTime && time3 >= time1))))
+                if (time1 <= time2 && time3 >= time1 && time3 <= time2 || (time1 >= time2 && ((time3 >= beginTime && time3 <= time2) || (time3 <= endTime && time3 >= time1))))
                 {
                     if (ds.Tables[0].Rows[i]["freeTime"].ToString() != "")
                         return Convert.ToInt16(ds.Tables[0].Rows[i]["freeTime"]);
