@@ -82,8 +82,8 @@ namespace PMS.BLL.Payment
                     }
                 }
 
-                int tempTime;
-                if (model.payTag == 0)
+                int tempTime = 0;
+                if (model != null && model.payTag == 0)
                 {
                     TimeSpan ts1 = DateTime.Now - Convert.ToDateTime(model.inTm);
                     var sumSecond1 = (int)ts1.TotalSeconds;
@@ -96,7 +96,7 @@ namespace PMS.BLL.Payment
                         tempTime = sumSecond1 / 60 + 1;
                     }
                 }
-                else
+                else if (model != null)
                 {
                     getpay.payTime = model.payTm;
                     TimeSpan ts2 = DateTime.Now - Convert.ToDateTime(model.outTm);
