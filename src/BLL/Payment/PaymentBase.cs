@@ -61,9 +61,9 @@ namespace PMS.BLL.Payment
 			{
 				RateInfo rateInfo1 = new RateInfo()
 				{
-					nml_rateId = area1Model.nml_rateId,
-					restDay_rateId = area1Model.restDay_rateId,
-					feteDay_rateId = area1Model.feteDay_rateId,
+					nml_rateId = area1Model?.nml_rateId,
+					restDay_rateId = area1Model?.restDay_rateId,
+					feteDay_rateId = area1Model?.feteDay_rateId,
 				};
 				return RateNew2.GetMoney(rateInfo1, stayTime, inTm, DateTime.Now, true, area1Model != null ? area1Model.TimeOutPayType : 1);
 			}
