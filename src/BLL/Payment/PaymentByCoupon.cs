@@ -14,8 +14,6 @@ namespace PMS.BLL.Payment
 
 		private static readonly PMS.BLL.parkCharges.T_Trade_CouponInfo T_Trade_CouponInfobll = new PMS.BLL.parkCharges.T_Trade_CouponInfo();
 
-		PMS.Model.parkCharges.T_Trade_CouponInfo T_Trade_CouponInfoModel = new PMS.Model.parkCharges.T_Trade_CouponInfo();
-
 
 		public struct CouponParams
 		{
@@ -37,6 +35,7 @@ namespace PMS.BLL.Payment
 		public decimal GetMerchantCouponMon_New(ref decimal needPay,int tmSum,CouponParams tmpCdInOutInfoTempModel,string rateId,int freeTime,AreaKd1 area1Model,ref bool isCheckPay)
 		{
 			isCheckPay = true;
+			PMS.Model.parkCharges.T_Trade_CouponInfo T_Trade_CouponInfoModel = new PMS.Model.parkCharges.T_Trade_CouponInfo();
 
 			T_Trade_CouponInfo_LTFreeInfo couponLTInfo = T_Trade_CouponInfobll.GetT_Trade_CouponInfo_LTFreeInfoModel(tmpCdInOutInfoTempModel.inCarNo);
 			if(couponLTInfo != null)
@@ -211,7 +210,7 @@ namespace PMS.BLL.Payment
 						{
 							string statTag = rateId.Substring(0,1);
 							string reteId = rateId.Substring(1,rateId.Length - 1);
-							if(T_Trade_CouponInfoModel.DisTimeType == 0)
+							if(new List<PMS.Model.parkCharges.T_Trade_CouponInfo>(dic_cd_list.Values)[dic_cd_list.Count - 1].DisTimeType == 0)
 							{
 								int remarkTm = tmSum - couponTotalTime - 1; //不足1分钟按1分钟忽略
 								DateTime outTime = DateTime.Now;
