@@ -178,7 +178,7 @@ namespace PMS.BLL.Payment
                                     break;
                                 //减免直接用基础设置里的
                                 case DiscountType.MinusFee:
-                                    DiscountPay = Convert.ToDecimal(Charge) - ReduceFee;
+                                    DiscountPay = Math.Max(0m, Convert.ToDecimal(Charge) - ReduceFee);
                                     break;
                                 //折扣打折只要计算字段就可以了
                                 case DiscountType.Discount:
@@ -197,6 +197,8 @@ namespace PMS.BLL.Payment
                                         modelPc = dalPc.GetModel(devAdr);
                                     DiscountPay = GetNewAmount(tckBargainInfoTempModel, begainInfoTemp.rateId.ToString(), modelPc, FreeTime);
                                     break;
+                                default:
+                                    return 5;
                             }
                             return 1;
                         }
