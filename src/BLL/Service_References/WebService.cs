@@ -43,6 +43,8 @@ namespace BLL.Service_References
             catch (WebException e)
             {
                 HttpWebResponse WebResponse = (HttpWebResponse)e.Response;
+                if (WebResponse == null)
+                    return e.Message;
                 StringBuilder Message = new StringBuilder();
 
                 StreamReader OResponseStream = new StreamReader(WebResponse.GetResponseStream(), Encoding.UTF8);
@@ -114,6 +116,8 @@ namespace BLL.Service_References
             catch (WebException e)
             {
                 HttpWebResponse WebResponse = (HttpWebResponse)e.Response;
+                if (WebResponse == null)
+                    return e.Message;
                 StringBuilder Message = new StringBuilder();
 
                 StreamReader OResponseStream = new StreamReader(WebResponse.GetResponseStream(), Encoding.UTF8);
@@ -141,9 +145,9 @@ namespace BLL.Service_References
                 SR.Close();
                 return WSDL.SelectSingleNode("//@targetNamespace").Value;
             }
-            catch (Exception Exception_Info)
+            catch (Exception)
             {
-                return Exception_Info.ToString();
+                throw;
             }
         }
 
@@ -239,8 +243,12 @@ namespace BLL.Service_References
         private static string ParsToString(Hashtable Pars)
         {
             StringBuilder sb = new StringBuilder();
-            foreach (string k in Pars.Keys.Cast<string>().Where(k => sb.Length > 0).Select(k => "&"))
-                sb.Append(k);
+            foreach (string k in Pars.Keys.Cast<string>())
+            {
+                if (sb.Length > 0)
+                    sb.Append("&");
+                sb.Append(WebUtility.UrlEncode(k) + "=" + WebUtility.UrlEncode(Convert.ToString(Pars[k])));
+            }
             return sb.ToString();
         }
 
