@@ -12,7 +12,7 @@ namespace PMS.BLL.hardwareSetting
         public static void SCLEDMethod(string message)
         {
             int ledID = 0;
-            string[] strArr = message.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] strArr = message.Split(new string[] { "|" }, StringSplitOptions.None);
             string str1 = "";
             string str2 = "";
             string str3 = "";
