@@ -339,6 +339,10 @@ namespace PMS.BLL.Payment
                 if (InTm > 0)
                 {
                     DateTime NowTm = DateTime.Now;
+                    if (monthlyNeedPayParams_InArea.AreaRuleModel.ParkType == 1)//全天收费按内嵌停留时间计算
+                    {
+                        OldInTime = NowTm.AddMinutes(-InTm);
+                    }
                     return CalAreaRulePayMon(monthlyNeedPayParams_InArea, ref OldInTime, NowTm, true);
                 }
             }
