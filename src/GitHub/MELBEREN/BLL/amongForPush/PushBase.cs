@@ -71,7 +71,7 @@ namespace PMS.BLL.otherSysInteface
                             System.Threading.Tasks.Task.Run(() => param.Callback_park_Out()).Wait();
                         }
                     }
-                    if (sysType[83] == '1')//杭州微泊智慧平台
+                    if (sysType.Length > 83 && sysType[83] == '1')//杭州微泊智慧平台
                     {
                         PushToHB.Callback_param param = new PushToHB.Callback_param
                         {
@@ -93,7 +93,7 @@ namespace PMS.BLL.otherSysInteface
                             System.Threading.Tasks.Task.Run(() => param.Callback_park_Out()).Wait();
                         }
                     }
-                    if (sysType[90] == '1')//杭州微泊智慧平台-开票
+                    if (sysType.Length > 90 && sysType[90] == '1')//杭州微泊智慧平台-开票
                     {
                         if (PayDetail != null)
                         {
