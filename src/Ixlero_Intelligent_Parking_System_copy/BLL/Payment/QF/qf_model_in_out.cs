@@ -96,11 +96,22 @@ namespace PMS.BLL.Payment.QF
                 RecModel = GetJson_Req(RecModel);
                 JObject JSONArray = JObject.Parse(RecModel);
                 //保存数据
-                OverDealInfo(JSONArray);
+                try
+                {
+                    OverDealInfo(JSONArray);
+                    JObject okObj = new JObject();
+                    okObj.Add("code", "000000");
+                    okObj.Add("message", "");
+                    return GetJsonInfo(okObj);
+                }
+                catch (Exception ex)
+                {
+                    ExLog.ExceptionLog(ex.Message);
+                }
             }
             JObject obj = new JObject();
-            obj.Add("code", "000000");
-            obj.Add("message", "");
+            obj.Add("code", "111111");
+            obj.Add("message", "收费失败");
             return GetJsonInfo(obj);
         }
 
@@ -225,11 +236,13 @@ namespace PMS.BLL.Payment.QF
                         catch (Exception ex)
                         {
                             ExLog.ExceptionLog(ex.ToString());
+                            throw;
                         }
                     }
                     else
                     {
                         ExLog.ExceptionLog("未查询到" + serialNum + "交易信息");
+                        throw new Exception("未查询到" + serialNum + "交易信息");
                     }
 
                 }
@@ -238,6 +251,7 @@ namespace PMS.BLL.Payment.QF
             catch (Exception ex)
             {
                 ExLog.ExceptionLog(ex.ToString());
+                throw;
             }
         }
     }
