@@ -285,7 +285,7 @@ namespace PMS.BLL.otherSysInteface
                 JObject ReqObj = new JObject { };
                 ReqObj.Add("parkCode", parkId);
                 ReqObj.Add("plateNo", plate);
-                ReqObj.Add("plateColor", plate.Length > 7 ? "5" : "1");
+                ReqObj.Add("plateColor", plateColor);
                 ReqObj.Add("recordId", recordId);
                 ReqObj.Add("inTime", inTm);
                 ReqObj.Add("actualPay", actualPay);
