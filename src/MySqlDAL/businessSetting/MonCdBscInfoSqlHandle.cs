@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Text;
+using System.Threading;
 using MySqlConnector;
 using Newtonsoft.Json.Linq;
 using static MySqlDAL.parkCharges.RecordsDalHelper;
@@ -17,6 +18,7 @@ namespace MySqlDAL.businessSetting
     {
         private const string Columns = "orderId,cdId,cdCode,carNum,name,phone,uAddr,uIdCdNum,kd_id,MonKdID,st_tm,ov_tm,devTag,isOpen,lastDoTm,carType,carColor,addMsg1,addMsg2,cdTag,inStatus,Spaces,ParkID,allAddMon,addMonUserCode,LeftMon,AlarmMon";
         private const string UpdateSet = "cdId=@cdId,cdCode=@cdCode,carNum=@carNum,name=@name,phone=@phone,uAddr=@uAddr,uIdCdNum=@uIdCdNum,kd_id=@kd_id,MonKdID=@MonKdID,st_tm=@st_tm,ov_tm=@ov_tm,devTag=0,isOpen=@isOpen,lastDoTm=@lastDoTm,carType=@carType,carColor=@carColor,Spaces=@Spaces,allAddMon=@allAddMon,addMonUserCode=@addMonUserCode";
+        private static int orderSeq = new Random().Next(0, 900);
 
         public MonCdBscInfoSqlHandle()
         { }
@@ -786,7 +788,7 @@ namespace MySqlDAL.businessSetting
         {
             if (string.IsNullOrEmpty(model.orderId))
             {
-                model.orderId = "MO" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + new Random().Next(100, 1000).ToString();
+                model.orderId = "MO" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + (100 + (Interlocked.Increment(ref orderSeq) & 0x7fffffff) % 900).ToString();
             }
             List<KeyValuePair<string, MySqlParameter[]>> sqlList = new List<KeyValuePair<string, MySqlParameter[]>>();
             sqlList.Add(new KeyValuePair<string, MySqlParameter[]>("insert into MonCdBscInfo(" + Columns + ") values (@" + Columns.Replace(",", ",@") + ")", Parameters(model)));
