@@ -120,7 +120,7 @@ namespace MySqlDAL.businessSetting
         /// </summary>
         public int Add_Cloud(MonCdKdInfo model, PMS.Model.businessSetting.MonCdLimitTmInfo model2)
         {
-            int id = GetMonKdIDModel(model.MonKdID);
+            int id = string.IsNullOrEmpty(model.MonKdID) ? 0 : GetMonKdIDModel(model.MonKdID);
             int rows;
             if (id > 0)
             {
@@ -151,7 +151,21 @@ namespace MySqlDAL.businessSetting
         /// </summary>
         public int Add_Qf_MonCardType(JObject obj)
         {
-            MonCdKdInfo model = new MonCdKdInfo();
+            MonCdKdInfo model = null;
+            if (Str(obj, "MonKdID") != "")
+            {
+                MySqlParameter[] parameters = {
+                        new MySqlParameter("@id", GetMonKdIDModel(Str(obj, "MonKdID")))};
+                DataSet ds = DbHelperMySQL.Query("select * from MonCdKdInfo where id=@id limit 1", parameters);
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    model = DataRowToModel(ds.Tables[0].Rows[0]);
+                }
+            }
+            if (model == null)
+            {
+                model = new MonCdKdInfo();
+            }
             model.MonKdID = Str(obj, "MonKdID");
             model.name = Str(obj, "name");
             model.psbkSta = IntOf(obj, "psbkSta");
