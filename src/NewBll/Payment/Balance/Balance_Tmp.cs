@@ -258,7 +258,7 @@ namespace PMS.BLL.Payment.Balance
                 tckBargainInfoTempModel.deadline = deadLine;
             }
 
-            if (!string.IsNullOrEmpty(model.OtherInfo))
+            if (!string.IsNullOrEmpty(model.OtherInfo) && !model.OtherInfo.ToUpper().Equals("NONE"))
             {
                 JObject jsonData = JObject.Parse(model.OtherInfo);
                 JToken obj = jsonData["license"];
@@ -329,7 +329,7 @@ namespace PMS.BLL.Payment.Balance
             tckBargainInfoDetailModel.ParkId = PSModel.ParkInfoID;
             tckBargainInfoDetailModel.addMonUserCode = model.UserCode;
             tckBargainInfoDetailBuss.Update(tckBargainInfoDetailModel);
-            if (parkPlateNo == "0")
+            if (parkPlateNo[5] == '0')
             {
                 tckBargainInfoTemp.UpdateOne(tckBargainInfoTempModel);
                 if (PSModel.IsCenter == 0) //对于非0号物理区，叠加处理ETC临时表置下线的逻辑
@@ -397,7 +397,7 @@ namespace PMS.BLL.Payment.Balance
             receive_atm_info_model.dealMon = Convert.ToDecimal(model.RealPay); //缴费金额 
             receive_atm_info_model.dealTm = tckBargainInfoTempDetailModel.payTm;
             receive_atm_info_model.serialNum = tckBargainInfoTempDetailModel.serialNum;
-            receive_atm_info_model.printSlip = int.Parse(model.P_Slip);   //是否打印小票
+            receive_atm_info_model.printSlip = int.Parse(string.IsNullOrEmpty(model.P_Slip) ? "0" : model.P_Slip);   //是否打印小票
             receive_atm_info_model.CardPlan = model.CardPlan; //卡片种类
             receive_atm_info_model.CardBin = model.CardBin;  //发卡行号
             receive_atm_info_model.EntryMode = model.EntryMode;
