@@ -249,7 +249,7 @@ namespace PMS.BLL.Card
                         monModel.outUserCode = "001";
                         monModel.leaveTm = Convert.ToInt32((monModel.outTm - monModel.inTm).TotalMinutes);
                         monModel.dealTag = 1;
-                        monCdInOutInfoTemp.Update(monModel);
+                        monCdInOutInfoTemp.Add(monModel);
                     }
                     mon.UpdateCdStatus(cardNo, "out", "out");
                 }
