@@ -151,7 +151,7 @@ namespace PMS.BLL.Card
                 {
                     string devAdr = devInfo.devAdr;
                     DateTime now = DateTime.Now;
-                    int leaveTm = (int)(addMonCdConsumeInfoPersonalTempModel.outTm - addMonCdConsumeInfoPersonalTempModel.inTm).TotalMinutes;
+                    int leaveTm = (int)(now - addMonCdConsumeInfoPersonalTempModel.inTm).TotalMinutes;
                     int area2ID = dal_devConnDevInfo.GetModel(devAdr).AreaId;
                     AreaKd2 area2Model = area2.GetModel(area2ID);
                     AreaKd1 area1model = area1.GetModel(area2Model.areaKd1_id);
