@@ -99,7 +99,7 @@ namespace PMS.BLL.Payment
                         TmpCdInOutInforTempModel.shouldPay += rentMoney;
                         TmpCdInOutInforTempModel.rateId = kdInfoModel.rateId;
                     }
-                    settleTag = kdInfoModel.settle_tag;
+                    settleTag = kdInfoModel != null ? kdInfoModel.settle_tag : 0;
                     m_result.payMon = rentMoney;
                     if (!string.IsNullOrEmpty(m_result.devAdr))
                     {
