@@ -54,7 +54,7 @@ namespace PMS.BLL.hardwareSetting
                     {
                         if (!string.IsNullOrEmpty(endpoint) && !string.IsNullOrEmpty(accessKeyId) && !string.IsNullOrEmpty(accessKeySecret))
                         {
-                            client_obs = new HuaweiOBS.OBS.ObsClient(accessKeySecret, accessKeyId, "https://" + endpoint);
+                            client_obs = new HuaweiOBS.OBS.ObsClient(accessKeyId, accessKeySecret, "https://" + endpoint);
                         }
                     }
                     else if (endpoint.ToLower().Contains("ctyun"))
@@ -143,7 +143,7 @@ namespace PMS.BLL.hardwareSetting
                     {
                         OBS.Model.PutObjectRequest putObjectRequest = new OBS.Model.PutObjectRequest()
                         {
-                            BucketName = "jnimage",
+                            BucketName = bucketName,
                             ObjectKey = key,
                             FilePath = localFileName
                         };
