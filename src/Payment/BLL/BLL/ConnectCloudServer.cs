@@ -13,6 +13,7 @@ namespace PMS.BLL
     public class ConnectCloudServer
     {
         private readonly byte[] bufferForServer;
+        private readonly Decoder decoderForServer = Encoding.GetEncoding("GB2312").GetDecoder();
         private string halfMsg_All;
         public static readonly ConnectCloudServer Instance = new ConnectCloudServer();
         public static TcpClient clientToServer;
@@ -54,7 +55,9 @@ namespace PMS.BLL
                     if ((stream != null) && stream.CanRead)
                     {
                         int num = stream.EndRead(ar);
-                        string str = Encoding.GetEncoding("GB2312").GetString(this.bufferForServer, 0, num);
+                        char[] chars = new char[num + 1];
+                        int charCount = this.decoderForServer.GetChars(this.bufferForServer, 0, num, chars, 0);
+                        string str = new string(chars, 0, charCount);
                         if ((num > 0) && (str.Trim() != ""))
                         {
                             if (str.IndexOf('<') == 0)
@@ -66,7 +69,14 @@ namespace PMS.BLL
                             {
                                 string str3 = Regex.Match(this.halfMsg_All, pattern).Groups[0].Value;
                                 this.halfMsg_All = this.halfMsg_All.Remove(0, str3.Length);
-                                ProcessCommunication.RecieveTCPCloud(str3);
+                                try
+                                {
+                                    ProcessCommunication.RecieveTCPCloud(str3);
+                                }
+                                catch (Exception exception)
+                                {
+                                    ExLog.ExceptionLog_Other(exception.ToString());
+                                }
                             }
                             if ((clientToServer != null) && clientToServer.Client.Connected)
                             {
@@ -77,6 +87,16 @@ namespace PMS.BLL
                                     stream.BeginRead(this.bufferForServer, 0, 0x200, new AsyncCallback(this.ReceiveServerMsg), null);
                                 }
                             }
+                        }
+                        else if (num > 0)
+                        {
+                            stream.BeginRead(this.bufferForServer, 0, 0x200, new AsyncCallback(this.ReceiveServerMsg), null);
+                        }
+                        else
+                        {
+                            this.decoderForServer.Reset();
+                            clientToServer.Close();
+                            clientToServer = null;
                         }
                     }
                 }
