@@ -44,12 +44,18 @@ namespace PMS.BLL
             try
             {
                 int num = clientToServer.GetStream().EndRead(ar);
+                if (num == 0)
+                {
+                    clientToServer.Close();
+                    clientToServer = null;
+                    return;
+                }
                 string str = Encoding.GetEncoding("GB2312").GetString(this.bufferForServer, 0, num);
                 if (str.Trim() != "")
                 {
                     UnSensePayOpreate.Instance.ProcessUnSenseReturn(str.Trim());
-                    clientToServer.GetStream().BeginRead(this.bufferForServer, 0, 0x200, new AsyncCallback(this.ReceiveServerMsg), null);
                 }
+                clientToServer.GetStream().BeginRead(this.bufferForServer, 0, 0x200, new AsyncCallback(this.ReceiveServerMsg), null);
             }
             catch (Exception exception)
             {
