@@ -180,6 +180,7 @@ namespace PMS.BLL
                         if (tmpCdInOutInfoTemp.Add(temp3))
                         {
                             global::Common.ExLog.ExceptionLog("补录临停外嵌交易成功");
+                            return true;
                         }
                     }
                     else
@@ -198,6 +199,7 @@ namespace PMS.BLL
                         if (tmpCdInOutInfoTemp.AddInArea(temp4))
                         {
                             global::Common.ExLog.ExceptionLog("补录临停内嵌交易成功");
+                            return true;
                         }
                     }
                 }
