@@ -109,10 +109,10 @@ namespace PMS.BLL.otherSysInteface
                 };
 
                 jObject.Add("entryQRCode", entryQRCode);
-                if (entryQRCode.Length > 12)
+                if (entryQRCode.Length > 15)
                 {
                     DateTime time;
-                    if (DateTime.TryParse(DateTime.Now.ToString("yyyy") + "-" + entryQRCode.Substring(2, 2) + "-" + entryQRCode.Substring(4, 2) + " " + entryQRCode.Substring(6, 2) + ":" + entryQRCode.Substring(8, 2) + ":" + entryQRCode.Substring(10, 2), out time))
+                    if (DateTime.TryParse(DateTime.Now.ToString("yyyy") + "-" + entryQRCode.Substring(6, 2) + "-" + entryQRCode.Substring(8, 2) + " " + entryQRCode.Substring(10, 2) + ":" + entryQRCode.Substring(12, 2) + ":" + entryQRCode.Substring(14, 2), out time))
                     {
                         jObject.Add("dateTime", time.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'"));
                     }
@@ -212,7 +212,7 @@ namespace PMS.BLL.otherSysInteface
                 {
                     string imageAdr = initTk.GetList().Tables[0].Rows[0]["imageAdr"].ToString();
                     string callImage = GetCallImage(imageAdr, gateId, devconndevinfoM);
-                    if (set_zh != null)
+                    if (set_zh != null && !string.IsNullOrEmpty(callImage))
                     {
                         Dictionary<string, object> dicPostValues = new Dictionary<string, object>()
                         {
@@ -226,7 +226,7 @@ namespace PMS.BLL.otherSysInteface
                         string url = set_zh.SingaporeUrl + "/api/v1/pms/gate-image/upload";
                         NameValueCollection dicFiles = new NameValueCollection()
                         {
-                            { "Image", imageAdr + "\\" + callImage }
+                            { "Image", callImage }
                         };
                         string result = HttpService.PostMultipartFormData(dicPostValues, url, "Bearer " + dicPostValues["OAuthHeader"].ToString(), dicFiles, set_zh.ImgPath);
                         if (!string.IsNullOrEmpty(result))
