@@ -52,7 +52,15 @@ namespace PMS.BLL.otherSysInteface
             string[] paths = VIPServer.Split(':');
             serverUrl = "http://" + paths[0] + ":" + paths[1] + callbackUrl;
             string str = HttpService.PostRequestTest(JsonConvert.SerializeObject(jsonBody), serverUrl, "application/json");//调用API
-            var data = JObject.Parse(str);
+            JObject data;
+            try
+            {
+                data = JObject.Parse(str);
+            }
+            catch (Exception)
+            {
+                return pay;
+            }
             if (GetInfoFromJObject(data, "errcode") == "0")
             {
                 pay = decimal.Parse(GetInfoFromJObject(data, "deduction_fee"));
@@ -82,7 +90,15 @@ namespace PMS.BLL.otherSysInteface
             string str = HttpService.PostRequestTest(JsonConvert.SerializeObject(jsonBody), serverUrl, "application/json");//调用API
             if (!string.IsNullOrEmpty(str))
             {
-                var data = JObject.Parse(str);
+                JObject data;
+                try
+                {
+                    data = JObject.Parse(str);
+                }
+                catch (Exception)
+                {
+                    return pay;
+                }
                 if (GetInfoFromJObject(data, "errcode") == "0")
                 {
                     int reduce_park_hour = int.Parse(GetInfoFromJObject(data, "reduce_park_hour")) * 60;
@@ -120,7 +136,15 @@ namespace PMS.BLL.otherSysInteface
             string[] paths = VIPServer.Split(':');
             serverUrl = "http://" + paths[0] + ":" + paths[1] + callbackUrl;
             string str = HttpService.PostRequestTest(JsonConvert.SerializeObject(jsonBody), serverUrl, "application/json");//调用API
-            var data = JObject.Parse(str);
+            JObject data;
+            try
+            {
+                data = JObject.Parse(str);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
             if (GetInfoFromJObject(data, "errcode") == "0")
             {
                 return true;
