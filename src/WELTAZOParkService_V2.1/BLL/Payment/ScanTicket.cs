@@ -254,7 +254,7 @@ namespace PMS.BLL.Payment
                     if (tckBargainInfoTempOther != null && (tckBargainInfoTempOther.inTm > tckBargainInfoTempModel.inTm))
                     {
                         int resultNew = (int)(tckBargainInfoTempOther.inTm - tempTicketInTime).TotalMinutes;
-                        int rateID = int.Parse(RateId.Substring(1, RateId.Length - 1));
+                        int rateID = int.Parse(rateInfo.nml_rateId.Substring(1, rateInfo.nml_rateId.Length - 1));
                         var area2FreeTime = BLL.parkCharges.RateNew2.GetFreeTime(rateID.ToString(), tempTicketInTime);
                         if (resultNew > area2FreeTime)
                         {
