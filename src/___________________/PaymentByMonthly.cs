@@ -55,10 +55,15 @@ namespace PMS.BLL.Payment
                     tmpCdInOutInfoTempModel.parkId = monModel.ParkID;
 
                     tmpCdInOutInfoTempBusiness.Add(tmpCdInOutInfoTempModel);
+                    PMS.Model.parkCharges.TmpCdInOutInfoTemp addedModel = tmpCdInOutInfoTempModel;
                     tmpCdInOutInfoTempModel = tmpCdInOutInfoTempBusiness.GetModel(monModel.cdId, monModel.ParkID);
                     if (tmpCdInOutInfoTempModel != null)//会校验入场业务是否已完成
                     {
                         tmpCdInOutInfoTempBusiness.Update(tmpCdInOutInfoTempModel);//入场业务完成
+                    }
+                    else
+                    {
+                        tmpCdInOutInfoTempModel = addedModel;
                     }
                     monModel.serialNum = monModel.serialNum;
                     monModel.outTm = tmpCdInOutInfoTempModel.inTm;
@@ -184,9 +189,9 @@ namespace PMS.BLL.Payment
                     #region 优惠
                     decimal RealSum = m_result.payMon;
                     bool canCoupon = true;
-                    decimal gainCouponSum = PaymentByCoupon.instance.GetMerchantCouponMon_New(ref RealSum, StayOverTime, param, RateID, 0, area1Model, ref canCoupon);
+                    decimal gainCouponSum = StayOverTime > 0 ? m_result.couponMon : PaymentByCoupon.instance.GetMerchantCouponMon_New(ref RealSum, StayOverTime, param, RateID, 0, area1Model, ref canCoupon);
                     m_result.couponMon = gainCouponSum;
-                    if (RealSum < m_result.payMon)
+                    if (RealSum < m_result.payMon || StayOverTime > 0)
                         m_result.payMon = RealSum;
                     else
                         m_result.payMon = RealSum - gainCouponSum > 0 ? RealSum - gainCouponSum : 0;
@@ -211,9 +216,9 @@ namespace PMS.BLL.Payment
                     #region 优惠
                     bool canCoupon = true;
                     decimal RealSum = m_result.payMon;
-                    decimal gainCouponSum = PaymentByCoupon.instance.GetMerchantCouponMon_New(ref RealSum, StayOverTime, param, RateID, 0, area1Model, ref canCoupon);
+                    decimal gainCouponSum = StayOverTime > 0 ? m_result.couponMon : PaymentByCoupon.instance.GetMerchantCouponMon_New(ref RealSum, StayOverTime, param, RateID, 0, area1Model, ref canCoupon);
                     m_result.couponMon = gainCouponSum;
-                    if (RealSum < m_result.payMon)
+                    if (RealSum < m_result.payMon || StayOverTime > 0)
                         m_result.payMon = RealSum;
                     else
                         m_result.payMon = RealSum - gainCouponSum > 0 ? RealSum - gainCouponSum : 0;
@@ -307,7 +312,10 @@ namespace PMS.BLL.Payment
                     decimal RealSum = m_result.payMon;
                     decimal gainCouponSum = PaymentByCoupon.instance.GetMerchantCouponMon_New(ref RealSum, StayOverTime, param, RateID, 0, area1Model, ref canCoupon);
                     m_result.couponMon = gainCouponSum;
-                    m_result.payMon = RealSum - gainCouponSum > 0 ? RealSum - gainCouponSum : 0;
+                    if (RealSum < m_result.payMon)
+                        m_result.payMon = RealSum;
+                    else
+                        m_result.payMon = RealSum - gainCouponSum > 0 ? RealSum - gainCouponSum : 0;
                     ExLog.ExceptionLog("车牌" + monCdBscInfoModel.cdId + "优惠后金额" + m_result.payMon.ToString() + "元");
                     #endregion
                     if (m_result.payMon > 0)
