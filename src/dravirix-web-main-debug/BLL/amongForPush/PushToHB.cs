@@ -244,7 +244,7 @@ namespace PMS.BLL.otherSysInteface
                     param.Add("leavePlace", devoutInfo.devName);
                     param.Add("dev_code", devoutInfo.devAdr);
                     param.Add("parkStopTime", tmpCdInOutInfoTempModel.leaveTm);
-                    int accountReceived = Convert.ToInt32(tmpCdInOutInfoTempModel.shouldPay * 100);
+                    int accountReceived = Convert.ToInt32(tmpCdInOutInfoTempModel.realPay * 100);
                     int accountReceivable = Convert.ToInt32(tmpCdInOutInfoTempModel.shouldPay * 100);
                     int couponAmount = Convert.ToInt32(tmpCdInOutInfoTempModel.ptickets * 100);
                     param.Add("carType", CarType);
