@@ -100,7 +100,7 @@ namespace PMS.BLL.Payment.Balance
                         model_InOut.outUserCode = model.UserCode;  //岗亭编号   
                         model_InOut.leaveTm = Convert.ToInt32((model_InOut.outTm - model_InOut.inTm).TotalMinutes);  //停车时长
                         model_InOut.dealTag = 1;  //操作类型                     
-                        MonCarInOutSql.Update(model_InOut);
+                        MonCarInOutSql.Add(model_InOut);
                     }
                     model_InOut = MonCarInOutSql.GetModelTao(model.TranContent);
                     if (model_InOut != null)
