@@ -174,7 +174,7 @@ namespace PMS.BLL.parkCharges
                     global::Common.ExLog.ExceptionLog("计算费率异常rate2Model为空,查询id=" + id.ToString());
                     return 0;
                 }
-                int parkDay = 0;
+                int parkDay = stayTime / 1440;
                 int parkTime = stayTime;
                 int freeTm = Convert.ToInt16(rateModel2.freeTime);
                 float fstDayMon = rateModel1.fstDayMon;
@@ -388,13 +388,13 @@ namespace PMS.BLL.parkCharges
                 float thenDayMon = spRateModel1.thenDayMon;
                 paramfreeTime = freeTm;
                 global::Common.ExLog.ExceptionLog("特殊费率免费时间=" + freeTm.ToString());
-                if (parkTime <= freeTm)
+                if (isCalFreeTime && parkTime <= freeTm)
                 {
                     mon = 0;
                     OverTm = overTime.AddMinutes((freeTm - parkTime));
                     return mon;
                 }
-                if (spRateModel1.isForBuss == 1)
+                if (spRateModel1.isForBuss == 1 || !isCalFreeTime)
                 {
                     parkTime = stayTime;
                     parkDay = parkTime / 1440;
@@ -995,6 +995,11 @@ namespace PMS.BLL.parkCharges
                             return rateModel1.maxMon;
                     }
                     return mon * rateModel1.promotion;
+                }
+                if (fstDayMon == 0 && thenDayMon == 0)
+                {
+                    //不封顶
+                    AddMonMutiTm(parkTime, InTime, flag, id, ref mon, parkDay);
                 }
                 if (fstDayMon != 0 || thenDayMon != 0)
                 {
