@@ -1747,7 +1747,7 @@ namespace PMS.BLL.parkCharges
             DataSet ds = rate2.GetList(rateID);
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                if (Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]) <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"])
+                if (Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]).TimeOfDay <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]).TimeOfDay
                     && inTime.TimeOfDay >= Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]).TimeOfDay && inTime.TimeOfDay <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]).TimeOfDay)
                 {
                     if (ds.Tables[0].Rows[i]["freeTime"].ToString() != "")
@@ -1761,7 +1761,7 @@ namespace PMS.BLL.parkCharges
                 }
                 else
                 {
-                    if (Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]) >= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]))
+                    if (Convert.ToDateTime(ds.Tables[0].Rows[i]["bgnTm"]).TimeOfDay >= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]).TimeOfDay)
                     {
                         if (inTime.TimeOfDay >= DateTime.Parse("00:00:00").TimeOfDay && inTime.TimeOfDay <= Convert.ToDateTime(ds.Tables[0].Rows[i]["overTm"]).TimeOfDay)
                         {
