@@ -8,7 +8,6 @@ namespace BLL.ManageAPI
     public class RelevanceMan : BaseAPI
     {
         private readonly PMS.BLL.hardwareSetting.PcPlateIdentify PcBll = new PMS.BLL.hardwareSetting.PcPlateIdentify();
-        private PMS.Model.hardwareSetting.PcPlateIdentify PcModel = new PMS.Model.hardwareSetting.PcPlateIdentify();
         private readonly DevSettingBusiness devSettingBusiness = new DevSettingBusiness();
         public static readonly RelevanceMan instance = new RelevanceMan();
         #region 车牌识别
@@ -21,7 +20,7 @@ namespace BLL.ManageAPI
         /// <param name="objReq"></param>
         public JObject UpdatePlateIdentify(JObject objReq)
         {
-            PcModel = new PMS.Model.hardwareSetting.PcPlateIdentify
+            PMS.Model.hardwareSetting.PcPlateIdentify PcModel = new PMS.Model.hardwareSetting.PcPlateIdentify
             {
                 id = int.Parse((objReq["id"]).ToString()),
                 videoCode = (objReq["videoCode"]).ToString(),
