@@ -94,12 +94,20 @@ namespace PMS.BLL
                         flag = this.TryConnect(ServerIP, Port);
                         if (flag)
                         {
-                            using (StreamWriter writer2 = new StreamWriter(clientToServer_Plate.GetStream(), Encoding.GetEncoding("GB2312"), -1, true))
+                            try
                             {
-                                writer2.Write(msg);
-                                writer2.Flush();
+                                using (StreamWriter writer2 = new StreamWriter(clientToServer_Plate.GetStream(), Encoding.GetEncoding("GB2312"), -1, true))
+                                {
+                                    writer2.Write(msg);
+                                    writer2.Flush();
+                                }
+                                flag = true;
                             }
-                            flag = true;
+                            catch (Exception exception2)
+                            {
+                                ExLog.ExceptionLog_Other(exception2.ToString());
+                                flag = false;
+                            }
                         }
                     }
                 }
