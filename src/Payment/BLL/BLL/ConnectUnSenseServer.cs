@@ -89,10 +89,18 @@ namespace PMS.BLL
                     flag = this.TryConnect(ServerIP, Port);
                     if (flag)
                     {
-                        StreamWriter writer2 = new StreamWriter(clientToServer.GetStream(), Encoding.GetEncoding("GB2312"));
-                        writer2.Write(msg);
-                        writer2.Flush();
-                        flag = true;
+                        try
+                        {
+                            StreamWriter writer2 = new StreamWriter(clientToServer.GetStream(), Encoding.GetEncoding("GB2312"));
+                            writer2.Write(msg);
+                            writer2.Flush();
+                            flag = true;
+                        }
+                        catch (Exception exception2)
+                        {
+                            ExLog.ExceptionLog_Other(exception2.ToString());
+                            flag = false;
+                        }
                     }
                 }
             }
