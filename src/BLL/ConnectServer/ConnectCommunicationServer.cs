@@ -14,6 +14,7 @@ namespace PMS.BLL.ConnectServer
         private static TcpClient clientToServer;
 
         private readonly byte[] bufferForServer = new byte[512];
+        private readonly Decoder decoderForServer = Encoding.GetEncoding("GB2312").GetDecoder();
 
         private bool TryConnect(string ServerIP, string Port)
         {
@@ -104,7 +105,8 @@ namespace PMS.BLL.ConnectServer
             try
             {
                 var Length = clientToServer.GetStream().EndRead(ar);
-                var msg = Encoding.GetEncoding("GB2312").GetString(bufferForServer, 0, Length);
+                var chars = new char[Length + 1];
+                var msg = new string(chars, 0, decoderForServer.GetChars(bufferForServer, 0, Length, chars, 0));
                 if (msg.Trim() != "")
                 {
                     ProcessCommunication.SendMsgToCloud(msg);
@@ -113,6 +115,12 @@ namespace PMS.BLL.ConnectServer
                 if (Length > 0)
                 {
                     clientToServer.GetStream().BeginRead(bufferForServer, 0, 512, ReceiveServerMsg, null);
+                }
+                else
+                {
+                    decoderForServer.Reset();
+                    clientToServer.Close();
+                    clientToServer = null;
                 }
             }
             catch (Exception e)
