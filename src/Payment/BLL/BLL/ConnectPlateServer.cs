@@ -62,6 +62,10 @@ namespace PMS.BLL
                             ExLog.TransferServerLog("ConnectPlateServer 收到信息" + str + ",转发云端中转服务器");
                             ProcessCommunication.UpPicAndSendMsg(str, "");
                         }
+                        else if (num > 0)
+                        {
+                            stream.BeginRead(this.bufferForServer, 0, 0x200, new AsyncCallback(this.ReceiveServerMsg), null);
+                        }
                     }
                 }
             }
