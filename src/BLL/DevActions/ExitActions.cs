@@ -92,7 +92,7 @@ namespace PMS.BLL.DevActions
             else if (tmpCdInOutInfoTempModel.payTag == 0 && tmpCdInOutInfoTempModel.dealTag == 0)
             {
                 PMS.Model.hardwareSetting.DevConnDevInfo model = devConnDevInfo.GetModel(devAdr);
-                AreaKd2 model2 = area2.GetModel(model.AreaId);
+                AreaKd2 model2 = area2.GetModel(model.AreaId == 0 ? model.devwayId : model.AreaId);
                 AreaKd1 areaKd1Model = area1.GetModel(model2.areaKd1_id);
                 int stayTime = RateNew2.GetParkTime(DateTime.Now, Convert.ToDateTime(tmpCdInOutInfoTempModel.inTm));
                 DateTime inTime2 = tmpCdInOutInfoTempModel.inTm;
