@@ -467,7 +467,7 @@ namespace PMS.BLL.hardwareSetting
                         PMS.Model.hardwareSetting.DevConnDevInfo tempdevconn = M_devConnDevInfo.GetModel(TempDevAdr);
                         if (tempdevconn != null)
                         {
-                            areaKd2 = area2.GetModel(tempdevconn.AreaId);
+                            areaKd2 = area2.GetModel(tempdevconn.AreaId == 0 ? tempdevconn.devwayId : tempdevconn.AreaId);
                             if (areaKd2 == null)
                             {
                                 return null;
