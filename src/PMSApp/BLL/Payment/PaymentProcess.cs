@@ -543,7 +543,7 @@ namespace PMS.BLL.Payment
                                 var DevInfoModel = devConnDevInfoBll.GetModel(pressInfoModel.devAdr);
                                 if (DevInfoModel != null)
                                 {
-                                    var area2Model = area2.GetModel(DevInfoModel.AreaId);
+                                    var area2Model = area2.GetModel(DevInfoModel.AreaId == 0 ? DevInfoModel.devwayId : DevInfoModel.AreaId);
                                     if(area2Model != null && area2Model.isIn == 0)
                                     {
                                         ExLog.ExceptionLog(model.inCarNo + "最后一次识别地址是" + pressInfoModel.devAdr+DevInfoModel.devTag);
