@@ -774,7 +774,7 @@ namespace PMS.BLL.Payment
                         DevCom = PcInfoModel.devCom;
                     }
                     ConnectClientServer.Instance.SendMsgToServer(sendstr, DevCom, "30001", devAdr, MyVar.ClientAPIUrl);
-                    if ((PushBase.sysType[90] == '1') && tmpCdInOutInfoTempModel != null)//推送离场已缴费消息
+                    if (PushBase.sysType.Length > 90 && PushBase.sysType[90] == '1' && tmpCdInOutInfoTempModel != null)//推送离场已缴费消息
                     {
                         string infoStr = "<Msg=Req;" +
                             "Type=ExitHavePay;" +
@@ -1020,7 +1020,7 @@ namespace PMS.BLL.Payment
 
             addMonToTmpDealTempModel.AddMsg4 = "2"; //月租收费标识*
 
-            if (PushBase.sysType[93] == '0' && monCdBscInfoModel != null)
+            if ((PushBase.sysType.Length <= 93 || PushBase.sysType[93] == '0') && monCdBscInfoModel != null)
             {
                 CheckMoreThanSpaces_Monthly(new CheckMoreThanSpaces
                 {
