@@ -119,7 +119,7 @@ namespace PMS.BLL.otherSysInteface
           
                 item.Add("parkStopTime", tmpCdInOutInfoTempModel.leaveTm);
                 item.Add("carType", CarType);
-                int accountReceived = Convert.ToInt32((tmpCdInOutInfoTempModel.shouldPay) * 100);
+                int accountReceived = Convert.ToInt32((tmpCdInOutInfoTempModel.realPay) * 100);
                 int accountReceivable = Convert.ToInt32((tmpCdInOutInfoTempModel.shouldPay) * 100);
                 int couponAmount = Convert.ToInt32((tmpCdInOutInfoTempModel.ptickets) * 100);
                 item.Add("accountReceivable", accountReceivable);
