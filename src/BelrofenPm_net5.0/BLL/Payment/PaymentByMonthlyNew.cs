@@ -145,9 +145,9 @@ namespace PMS.BLL.Payment
                         {
                             bool isMonthly = true;
                             decimal couponMon = m_result.payMon;
-                            decimal coupon = PaymentByCoupon.instance.GetMerchantCouponMon_New(ref couponMon, StayOverTime, couponParams, RateID, 0, area1Model, ref isMonthly);
+                            decimal coupon = m_result.PaytmType == 2 ? PaymentByCoupon.instance.GetMerchantCouponMon_New(ref couponMon, StayOverTime, couponParams, RateID, 0, area1Model, ref isMonthly) : m_result.couponMon;
                             m_result.couponMon = coupon;
-                            if (couponMon < m_result.payMon)
+                            if (couponMon < m_result.payMon || m_result.PaytmType != 2)
                             {
                                 m_result.payMon = couponMon;
                             }
