@@ -235,7 +235,7 @@ namespace PMS.BLL.parkCharges
                     OverTm = overTime.AddMinutes(baseTm - parkTime);
                     if (fstDayMon != 0 || thenDayMon != 0)
                     {
-                        if (mon > fstDayMon)
+                        if (fstDayMon > 0 && mon > fstDayMon)
                             mon = fstDayMon;
                     }
                     if (rateModel1.isMaxMon == 1)
@@ -272,7 +272,7 @@ namespace PMS.BLL.parkCharges
                             MutiTm(parkTime, inTime, flag, id, ref mon, parkDay, ref OverTm);
                             #endregion
                         }
-                        if (mon > fstDayMon)
+                        if (fstDayMon > 0 && mon > fstDayMon)
                         {
                             mon = fstDayMon;
                             OverTm = overTime.AddMinutes((1440 - stayTime));
@@ -423,7 +423,7 @@ namespace PMS.BLL.parkCharges
                         {
                             mon = (parkTime / Time) * mony;
                         }
-                        if (mon > fstDayMon)
+                        if (fstDayMon > 0 && mon > fstDayMon)
                         {
                             mon = fstDayMon;
                             OverTm = overTime.AddMinutes(1440 - parkTime);
@@ -445,7 +445,7 @@ namespace PMS.BLL.parkCharges
                             {
                                 mon = mon + mony;
                                 OverTm = overTime.AddMinutes((sumTm - parkTime));
-                                if (mon > fstDayMon)
+                                if (fstDayMon > 0 && mon > fstDayMon)
                                 {
                                     mon = fstDayMon;
                                     OverTm = overTime.AddMinutes(1440 - parkTime);
@@ -472,7 +472,7 @@ namespace PMS.BLL.parkCharges
                         {
                             mon = mon + ((parkTime - sumTm) / Time2) * mony2;
                         }
-                        if (mon > fstDayMon)
+                        if (fstDayMon > 0 && mon > fstDayMon)
                         {
                             OverTm = overTime.AddMinutes(1440 - parkTime);
                             mon = fstDayMon;
@@ -984,7 +984,7 @@ namespace PMS.BLL.parkCharges
                     OverTm = overTime.AddMinutes(baseTm - parkTime);
                     if (fstDayMon != 0 || thenDayMon != 0)
                     {
-                        if (mon > fstDayMon)
+                        if (fstDayMon > 0 && mon > fstDayMon)
                             mon = fstDayMon;
                     }
                     if (rateModel1.isMaxMon == 1)
@@ -1018,7 +1018,7 @@ namespace PMS.BLL.parkCharges
                             AddMonMutiTm(parkTime, InTime, flag, id, ref mon, parkDay);
                             #endregion
                         }
-                        if (mon > fstDayMon)
+                        if (fstDayMon > 0 && mon > fstDayMon)
                         {
                             mon = fstDayMon;
                             OverTm = overTime.AddMinutes((DayTime - stayTime));
