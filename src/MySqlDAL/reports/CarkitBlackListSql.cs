@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;
+using System.Threading;
 using MySqlConnector;
 using PMS.Model.Park_Carkit;
 using static MySqlDAL.parkCharges.RecordsDalHelper;
@@ -15,13 +16,14 @@ namespace MySqlDAL.reports
     internal static class CarkitBlackListSql
     {
         private const string Columns = "BlackID,CarkitNo,ParkinglotID,ParkingAreaID,OpreateUser,MTime,Remark,Status,Extend1,Extend2,Extend3,begin_Time,end_Time,SpecialClass,record_id";
+        private static int idSeq = new Random().Next(0, 90);
 
         /// <summary>
         /// 新的黑名单编号（BI…）
         /// </summary>
         public static string NewBlackID()
         {
-            return "BI" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + new Random().Next(10, 100).ToString();
+            return "BI" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + (10 + (Interlocked.Increment(ref idSeq) & 0x7fffffff) % 90).ToString();
         }
 
         /// <summary>
