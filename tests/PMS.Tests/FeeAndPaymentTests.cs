@@ -20,8 +20,8 @@ namespace PMS.Tests
         private static readonly string K = "T12" + Guid.NewGuid().ToString("N").Substring(0, 5);
         private static readonly string Lane = K + "D", Station = K + "_PS", Area = K + "PA";
         // R1: 15 free min, 60 min 5, next 60 min 3, then 2/h; R2: day 08-20 as R1 (cap 20), night 2, 1, then 1/h (cap 5)
-        // R3: 5/h, first-day cap 30, next-day cap 20; R4: 10/h
-        private static readonly string R1, R2, R3, R4;
+        // R3: 5/h, first-day cap 30, next-day cap 20; R4: 10/h; R5: 5/h, next-day cap 20 only
+        private static readonly string R1, R2, R3, R4, R5;
         private static readonly int Area2, MonKind;
 
         static FeeAndPaymentTests()
@@ -30,6 +30,7 @@ namespace PMS.Tests
             R2 = AddRate(0, 0, 0, "'08:00:00','19:59:59',60,5,60,3,60,2,1,20,15", "'20:00:00','07:59:59',60,2,60,1,60,1,1,5,0");
             R3 = AddRate(0, 30, 20, "'00:00:00','23:59:59',60,5,60,5,60,5,0,0,0");
             R4 = AddRate(0, 0, 0, "'00:00:00','23:59:59',60,10,60,10,60,10,0,0,0");
+            R5 = AddRate(0, 0, 20, "'00:00:00','23:59:59',60,5,60,5,60,5,0,0,0");
             int area1 = Id($"insert into AreaKd1(name,ParkingAreaID,ParkID,nml_rateId,feteDay_rateId,restDay_rateId) values ('{K}','{Area}','P0001','{R1}','','')");
             Area2 = Id($"insert into AreaKd2(areaKd1_id,name,leaveTm,ParkID) values ({area1},'{K}',15,'P0001')");
             X($"insert into DevConnDevInfo(devAdr,devTag,AreaId,areaKd1_id,ParkingAreaID,ParkID) values ('{Lane}','2',{Area2},{area1},'{Area}','P0001')");
@@ -77,15 +78,17 @@ namespace PMS.Tests
         [InlineData(4, "2025-10-02 10:00", 135, 8, -1)]    // Thursday: normal rate
         [InlineData(4, "2025-10-04 10:00", 120, 20, -1)]   // Saturday: rest-day rate
         [InlineData(4, "2025-10-01 10:00", 60, 10, -1)]    // holiday: holiday rate
+        [InlineData(5, "2025-10-01 10:00", 60, 10, -1)]    // holiday with no rest-day rate set: holiday rate
+        [InlineData(6, "2025-10-02 10:00", 120, 10, 15)]   // a next-day cap only leaves the first day uncapped
         public void Fee_FollowsFreeTimeSegmentsCapsRestDaysAndHolidays(int rate, string inTime, int minutes, int fee, int olderFee)
         {
-            string nml = new[] { R1, R1, R2, R3, R1 }[rate], other = rate == 4 ? R4 : nml;
+            string nml = new[] { R1, R1, R2, R3, R1, R1, R5 }[rate], other = rate == 4 || rate == 5 ? R4 : nml;
             DateTime inTm = DateTime.Parse(inTime), outTm = inTm.AddMinutes(minutes);
             // the calculator takes the rest days of the first RestDayInfo row: put ours first, remove it after
             X($"insert into RestDayInfo(id,RestID,ParkID,Saturday,Sunday) values (-12,'{K}','{K}',1,1);insert into FeteDayInfo(name,theDay,ParkID) values ('{K}','2025-10-01','{K}')");
             try
             {
-                var info = new RateNew2.RateInfo { nml_rateId = nml, restDay_rateId = other, feteDay_rateId = other };
+                var info = new RateNew2.RateInfo { nml_rateId = nml, restDay_rateId = rate == 5 ? "" : other, feteDay_rateId = other };
                 Assert.Equal(fee, RateNew2.GetMoney(info, RateNew2.GetParkTime(outTm, inTm), inTm, outTm, true, 0, outTm));
                 int freeTime = 0;
                 if (olderFee >= 0)
@@ -185,6 +188,18 @@ namespace PMS.Tests
             Assert.Null(new Pay().PayByBarcode(Scan(ticket), out GetPayParams pay));
             Assert.Equal((5m, ticket), (pay.payAmount, pay.barcode));
             Assert.Equal("8.00/1", Q($"select concat(addMonLater,'/',AddMsg4) from AddMonToTmpDealTemp where serialNum='{pay.tranSerNum}'"));
+
+            string rich = K + "B3000000000000"; // an app coupon worth more than the fee
+            Ticket(rich, 120);
+            X($"insert into CouponBscInfo(name,Price,Addmsg2,Addmsg3,Addmsg4,Addmsg5,code,Status,TckCode,ParkID) values ('{K}',20,'2',30,'1','1','{K}APP2','0','{rich}','P0001')");
+            Assert.Null(new Pay().PayByBarcode(Scan(rich), out pay));
+            Assert.Equal(0m, pay.payAmount);
+
+            string inner = K + "B4000000000000"; // later entered an inner area: still charged
+            Ticket(inner, 120);
+            X($"insert into TmpCdInOutInAreaInfoTemp(cd_id,serialNum,inTm,inDevAdr,parkId) values ('{inner}','SI{inner}',now()-interval 45 minute,'{Lane}','P0001')");
+            Assert.Null(new Pay().PayByBarcode(Scan(inner), out pay));
+            Assert.True(pay.payAmount > 0);
         }
 
         [Fact]
@@ -243,6 +258,11 @@ namespace PMS.Tests
             Func<string, string> check = code => Coupon.Instance.CouponTckCheck(ticket, K + code, "", Station, out decimal amount, out _, out _, "7", "", out _)?.ErrorCode + "/" + amount;
 
             Assert.Equal(new[] { "/4.00", "20001/0", "20002/0" }, new[] { "OK", "EXP", "USED" }.Select(check));
+            // a reduction over the charge pays 0; a kind of unknown type is not supported
+            int big = Id($"insert into CouponBscInfo(name,Price,Addmsg2,Addmsg3,Addmsg4,Addmsg5,Status,ParkID) values ('{K}',10,'2',30,'1','1','0','P0001')");
+            int odd = Id($"insert into CouponBscInfo(name,Price,Addmsg2,Addmsg3,Addmsg4,Addmsg5,Status,ParkID) values ('{K}',3,'9',30,'1','1','0','P0001')");
+            X($"insert into DiscountInfo(DiscountRateID,DiscountNumber,PrintTm,isUsed,AddMsg1) values ({big},'{K}BIG',now(),0,'0'),({odd},'{K}ODD',now(),0,'0')");
+            Assert.Equal(new[] { "/0", "20005/0" }, new[] { "BIG", "ODD" }.Select(check));
 
             int deal = Id($"insert into AddMonToTmpDealTemp(serialNum,cd_id,addMonLater,payTm) values ('{K}CPD','{ticket}',7,now())");
             Coupon.addCouponDetail(null, deal.ToString(), Station, "3", "", "1", K + "OK", "001", "", ticket);
@@ -292,6 +312,14 @@ namespace PMS.Tests
             over = 0;
             Assert.Equal(2, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
             Assert.Equal((8m, 95), (result.payMon, result.tempStayTm));
+
+            // with a merchant coupon of 3 on the stay: taken off once
+            X($"insert into T_Trade_CouponInfo(serialNum,CarNo,DiscountType,coupon_discount,coupon_amount,c_time) values ('{K}MS3','{K}M2',1,1,3,now())");
+            result = new Pay_Result { strplateno = K + "M2", devAdr = Lane, serialNum = K + "MS3" };
+            inTm = DateTime.Now.AddMinutes(-95);
+            over = 0;
+            Assert.Equal(2, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
+            Assert.Equal((5m, 3m), (result.payMon, result.couponMon));
         }
 
         [Fact]
