@@ -85,6 +85,11 @@ namespace PMS.Tests
                 Assert.Equal($"{In}|{Out}|1|1|30|out", Row(rec, from));
                 X($"update AllCdInfo set isOpen=0 where cdId='{card}'");
                 Assert.Equal("7 Card cancelled", Swipe(card, In));
+
+                // leaving with no entry record: the exit is recorded
+                X($"insert into AllCdInfo(cdId,cdKdTag,ParkID) values('{card}2',1,'{P}');insert into TmpCdBscInfo(cdId,cdStatus) values('{card}2','in')");
+                Assert.Equal("0 OK", Swipe(card + "2", Out, inTm));
+                Assert.Equal($"{Out}|1|1", Row("outDevAdr,payTag,dealTag", $"TmpCdInOutInfoTemp where cd_id='{card}2'"));
             });
         }
 
@@ -106,6 +111,11 @@ namespace PMS.Tests
                 Assert.Equal($"1|{In}|{Out}|1|{P}|out", Row(rec, from));
                 Assert.Equal("14 卡已出场", Swipe(card, Out));
                 Assert.Equal("9 卡已过期", Swipe(expired, In));
+
+                string direct = K + "MD"; // a kind without passback check, leaving with no entry record: the exit is recorded
+                MonCard(direct, MonKind(-2), -10, 20, "in");
+                Assert.Equal("0 成功", Swipe(direct, Out));
+                Assert.Equal($"1|{Out}|1", Row("count(*),max(outDevAdr),max(dealTag)", $"MonCdInOutInfoTemp where cdId='{direct}'"));
             });
             InLanguage(2, () => Assert.Equal("9 Card expired", Swipe(expired, In)));
         }
@@ -371,6 +381,13 @@ namespace PMS.Tests
             Assert.Equal("ACK", Settle(a));
             Assert.Contains($"in/{card}.jpg", other);
             Assert.Equal($"{a.TransactionTime}|{Out}|1|out", Row("r.outTm,r.outDevAdr,r.dealTag,b.inStatus", $"MonCdInOutInfoTemp r join MonCdBscInfo b on b.cdId=r.cdId where r.cdId='{card}'"));
+
+            string direct = K + "MF"; // no entry record: the exit is recorded
+            MonCard(direct, MonKind(0), -1, 9, "in");
+            AuditCash b = Pay("FixedCard", direct, 9, "0", "0", "0");
+            b.EntryTime = DateTime.Today.AddHours(8).ToString("yyyy-MM-dd HH:mm:ss");
+            Assert.Equal("ACK", Settle(b));
+            Assert.Equal($"{b.EntryTime}|{b.TransactionTime}|{Out}|1", Row("inTm,outTm,outDevAdr,dealTag", $"MonCdInOutInfoTemp where cdId='{direct}'"));
         }
 
         [Fact]
