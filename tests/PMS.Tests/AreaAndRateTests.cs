@@ -43,6 +43,9 @@ namespace PMS.Tests
                 { "CurUseSpace", "5" }, { "LeaveTime", "15" }, { "Grade", "1" }, { "ParkinglotID", "TA-PARK" }
             };
             Assert.Equal("200", server.PostJson("api/Area/Area_Update", area)["statusCode"].ToString());
+            string blank = Key("TA-PB-"); // a blank number is refused, nothing stored
+            JObject bad = new JObject(area) { ["ParkingAreaID"] = blank, ["ParkingAreaName"] = blank, ["UsableSpace"] = "" };
+            Assert.Equal("201", server.PostJson("api/Area/Area_Update", bad)["statusCode"].ToString());
 
             JObject level1 = server.PostJson("api/Area/Area_GetListByPage", new JObject { { "AreaType", "Area1" } });
             JArray rows = JArray.Parse(level1["statusMsg"].ToString());
@@ -52,6 +55,7 @@ namespace PMS.Tests
             Assert.Equal(50, (int)row["maxCarNum"]);
             Assert.Equal(5, (int)row["curCarNum"]);
             int id = (int)row["id"];
+            Assert.DoesNotContain(rows, r => r["ParkingAreaID"].ToString() == blank);
 
             JObject level2 = server.PostJson("api/Area/Area_GetListByPage", new JObject { { "AreaType", "Area2" }, { "Area1Id", id.ToString() } });
             Assert.Equal(1, (int)level2["totalCount"]);
