@@ -358,6 +358,7 @@ namespace PMS.Tests
             Car("T16S12", "粤T16A12", 70);
             Assert.Equal("000000", Code(ctfo_cost_pay.ctfo_cost_pay_json(Wrap($"{{'recordNumber':'T16S12','realPayMoney':'8.00','totalAmount':'10.00','discountAmount':'2.00','stoppingTime':'70','orderSubmitTime':'{Now}','paymentMode':'21'}}"))));
             Assert.Equal("3 8.00 10.00 2.00 70", Q(Rec("payTag,realPay,shouldPay,ptickets,leaveTm", "T16S12")));
+            Assert.Equal("111111", Code(ctfo_cost_pay.ctfo_cost_pay_json(Wrap($"{{'recordNumber':'T16SNONE','realPayMoney':'8.00','totalAmount':'10.00','discountAmount':'2.00','stoppingTime':'70','orderSubmitTime':'{Now}','paymentMode':'21'}}"))));
         }
     }
 }
