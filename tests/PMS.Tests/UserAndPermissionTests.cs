@@ -191,6 +191,13 @@ namespace PMS.Tests
             JObject flags = (JObject)Post("MySetting/LoadSetting", new JObject { { "ParkID", "T6-SYS" }, { "SeachType", "1" } })["statusMsg"];
             Assert.Equal("5,7,8,13,17,39,79,130", flags["SysType"].ToString());
             Assert.Equal(("1", "0", "1", "1,3"), (flags["camera"].ToString(), flags["gate"].ToString(), flags["Nation"].ToString(), flags["UploadSetType"].ToString()));
+
+            // a flag left out is saved as 0 and the others keep their places
+            Post("MySetting/SaveSetting", new JObject { { "ParkID", "T6-SYS" }, { "SeachType", "1" }, { "SysType", "5,7" },
+                { "camera", "1" }, { "LEDPay", "0" }, { "LEDSpaces", "1" }, { "gate", "0" }, { "TicketMode", "0" }, { "Nation", "1" }, { "Guide", "0" } });
+            Assert.Equal(150, sysShow.GetModelByParkID("T6-SYS").sysType.Length);
+            flags = (JObject)Post("MySetting/LoadSetting", new JObject { { "ParkID", "T6-SYS" }, { "SeachType", "1" } })["statusMsg"];
+            Assert.Equal(("0", "1", "0"), (flags["LEDShow"].ToString(), flags["Nation"].ToString(), flags["Guide"].ToString()));
         }
 
         [Fact]
