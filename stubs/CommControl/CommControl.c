@@ -1,6 +1,6 @@
 /*
  * 替身：串口 LED 屏与语音板的控制库 CommControl.dll（SCLED 以 DllImport 调用，见
- * src/PMSForPark_CenterComputer/BLL/hardwareSetting/fakeLED.cs）。
+ * src/PMSForPark_CenterComputer/BLL/hardwareSetting/SCLED.cs）。
  * Stand-in for the native CommControl.dll that drives the serial LED and voice board. It exports the
  * 34 functions SCLED declares, with the same signatures, talks to no serial port, and records every
  * call (function, values, result) as one line in a text log:
