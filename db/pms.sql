@@ -1700,9 +1700,7 @@ CREATE TABLE UpOrDownInfoTemp (
   KEY ix_UpOrDownInfoTemp_dealTm (dealTm)
 ) DEFAULT CHARSET=utf8mb4;
 
--- ===== temp helper (issue 10): temp-car in/out records, payment records, prepaid consume records, cloud-sync flags =====
--- Also needed (in place in db/pms.sql): MonCdBscInfo.DownTm, MonCdKdInfo.DownTm (datetime NULL, 云端下载时间);
--- and on the records helper's MonCdInOutInfoTemp: UpLoadTag int NOT NULL DEFAULT -1, UpPicTag int NOT NULL DEFAULT -1.
+-- ===== temp-car in/out records, payment records, prepaid consume records, cloud-sync flags =====
 
 -- 临时车进出场记录（dealTag 0 场内，1 已出场；payTag 0 未缴费，>0 已缴费方式）；
 -- UpLoadTag/UpPicTag：已上传云端的记录/图片所对应的 dealTag（-1 未上传；与 dealTag 不同即待上传）
@@ -1959,7 +1957,7 @@ CREATE TABLE CarParkConsumptionReq (
   KEY ix_CarParkConsumptionReq_plateNo (plateNo, isUpload)
 ) DEFAULT CHARSET=utf8mb4;
 
--- ===== records helper (issue 10): in/out, passback, in-area, top-up records, loop press, space counts =====
+-- ===== in/out, passback, in-area, top-up records, loop press, space counts =====
 
 -- 月租车进出场记录（dealTag 0 场内，1 已出场）；列与临时车进出表对应（cdId↔cd_id，ParkID↔parkId）；UpLoadTag/UpPicTag 已上传云端的记录/图片所对应的 dealTag（-1 未上传）
 CREATE TABLE MonCdInOutInfoTemp (
@@ -2228,8 +2226,7 @@ CREATE TABLE ParkingNumberManage (
   UNIQUE KEY ux_ParkingNumberManage_AreaKd1Id (AreaKd1Id)
 ) DEFAULT CHARSET=utf8mb4;
 
--- schema_now.sql — tables of issue 10 that the "now" helper's queries need and nobody else owns.
--- (Current in/out records of temp, monthly and count cards are in schema_temp.sql / schema_records.sql.)
+-- ===== tables of the in-park ("now") queries that no other part owns =====
 
 -- 商户优惠券绑定记录（云端下发，serialNum 为入场流水号；UseState：0 未使用，1 已使用）
 CREATE TABLE T_Trade_CouponInfo (
