@@ -97,9 +97,9 @@ namespace PMS.BLL.reports
             return dal.CouponsTransactionHis(StartTm, EndTm, Ucode, PayPC);
         }
 
-        public DataSet GetShiftSummary(DateTime STtime, DateTime EDtime, string p1, string p2)
+        public DataSet GetShiftSummary(DateTime STtime, DateTime EDtime, string Ucode, string PayPC)
         {
-            return dal.GetShiftSummary(STtime, EDtime, p1, p2);
+            return dal.GetShiftSummary(STtime, EDtime, Ucode, PayPC);
         }
     }
 }

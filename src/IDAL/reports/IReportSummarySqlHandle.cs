@@ -22,6 +22,6 @@ namespace IDAL.reports
         DataSet CouponsTransaction(DateTime StartTm, DateTime EndTm, string Ucode, string PayPC);
         DataSet ParkingFeeReportHis(DateTime StartTm, DateTime EndTm, string Ucode, string PayPC);
         DataSet CouponsTransactionHis(DateTime StartTm, DateTime EndTm, string Ucode, string PayPC);
-        DataSet GetShiftSummary(DateTime STtime, DateTime EDtime, string p1, string p2);
+        DataSet GetShiftSummary(DateTime STtime, DateTime EDtime, string Ucode, string PayPC);
     }
 }

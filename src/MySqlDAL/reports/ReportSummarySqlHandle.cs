@@ -55,10 +55,10 @@ namespace MySqlDAL.reports
 
         public DataSet CouponsTransactionHis(DateTime StartTm, DateTime EndTm, string Ucode, string PayPC) => Coupon(true, StartTm, EndTm, Ucode, PayPC);
 
-        /// <summary>交班记录明细（p1 收费员，p2 电脑）</summary>
-        public DataSet GetShiftSummary(DateTime STtime, DateTime EDtime, string p1, string p2)
+        /// <summary>交班记录明细（Ucode 收费员，PayPC 电脑）</summary>
+        public DataSet GetShiftSummary(DateTime STtime, DateTime EDtime, string Ucode, string PayPC)
         {
-            return new ReportSql("select * from ChgeUserInfo").Tm("chgeTime", STtime, EDtime).Eq("userCode", p1).Eq("pcAdr", p2).End("order by chgeTime").D();
+            return new ReportSql("select * from ChgeUserInfo").Tm("chgeTime", STtime, EDtime).Eq("userCode", Ucode).Eq("pcAdr", PayPC).End("order by chgeTime").D();
         }
 
         private static ReportSql Group(string by, bool his, DateTime s, DateTime e, string u, string d)
