@@ -69,7 +69,7 @@ namespace PMS.Tests
         }
     }
 
-    /// <summary>Issue 16: cloud heartbeat and commands, picture upload, client/communication/UnSense/ETC servers, QF (ctfo) interface.</summary>
+    /// <summary>Cloud heartbeat and commands, picture upload, client/communication/UnSense/ETC servers, QF (ctfo) interface.</summary>
     [Collection("server")]
     public class CloudLinkTests : IDisposable
     {

@@ -13,7 +13,7 @@ using M = PMS.Model.parkCharges;
 
 namespace PMS.Tests
 {
-    /// <summary>Issue 12: parking fees and pay-station payments.</summary>
+    /// <summary>Parking fees and pay-station payments.</summary>
     [Collection("server")]
     public class FeeAndPaymentTests
     {

@@ -18,7 +18,7 @@ using CdInfo = PMS.Model.parkCharges.AllCdInfo;
 
 namespace PMS.Tests
 {
-    /// <summary>Issue 15: card swipes at lanes, lane-device helpers, ticket exit and pay-station settlement.</summary>
+    /// <summary>Card swipes at lanes, lane-device helpers, ticket exit and pay-station settlement.</summary>
     [Collection("server")]
     public class LaneAndSettlementTests
     {

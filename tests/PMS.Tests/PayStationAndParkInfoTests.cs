@@ -23,7 +23,7 @@ using ReasonInfoBusiness = PMS.BLL.businessSetting.ReasonInfo;
 namespace PMS.Tests
 {
     /// <summary>
-    /// Issue 7: pay stations, cash boxes, extra payments, currencies and the park settings screen (ParkInfo).
+    /// Pay stations, cash boxes, extra payments, currencies and the park settings screen (ParkInfo).
     /// </summary>
     [Collection("server")]
     public class PayStationAndParkInfoTests

@@ -90,7 +90,7 @@ namespace PMS.Tests
         public void Dispose() => listener.Close();
     }
 
-    /// <summary>Issue 14: pushes, password-free payments, reports, Singapore gateway, push records, VIP points, UnionPay statements, web services.</summary>
+    /// <summary>Pushes, password-free payments, reports, Singapore gateway, push records, VIP points, UnionPay statements, web services.</summary>
     [Collection("server")]
     public class PushTests : IDisposable
     {
