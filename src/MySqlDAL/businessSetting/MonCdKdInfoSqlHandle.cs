@@ -151,21 +151,8 @@ namespace MySqlDAL.businessSetting
         /// </summary>
         public int Add_Qf_MonCardType(JObject obj)
         {
-            MonCdKdInfo model = null;
-            if (Str(obj, "MonKdID") != "")
-            {
-                MySqlParameter[] parameters = {
-                        new MySqlParameter("@id", GetMonKdIDModel(Str(obj, "MonKdID")))};
-                DataSet ds = DbHelperMySQL.Query("select * from MonCdKdInfo where id=@id limit 1", parameters);
-                if (ds.Tables[0].Rows.Count > 0)
-                {
-                    model = DataRowToModel(ds.Tables[0].Rows[0]);
-                }
-            }
-            if (model == null)
-            {
-                model = new MonCdKdInfo();
-            }
+            DataSet ds = DbHelperMySQL.Query("select * from MonCdKdInfo where MonKdID=@MonKdID and MonKdID<>'' order by id limit 1", new MySqlParameter("@MonKdID", Str(obj, "MonKdID")));
+            MonCdKdInfo model = ds.Tables[0].Rows.Count > 0 ? DataRowToModel(ds.Tables[0].Rows[0]) : new MonCdKdInfo();
             model.MonKdID = Str(obj, "MonKdID");
             model.name = Str(obj, "name");
             model.psbkSta = IntOf(obj, "psbkSta");
