@@ -320,6 +320,27 @@ namespace PMS.Tests
             over = 0;
             Assert.Equal(2, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
             Assert.Equal((5m, 3m), (result.payMon, result.couponMon));
+
+            // PK1 in an inner area with its own rule (R4, 10/h) for an hour: the stay is charged by the inner rule
+            X($"insert into DevConnDevInfo(devAdr,devTag,ParkingAreaID,ParkID) values ('{K}DI','1','{K}IA','P0001'),('{K}DN','1','{K}NA','P0001')");
+            X($"insert into T_PAK_MonthPackageInfo_AreaRule(RuleId,AreaId,ParkId,RateID,WeekEndRateID,HolidayRateID,ParkType,Status) values ('{K}RI','{K}IA','P0001','{R4}','{R4}','{R4}',1,1)");
+            X($"insert into T_PAK_MonthPackageInfo_ToAreaRule(RuleId,packageId) values ('{K}RI','{K}PK1')");
+            X($"insert into MonCdBscInfo(orderId,cdId,kd_id,MonKdID,ParkID,st_tm,ov_tm) values ('{K}O3','{K}M3',{MonKind},'{K}PK1','P0001',now(),now()+interval 30 day)");
+            X($"insert into MonCdInOutInAreaInfoTemp(cdId,inCarNo,inTm,inDevAdr,outTm,dealTag) values ('{K}M3','{K}M3',now()-interval 120 minute,'{K}DI',now()-interval 60 minute,1)");
+            result = new Pay_Result { strplateno = K + "M3", devAdr = Lane, serialNum = K + "MS4" };
+            card = new MonCdBscInfo { cdId = K + "M3", orderId = K + "O3", addMsg1 = K + "O3", kd_id = MonKind, MonKdID = K + "PK1" };
+            inTm = DateTime.Now.AddMinutes(-180);
+            over = 0;
+            Assert.Equal(2, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
+            Assert.Equal((30m, 180), (result.payMon, result.tempStayTm));
+
+            // an inner area without a rule for the package: charged as a plain monthly card
+            X($"update MonCdInOutInAreaInfoTemp set inDevAdr='{K}DN' where cdId='{K}M3'");
+            result = new Pay_Result { strplateno = K + "M3", devAdr = Lane, serialNum = K + "MS5" };
+            inTm = DateTime.Now.AddMinutes(-180);
+            over = 0;
+            Assert.Equal(0, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
+            Assert.Equal(0m, result.payMon);
         }
 
         [Fact]

@@ -96,7 +96,10 @@ namespace PMS.BLL.Payment
                     int TmpTime = monthlyNeedPayParams.m_result.tempStayTm;//每次计算，停留时间初始化
                     monthlyNeedPayParams.m_result.payMon = 0;
                     monthlyNeedPayParams.m_result.tempStayTm = 0;
-                    MonthlyNeedPay_InArea(monthlyNeedPayParams);
+                    if (MonthlyNeedPay_InArea(ref monthlyNeedPayParams) == -3)//内嵌区域未获取到套餐，按普通月租车计算
+                    {
+                        return PaymentByMonthly.instance.MonthlyNeedPay(m_result, payTag, ref NewInTm, monCdBscInfoModel, ref StayOverTime, area1Model, ref RateID, true);
+                    }
                     monthlyNeedPayParams.m_result.tempStayTm += TmpTime;
                     NewInTm = DateTime.Now.AddMinutes(-monthlyNeedPayParams.m_result.tempStayTm);
                     ExLog.ExceptionLog("费率" + monthlyNeedPayParams.AreaRuleModel.RateID + "," + monthlyNeedPayParams.AreaRuleModel.WeekEndRateID + "," + monthlyNeedPayParams.AreaRuleModel.HolidayRateID);
@@ -300,7 +303,7 @@ namespace PMS.BLL.Payment
         /// </summary>
         /// <param name="monthlyNeedPayParams_InArea"></param>
         /// <returns></returns>
-        private int MonthlyNeedPay_InArea(MonthlyNeedPayParams monthlyNeedPayParams_InArea)
+        private int MonthlyNeedPay_InArea(ref MonthlyNeedPayParams monthlyNeedPayParams_InArea)
         {
             DateTime OldInTime = monthlyNeedPayParams_InArea.NewInTm;//原始车辆入场时间
             if (monthlyNeedPayParams_InArea.DicInArea != null && monthlyNeedPayParams_InArea.DicInArea.Count > 0)
