@@ -338,6 +338,13 @@ namespace PMS.Tests
             a.denomination = new List<DenominationCount> { new DenominationCount { denominationID = R10, count = 3 } };
             Assert.Equal("ACK", Settle(a));
             Assert.Equal("+3x30.00 -2x10.00", CashBox(a)); // a repeated report of the transaction replaces its counts
+
+            string bare = K + "P0"; // paid at a station whose lane has no area: no time to leave after payment
+            Ticket(bare);
+            AuditCash c = Pay("CodeNo", bare, 10, "10", "10", "0");
+            c.pcInfo.ParkingAreaID = K + "none";
+            Assert.Equal("ACK", Settle(c));
+            Assert.Equal("1|0", Row("payTag,round(timestampdiff(second,now(),deadline)/60)", $"TmpCdInOutInfoTemp where cd_id='{bare}'"));
         }
 
         [Theory]

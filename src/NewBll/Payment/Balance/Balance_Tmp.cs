@@ -80,7 +80,7 @@ namespace PMS.BLL.Payment.Balance
                 }
                 AreaKd2 area2Model = null;
                 GetArea2Model(PSModel.ParkingAreaID, ref area2Model);
-                deadLine = Convert.ToDateTime(DateTime.Now.AddMinutes(area2Model.leaveTm));
+                deadLine = Convert.ToDateTime(DateTime.Now.AddMinutes(area2Model == null ? 0 : area2Model.leaveTm));
                 entryTime = Convert.ToDateTime(model.TransactionTime);
             }
             var parkPlateNo = MyVar.GetParkInfo(MyVar.ParkInfoType.ParkChoosePlate, PSModel.ParkInfoID);
