@@ -395,6 +395,12 @@ namespace PMS.Tests
             b.EntryTime = DateTime.Today.AddHours(8).ToString("yyyy-MM-dd HH:mm:ss");
             Assert.Equal("ACK", Settle(b));
             Assert.Equal($"{b.EntryTime}|{b.TransactionTime}|{Out}|1", Row("inTm,outTm,outDevAdr,dealTag", $"MonCdInOutInfoTemp where cdId='{direct}'"));
+
+            string lost = K + "MN"; // listed as a monthly card, with no base record here, or with no card type
+            X($"insert into AllCdInfo(cdId,cdKdTag,kd_id,ParkID) values('{lost}',2,0,'{P}')");
+            Assert.StartsWith("40007 ", Settle(Pay("FixedCard", lost, 9, "0", "0", "0")));
+            MonCard(lost + "K", -1, -1, 9, "in");
+            Assert.StartsWith("14002 ", Settle(Pay("FixedCard", lost + "K", 9, "0", "0", "0")));
         }
 
         [Fact]

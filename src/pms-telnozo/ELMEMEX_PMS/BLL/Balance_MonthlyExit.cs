@@ -41,12 +41,22 @@ namespace PMS.BLL.Payment.Balance
         private void MonthlyCardProcess(AuditCash model, ref PaymentError PayRes)
         {
             monCdBscInfoModel = monCdBscInfo.GetModel(model.TranContent, model.parkId);
+            if (monCdBscInfoModel == null)
+            {
+                PayRes = Error.Charge_No_MonCard;
+                return;
+            }
             int cdTag = 1;
             if (monCdBscInfoModel.cdId.Length >= 8)
             {
                 cdTag = 3;
             }
             monCdKdInfoModel = monCdKdInfo.GetModel(monCdBscInfoModel.kd_id, cdTag);
+            if (monCdKdInfoModel == null)
+            {
+                PayRes = Error.MonRecharge_No_CardType;
+                return;
+            }
             string ParkName = string.Empty;
 
             PMS.Model.hardwareSetting.PayStation pointModel = payStationbll.GetModel(model.ID);
