@@ -214,6 +214,12 @@ namespace PMS.Tests
             {
                 Assert.Equal("10003 System Error!", Text(new Pay().PayByBarcode(Scan("XYZ"), out _)));
                 Assert.Equal("10011 No need to repay!", Text(new Pay().PayByBarcode(Scan(paid), out _)));
+
+                // a ticket whose record the shift settlement moved to the history: the car has left
+                string gone = "001" + DateTimeOffset.Now.AddHours(-3).ToUnixTimeSeconds() + new Random().Next(1000000, 9999999);
+                X($"insert into TmpCdInOutInfoHis(cd_id,serialNum,inTm,inDevAdr,dealTag,parkId) values ('{gone}','S{gone}',now()-interval 3 hour,'{Lane}',1,'P0001')");
+                Assert.Equal("10005 Vehicle exited already!", Text(new Pay().PayByBarcode(Scan(gone), out _)));
+                Assert.Null(Q($"select id from TmpCdInOutInfoTemp where cd_id='{gone}'"));
             }
             finally
             {

@@ -109,7 +109,7 @@ namespace PMS.BLL.parkCharges
         }
 
         /// <summary>
-        /// 是否有该票号/卡号的记录
+        /// 是否有该票号/卡号的记录（含已出场，及已转入历史表的）
         /// </summary>
         public bool Exists(string code)
         {

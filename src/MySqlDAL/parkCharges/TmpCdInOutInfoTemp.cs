@@ -152,11 +152,11 @@ namespace MySqlDAL.parkCharges
         }
 
         /// <summary>
-        /// 是否有该票号/卡号的记录（含已出场）
+        /// 是否有该票号/卡号的记录（含已出场，及已转入历史表的）
         /// </summary>
         public bool Exists(string code)
         {
-            return DbHelperMySQL.Exists("select count(1) from TmpCdInOutInfoTemp where cd_id=@cd_id", RecordsDalHelper.P("@cd_id", code));
+            return DbHelperMySQL.Exists("select (select count(1) from TmpCdInOutInfoTemp where cd_id=@cd_id)+(select count(1) from TmpCdInOutInfoHis where cd_id=@cd_id)", RecordsDalHelper.P("@cd_id", code));
         }
 
         /// <summary>
