@@ -193,13 +193,14 @@ namespace PMS.Tests
             B.CouponBscInfo coupons = new B.CouponBscInfo();
             coupons.Add(new M.CouponBscInfo { name = k, SendCompany = "Shop", Price = 5 });
             int rateId = coupons.GetModelByname(k).id;
+            Ok("DiscountPro/AddDiscount", new JObject { { "DiscountRateID", rateId.ToString() }, { "DiscountNumber", k + "A" } });
             Ok("DiscountPro/AddDiscount", new JObject { { "DiscountRateID", rateId.ToString() }, { "DiscountNumber", k } });
             JObject all = Ok("DiscountPro/GetAllDiscount", new JObject
             {
                 { "isUsed", "0" }, { "timeS", DateTime.Now.AddHours(-1).ToString("s") }, { "timeE", DateTime.Now.AddHours(1).ToString("s") },
-                { "type", rateId.ToString() }, { "page", "1" }, { "pageSize", "10" }
+                { "type", rateId.ToString() }, { "page", "1" }, { "pageSize", "1" }
             });
-            Assert.Equal(1, (int)all["totalCount"]);
+            Assert.Equal(2, (int)all["totalCount"]); // every matching ticket, not only those of the page
             JToken ticket = Rows(all).Single();
             Assert.Equal(k, (string)ticket["DiscountNumber"]);
             Assert.Equal(k, (string)ticket["name"]);

@@ -172,6 +172,12 @@ namespace PMS.Tests
             body["isAdd"] = "2";
             Post("WebRoleList/RoleProcess", body);
             Assert.Equal(0, (int)role()["Status"]);
+
+            body["isAdd"] = "1";
+            body["RoleID"] = roleId + "B";
+            Post("WebRoleList/RoleProcess", body);
+            JObject page = Post("WebRoleList/GetPageListNew", new JObject { { "userId", "001" }, { "RoleName", roleId }, { "page", 1 }, { "pageSize", 1 } });
+            Assert.Equal((1, 2), (Rows(page).Count, (int)page["totalCount"])); // the count of every matching role, not of the page
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace BLL.ManageAPI
                 if (ds != null)
                 {
                     JObject jObj = BaseAPI.ReturnSuccess(JsonConvert.SerializeObject(dataTable));
-                    jObj.Add("totalCount", dataTable.Rows.Count);
+                    jObj.Add("totalCount", Convert.ToInt32(ds.Tables[1].Rows[0][0]));
                     return jObj;
                 }
                 else

@@ -157,20 +157,22 @@ namespace MySqlDAL.businessSetting
 
         /// <summary>
         /// 查询打印的优惠券（带类型名称 name）：isUsed 使用状态（小于 0 为全部），打印时间在 timeS 与 timeE 之间，
-        /// type 为类型编号或类型名称（空为全部）；page、pageSize 均大于 0 时分页（page 从 1 起）（表名 DiscountInfo）
+        /// type 为类型编号或类型名称（空为全部）；page、pageSize 均大于 0 时分页（page 从 1 起）（表名 DiscountInfo；Tables[1] 为符合条件的记录总数）
         /// </summary>
         public DataSet GetDiscountList(int isUsed, DateTime timeS, DateTime timeE, string type, int page, int pageSize)
         {
+            string strFrom = " from DiscountInfo d left join CouponBscInfo c on c.id=d.DiscountRateID"
+                + " where d.PrintTm between @timeS and @timeE and (@isUsed<0 or d.isUsed=@isUsed)"
+                + " and (@type='' or cast(d.DiscountRateID as char)=@type or c.name=@type)";
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select d.id,d.DiscountRateID,ifnull(c.name,'') as name,d.DiscountNumber,d.PrintTm,d.isUsed,d.UseTm,d.Plate,d.SmTm,d.AddMsg1");
-            strSql.Append(" from DiscountInfo d left join CouponBscInfo c on c.id=d.DiscountRateID");
-            strSql.Append(" where d.PrintTm between @timeS and @timeE and (@isUsed<0 or d.isUsed=@isUsed)");
-            strSql.Append(" and (@type='' or cast(d.DiscountRateID as char)=@type or c.name=@type)");
+            strSql.Append(strFrom);
             strSql.Append(" order by d.PrintTm desc,d.id desc");
             if (page > 0 && pageSize > 0)
             {
                 strSql.Append(" limit @offset,@count");
             }
+            strSql.Append(";select count(1)" + strFrom);
             MySqlParameter[] parameters = {
                     new MySqlParameter("@timeS", MySqlDbType.DateTime),
                     new MySqlParameter("@timeE", MySqlDbType.DateTime),

@@ -16,21 +16,19 @@ namespace MySqlDAL.hardwareSetting
 
         /// <summary>
         /// 角色列表：RoleName 不为空时模糊匹配；page、pageSize 都大于0时分页（page 从1起），否则返回全部。
-        /// 列表含失效（Status=0）的角色。
+        /// 列表含失效（Status=0）的角色。Tables[1] 为符合条件的角色总数。
         /// </summary>
         public DataSet GetListByPage(string userId, int lan, string RoleName, int page, int pageSize)
         {
+            string strWhere = string.IsNullOrEmpty(RoleName) ? "" : " where RoleName like concat('%',@RoleName,'%')";
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("select ID,RoleID,RoleName,RolePages,RolePages_m,RolePages_Rpt,Status,MUser,MTime from WebPower_Role");
-            if (!string.IsNullOrEmpty(RoleName))
-            {
-                strSql.Append(" where RoleName like concat('%',@RoleName,'%')");
-            }
+            strSql.Append("select ID,RoleID,RoleName,RolePages,RolePages_m,RolePages_Rpt,Status,MUser,MTime from WebPower_Role" + strWhere);
             strSql.Append(" order by ID");
             if (page > 0 && pageSize > 0)
             {
                 strSql.Append(" limit " + ((page - 1) * pageSize) + "," + pageSize);
             }
+            strSql.Append(";select count(1) from WebPower_Role" + strWhere);
             MySqlParameter[] parameters = {
                 new MySqlParameter("@RoleName", MySqlDbType.VarChar, 100)};
             parameters[0].Value = RoleName ?? "";

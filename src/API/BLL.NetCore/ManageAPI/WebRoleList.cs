@@ -32,7 +32,7 @@ namespace BLL.ManageAPI
             {
                 DataTable table = dataSet.Tables[0];
                 JObject obj3 = BaseAPI.ReturnSuccess(JsonConvert.SerializeObject(table));
-                obj3.Add("totalCount", table.Rows.Count);
+                obj3.Add("totalCount", Convert.ToInt32(dataSet.Tables[1].Rows[0][0]));
                 return obj3;
             }
             return BaseAPI.ReturnFail("获取列表失败");
