@@ -270,6 +270,9 @@ namespace PMS.Tests
             var t = InCar(k + "T", k + "T");
             MonCar(k + "M", null, k + "M");
             Assert.Single(new NowCdDealBusiness().GetMonCdInInfoTemp("", "", "", "", "", "", k, from, to, "", 1, 10, out _).Rows);
+            One("insert into MonCdAddMonInfoTemp(cdId,realPay,doTm,payPcAdr) values (@c,30,now(),@k),(@c,20.5,now(),@k)", "@c", k + "M", "@k", k);
+            Assert.Single(new NowCdDealBusiness().GetMonCdAddInfoTemp("", "", "", "", "", "", null, null, from, to, "", k, 1, 1, out DataTable renewals).Rows);
+            Assert.Equal((2, 50.5m), (Convert.ToInt32(renewals.Rows[0][0]), (decimal)renewals.Rows[0]["realPaySum"])); // the count and paid sum of every page
 
             var photo = new NowDealPhotoBusiness();
             Assert.Equal(1, photo.UpdateTmpInCarNoInfo(t.serialNum, "new.jpg"));

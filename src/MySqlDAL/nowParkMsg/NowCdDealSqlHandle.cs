@@ -190,8 +190,10 @@ namespace MySqlDAL.nowParkMsg
         public DataTable GetMonCdAddInfoTemp(string cdCode, string cashierName, string KindName, string UserName, string UserAddress, string carNum, DateTime? validBgn, DateTime? validEnd, DateTime bgnTm, DateTime endTm, string LanguageType, string GateNo, int PageIndex, int PageSize, out DataTable dt)
         {
             NowWhere w = MonAddWhere(cdCode, cashierName, KindName, UserName, UserAddress, carNum, validBgn, validEnd, bgnTm, endTm, "").Eq("a.payPcAdr", GateNo);
-            DataSet ds = NowSql.PageWithCount(MonAddCols(LanguageType), MonAddFrom, w, "a.doTm desc,a.id desc", PageIndex, PageSize);
+            DataSet ds = NowSql.PageWithCount(MonAddCols(LanguageType), MonAddFrom, w, "a.doTm desc,a.id desc", PageIndex, PageSize, "a.realPay");
             dt = ds.Tables[1];
+            dt.Columns.Add("realPaySum", typeof(decimal));
+            dt.Rows[0]["realPaySum"] = Convert.ToDecimal(ds.Tables[2].Rows[0][0]);
             return ds.Tables[0];
         }
 
