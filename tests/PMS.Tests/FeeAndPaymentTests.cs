@@ -301,30 +301,29 @@ namespace PMS.Tests
         public void MonthlyNeedPay_ChargesInAPackageArea_AndFallsBackOutsideIt()
         {
             var area = new AreaKd1 { ParkingAreaID = Area, ParkID = "P0001", nml_rateId = R1 };
-            var result = new Pay_Result { strplateno = K + "M1", devAdr = Lane, serialNum = K + "MS1" };
+            Pay_Result result = null;
+            int Need(MonCdBscInfo card, string serial, int minutes) // the car's stay of the given minutes, priced afresh
+            {
+                result = new Pay_Result { strplateno = card.cdId, devAdr = Lane, serialNum = K + serial };
+                DateTime inTm = DateTime.Now.AddMinutes(-minutes);
+                int over = 0;
+                return PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1);
+            }
             var card = new MonCdBscInfo { cdId = K + "M1", orderId = K + "O1", addMsg1 = K + "O1", kd_id = MonKind, MonKdID = K + "PK1" };
-            DateTime inTm = DateTime.Now.AddMinutes(-180);
-            int over = 0;
-            Assert.Equal(2, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
+            Assert.Equal(2, Need(card, "MS1", 180));
             Assert.Equal((10m, 180), (result.payMon, result.tempStayTm));
 
             // PK2: no rule here, limited to another area: PaymentByMonthly charges the time in park
             int kind = Id($"insert into MonCdKdInfo(name,MonKdID,RateId) values ('{K}','{K}PK2','{R1}')");
             X($"insert into MonCdBscInfo(orderId,cdId,kd_id,MonKdID) values ('{K}O2','{K}M2',{kind},'{K}PK2');insert into T_PAK_MonthPackageInfo_Area(MonKdID,AreaId) values ('{K}PK2','{K}ELSE')");
             X($"insert into AllCdInfo(cdId,cdKdTag,inStatus,lastDoTm,ParkID) values ('{K}M2',2,'in',now()-interval 95 minute,'P0001')");
-            result = new Pay_Result { strplateno = K + "M2", devAdr = Lane, serialNum = K + "MS2" };
             card = new MonCdBscInfo { cdId = K + "M2", orderId = K + "O2", addMsg1 = K + "O2", kd_id = kind, MonKdID = K + "PK2" };
-            inTm = DateTime.Now.AddMinutes(-95);
-            over = 0;
-            Assert.Equal(2, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
+            Assert.Equal(2, Need(card, "MS2", 95));
             Assert.Equal((8m, 95), (result.payMon, result.tempStayTm));
 
             // with a merchant coupon of 3 on the stay: taken off once
             X($"insert into T_Trade_CouponInfo(serialNum,CarNo,DiscountType,coupon_discount,coupon_amount,c_time) values ('{K}MS3','{K}M2',1,1,3,now())");
-            result = new Pay_Result { strplateno = K + "M2", devAdr = Lane, serialNum = K + "MS3" };
-            inTm = DateTime.Now.AddMinutes(-95);
-            over = 0;
-            Assert.Equal(2, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
+            Assert.Equal(2, Need(card, "MS3", 95));
             Assert.Equal((5m, 3m), (result.payMon, result.couponMon));
 
             // PK1 in an inner area with its own rule (R4, 10/h) for an hour: the stay is charged by the inner rule
@@ -333,19 +332,13 @@ namespace PMS.Tests
             X($"insert into T_PAK_MonthPackageInfo_ToAreaRule(RuleId,packageId) values ('{K}RI','{K}PK1')");
             X($"insert into MonCdBscInfo(orderId,cdId,kd_id,MonKdID,ParkID,st_tm,ov_tm) values ('{K}O3','{K}M3',{MonKind},'{K}PK1','P0001',now(),now()+interval 30 day)");
             X($"insert into MonCdInOutInAreaInfoTemp(cdId,inCarNo,inTm,inDevAdr,outTm,dealTag) values ('{K}M3','{K}M3',now()-interval 120 minute,'{K}DI',now()-interval 60 minute,1)");
-            result = new Pay_Result { strplateno = K + "M3", devAdr = Lane, serialNum = K + "MS4" };
             card = new MonCdBscInfo { cdId = K + "M3", orderId = K + "O3", addMsg1 = K + "O3", kd_id = MonKind, MonKdID = K + "PK1" };
-            inTm = DateTime.Now.AddMinutes(-180);
-            over = 0;
-            Assert.Equal(2, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
+            Assert.Equal(2, Need(card, "MS4", 180));
             Assert.Equal((30m, 180), (result.payMon, result.tempStayTm));
 
             // an inner area without a rule for the package: charged as a plain monthly card
             X($"update MonCdInOutInAreaInfoTemp set inDevAdr='{K}DN' where cdId='{K}M3'");
-            result = new Pay_Result { strplateno = K + "M3", devAdr = Lane, serialNum = K + "MS5" };
-            inTm = DateTime.Now.AddMinutes(-180);
-            over = 0;
-            Assert.Equal(0, PaymentByMonthlyNew.instance.MonthlyNeedPay(result, 0, ref inTm, card, ref over, area, R1));
+            Assert.Equal(0, Need(card, "MS5", 180));
             Assert.Equal(0m, result.payMon);
         }
 
